@@ -1,0 +1,118 @@
+using System;
+using System.Threading;
+using JetBrains.Annotations;
+using NLog;
+using DormeRa.SyncClient.Properties;
+
+namespace DormeRa.SyncClient.AutoUpdate
+{
+	/// <summary>
+	/// Serialises update checks so only one check-and-download runs at a time; later calls return
+	/// while one is in progress.
+	/// </summary>
+	internal static class VersionCheck
+	{
+		private static readonly object LockingObject = new object();
+		private static readonly Logger Logger        = LogManager.GetCurrentClassLogger();
+
+		private static bool _inProgress;
+		public static  bool BypassAllChecks = false;
+
+		public static void CheckAndDownload([CanBeNull] Action onComplete, bool force = false)
+		{
+			// The flag is tested and set under the lock so two callers cannot both pass; it is
+			// cleared without the lock once work ends.
+			lock (LockingObject)
+			{
+				if (_inProgress)
+				{
+					return;
+				}
+				_inProgress = true;
+			}
+
+			// A forced check skips the bypass and does not record the check time.
+			if (!force)
+			{
+				if (BypassAllChecks)
+				{
+					if (onComplete != null)
+						ThreadPool.QueueUserWorkItem(x => SafeExecute(onComplete));
+					_inProgress = false;
+					return;
+				}
+				Settings.Default.LastUpdateCheck = DateTime.Now;
+				Settings.Default.Save();
+			}
+
+			ThreadPool.QueueUserWorkItem(x =>
+			                             {
+				                             // Whatever the outcome, the finally block clears the
+				                             // flag and runs onComplete, wrapped so its exceptions
+				                             // are logged, not thrown.
+				                             CheckSyncVersion(() => SafeExecute(onComplete), force);
+			                             });
+		}
+
+		private static void SafeExecute(Action action)
+		{
+			try
+			{
+				action?.Invoke();
+			}
+			catch (Exception e)
+			{
+				Logger.ErrorException("SafeExecute()", e);
+			}
+		}
+
+		private static void CheckSyncVersion(Action onComplete, bool force)
+		{
+			try
+			{
+				using (var versionCheck = new DormeRa.SyncService.Shared.AutoUpdate.VersionCheck(new Uri(Settings.Default.ServerUrl)))
+				{
+					if (!force && !versionCheck.GetUpdateRequired())
+					{
+						return;
+					}
+
+					// The download waits on this handle, so progress and error handlers are
+					// attached before it starts.
+					AutoResetEvent waitHandle = new AutoResetEvent(false);
+
+					if (!versionCheck.DownloadUpdate(true, waitHandle, null))
+					{
+						return;
+					}
+
+					// The tray icon and main form close before the update form takes over this
+					// thread's message loop.
+					SyncClientContext.Instance.WeltebexNotifyIcon.Dispose();
+					if (SyncClientContext.Instance.SyncClientForm != null)
+					{
+						SyncClientContext.Instance.SyncClientForm.Close();
+					}
+
+					var updateForm = new AutoUpdateForm();
+
+					versionCheck.DownloadProgress += updateForm.UpdateProgress;
+					versionCheck.DownloadError += ex =>
+					{
+						updateForm.SetText(@"Error downloading update: " + ex.Message);
+					};
+					updateForm.SetText("Downloading DorraNex update");
+					waitHandle.Set();
+
+					// Blocks this pool thread until the update form closes.
+					System.Windows.Forms.Application.Run(updateForm);
+				}
+			}
+			finally
+			{
+				_inProgress = false;
+				onComplete?.Invoke();
+			}
+		}
+	}
+}

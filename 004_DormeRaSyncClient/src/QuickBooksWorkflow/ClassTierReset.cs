@@ -1,0 +1,140 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DormeRa.SyncClient.QuickBooksWorkflow
+{
+    /// <summary>
+    /// This form has no handlers, so the designer-set button results decide the outcome. Keep
+    /// Current Tier returns No, Reset Class Tier returns OK, and closing the window returns Cancel.
+    /// </summary>
+    public class ClassTierReset : Form
+    {
+        public ClassTierReset()
+        {
+            InitializeComponent();
+        }
+
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+            this.fixTableLayoutPanel1 = new FixTableLayoutPanel();
+            this.MultiLocation = new Infragistics.Win.Misc.UltraButton();
+            this.SingleLocation = new Infragistics.Win.Misc.UltraButton();
+            this.ultraFormattedLinkLabel1 = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
+            this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
+            this.fixTableLayoutPanel1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // fixTableLayoutPanel1
+            // 
+            this.fixTableLayoutPanel1.BackColor = System.Drawing.SystemColors.Control;
+            this.fixTableLayoutPanel1.ColumnCount = 3;
+            this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 9.075342F));
+            this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 79.62329F));
+            this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 11.13014F));
+            this.fixTableLayoutPanel1.Controls.Add(this.MultiLocation, 1, 2);
+            this.fixTableLayoutPanel1.Controls.Add(this.SingleLocation, 1, 3);
+            this.fixTableLayoutPanel1.Controls.Add(this.ultraFormattedLinkLabel1, 0, 0);
+            this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
+            this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.fixTableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
+            this.fixTableLayoutPanel1.Name = "fixTableLayoutPanel1";
+            this.fixTableLayoutPanel1.RowCount = 5;
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 85F));
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 68F));
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 69F));
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 69F));
+            this.fixTableLayoutPanel1.Size = new System.Drawing.Size(584, 462);
+            this.fixTableLayoutPanel1.TabIndex = 2;
+            // 
+            // MultiLocation
+            // 
+            this.MultiLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.MultiLocation.DialogResult = System.Windows.Forms.DialogResult.No;
+            this.MultiLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.MultiLocation.Location = new System.Drawing.Point(188, 271);
+            this.MultiLocation.Name = "MultiLocation";
+            this.MultiLocation.Size = new System.Drawing.Size(195, 50);
+            this.MultiLocation.TabIndex = 2;
+            this.MultiLocation.Text = "Keep Current Tier";
+            // 
+            // SingleLocation
+            // 
+            this.SingleLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.SingleLocation.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.SingleLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.SingleLocation.Location = new System.Drawing.Point(188, 340);
+            this.SingleLocation.Name = "SingleLocation";
+            this.SingleLocation.Size = new System.Drawing.Size(195, 50);
+            this.SingleLocation.TabIndex = 3;
+            this.SingleLocation.Text = "Reset Class Tier";
+            // 
+            // ultraFormattedLinkLabel1
+            // 
+            this.ultraFormattedLinkLabel1.Anchor = System.Windows.Forms.AnchorStyles.None;
+            appearance1.FontData.Name = "Microsoft Sans Serif";
+            appearance1.FontData.SizeInPoints = 18F;
+            appearance1.TextHAlignAsString = "Center";
+            this.ultraFormattedLinkLabel1.Appearance = appearance1;
+            this.fixTableLayoutPanel1.SetColumnSpan(this.ultraFormattedLinkLabel1, 3);
+            this.ultraFormattedLinkLabel1.Location = new System.Drawing.Point(3, 25);
+            this.ultraFormattedLinkLabel1.Name = "ultraFormattedLinkLabel1";
+            this.ultraFormattedLinkLabel1.Size = new System.Drawing.Size(578, 34);
+            this.ultraFormattedLinkLabel1.TabIndex = 4;
+            this.ultraFormattedLinkLabel1.TabStop = true;
+            this.ultraFormattedLinkLabel1.Value = "You Have Already Selected Classes From This File&edsp;";
+            // 
+            // WarningTextSingleVClasses
+            // 
+            appearance2.FontData.BoldAsString = "False";
+            appearance2.FontData.ItalicAsString = "False";
+            appearance2.FontData.Name = "Microsoft Sans Serif";
+            appearance2.FontData.SizeInPoints = 12F;
+            appearance2.FontData.StrikeoutAsString = "False";
+            appearance2.FontData.UnderlineAsString = "False";
+            this.WarningTextSingleVClasses.Appearance = appearance2;
+            this.WarningTextSingleVClasses.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.WarningTextSingleVClasses.Location = new System.Drawing.Point(56, 88);
+            this.WarningTextSingleVClasses.Name = "WarningTextSingleVClasses";
+            this.WarningTextSingleVClasses.Size = new System.Drawing.Size(459, 165);
+            this.WarningTextSingleVClasses.TabIndex = 1;
+            this.WarningTextSingleVClasses.TabStop = true;
+            this.WarningTextSingleVClasses.Value = "You previously assigned classes to locations based on their tier.<br/><br/>Would you like to keep using this tier or would like to select a new tier of classes to link with?<br/>";
+            // 
+            // ClassTierReset
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(584, 462);
+            this.Controls.Add(this.fixTableLayoutPanel1);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "ClassTierReset";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.Text = "ClassTierReset";
+            this.fixTableLayoutPanel1.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
+
+        private FixTableLayoutPanel fixTableLayoutPanel1;
+        private Infragistics.Win.Misc.UltraButton MultiLocation;
+        private Infragistics.Win.Misc.UltraButton SingleLocation;
+        private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
+        private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel ultraFormattedLinkLabel1;
+    }
+}

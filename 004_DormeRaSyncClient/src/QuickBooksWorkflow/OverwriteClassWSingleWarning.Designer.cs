@@ -1,0 +1,146 @@
+namespace DormeRa.SyncClient.QuickBooksWorkflow
+{
+    partial class OverwriteClassWSingleWarning
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+        private FixTableLayoutPanel fixTableLayoutPanel1;
+        private Infragistics.Win.Misc.UltraLabel ultraLabel1;
+        private Infragistics.Win.Misc.UltraButton MultiLocation;
+        private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
+        private Infragistics.Win.Misc.UltraButton ultraButton1;
+
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            this.fixTableLayoutPanel1 = new FixTableLayoutPanel();
+            this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
+            this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
+            this.MultiLocation = new Infragistics.Win.Misc.UltraButton();
+            this.ultraButton1 = new Infragistics.Win.Misc.UltraButton();
+            this.fixTableLayoutPanel1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // fixTableLayoutPanel1
+            // 
+            this.fixTableLayoutPanel1.BackColor = System.Drawing.SystemColors.Control;
+            this.fixTableLayoutPanel1.ColumnCount = 3;
+            this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 10.01698F));
+            this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 78.43803F));
+            this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 11.54499F));
+            this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.fixTableLayoutPanel1.Controls.Add(this.ultraLabel1, 0, 0);
+            this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
+            this.fixTableLayoutPanel1.Controls.Add(this.MultiLocation, 1, 2);
+            this.fixTableLayoutPanel1.Controls.Add(this.ultraButton1, 1, 3);
+            this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.fixTableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
+            this.fixTableLayoutPanel1.Name = "fixTableLayoutPanel1";
+            this.fixTableLayoutPanel1.RowCount = 4;
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 85F));
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 68.67924F));
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 31.32076F));
+            this.fixTableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 111F));
+            this.fixTableLayoutPanel1.Size = new System.Drawing.Size(584, 462);
+            this.fixTableLayoutPanel1.TabIndex = 2;
+            // 
+            // ultraLabel1
+            // 
+            this.ultraLabel1.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.ultraLabel1.AutoSize = true;
+            this.fixTableLayoutPanel1.SetColumnSpan(this.ultraLabel1, 3);
+            this.ultraLabel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 18F);
+            this.ultraLabel1.Location = new System.Drawing.Point(245, 27);
+            this.ultraLabel1.Name = "ultraLabel1";
+            this.ultraLabel1.Size = new System.Drawing.Size(94, 31);
+            this.ultraLabel1.TabIndex = 0;
+            this.ultraLabel1.Text = "Caution";
+            // 
+            // WarningTextSingleVClasses
+            // 
+            appearance1.FontData.BoldAsString = "False";
+            appearance1.FontData.ItalicAsString = "False";
+            appearance1.FontData.Name = "Microsoft Sans Serif";
+            appearance1.FontData.SizeInPoints = 12F;
+            appearance1.FontData.StrikeoutAsString = "False";
+            appearance1.FontData.UnderlineAsString = "False";
+            this.WarningTextSingleVClasses.Appearance = appearance1;
+            this.WarningTextSingleVClasses.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.WarningTextSingleVClasses.Location = new System.Drawing.Point(61, 88);
+            this.WarningTextSingleVClasses.Name = "WarningTextSingleVClasses";
+            this.WarningTextSingleVClasses.Size = new System.Drawing.Size(452, 176);
+            this.WarningTextSingleVClasses.TabIndex = 1;
+            this.WarningTextSingleVClasses.TabStop = true;
+            this.WarningTextSingleVClasses.Value = "There are Locations already linked to classes in this file.<br/><br/>If you link t" +
+    "his file to the same Company, existing links to this file will be deleted";
+            this.WarningTextSingleVClasses.LinkClicked += new Infragistics.Win.FormattedLinkLabel.LinkClickedEventHandler(this.WarningTextSingleVClasses_LinkClicked);
+            // 
+            // MultiLocation
+            // 
+            this.MultiLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.MultiLocation.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.MultiLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.MultiLocation.Location = new System.Drawing.Point(189, 290);
+            this.MultiLocation.Margin = new System.Windows.Forms.Padding(3, 3, 3, 10);
+            this.MultiLocation.Name = "MultiLocation";
+            this.MultiLocation.Size = new System.Drawing.Size(195, 50);
+            this.MultiLocation.TabIndex = 2;
+            this.MultiLocation.Text = "Cancel";
+            this.MultiLocation.Click += new System.EventHandler(this.MultiLocation_Click);
+            // 
+            // ultraButton1
+            // 
+            this.ultraButton1.Anchor = System.Windows.Forms.AnchorStyles.Top;
+            this.ultraButton1.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.ultraButton1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.ultraButton1.Location = new System.Drawing.Point(189, 353);
+            this.ultraButton1.Name = "ultraButton1";
+            this.ultraButton1.Size = new System.Drawing.Size(195, 50);
+            this.ultraButton1.TabIndex = 3;
+            this.ultraButton1.Text = "Yes, Link Anyway";
+            this.ultraButton1.Click += new System.EventHandler(this.ultraButton1_Click);
+            // 
+            // OverwriteClassWSingleWarning
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(584, 462);
+            this.Controls.Add(this.fixTableLayoutPanel1);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "OverwriteClassWSingleWarning";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.Text = "Conflicting Links Found!";
+            this.Load += new System.EventHandler(this.OverwriteClassWSingleWarning_Load);
+            this.fixTableLayoutPanel1.ResumeLayout(false);
+            this.fixTableLayoutPanel1.PerformLayout();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+using System.ServiceModel;
+using DormeRa.SyncService.Shared.Contract;
+
+namespace DormeRa.SyncService.Shared.Utility
+{
+    [MessageContract]
+    public class FileStatusRequest
+    {
+        [MessageHeader]
+        public virtual FileIdModel FileId { get; set; }
+    }
+}
