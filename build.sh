@@ -1,0 +1,14 @@
+#!/usr/bin/env bash
+# Builds every module and runs the tests under Mono and Xvfb; installs the Debian packages it needs when missing.
+set -euo pipefail
+cd "$(dirname "$0")"
+need=()
+for p in mono-complete xvfb xauth unixodbc libsqliteodbc sqlite3; do
+  dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
+done
+if [ ${#need[@]} -gt 0 ]; then
+  apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${need[@]}"
+fi
+export MONO_IOMAP=all
+dotnet build DorraNex.slnx -c Release -nologo -v q
+xvfb-run -a dotnet test tests/DorraNex.Tests.csproj -c Release --no-build -nologo
