@@ -1,6 +1,7 @@
 using AutoMapper;
 using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncService.Shared.Contract;
+using DormeRa.SyncService.Shared.GenericQueries;
 using DormeRa.SyncService.Shared.ProtoBufSurrogates;
 using DormeRa.SyncService.Shared.Utility;
 
@@ -26,14 +27,26 @@ namespace DormeRa.SyncService.Shared {
             }
         }
 
+        /// <summary>
+        /// AutoMapper's static configuration is set once, so every map of the process is made here:
+        /// the MYOB account map and the location map of the QuickBooks linking screens too.
+        /// </summary>
         private static void InitializeMapping() {
+            Mapper.Initialize(cfg => {
             // Cloud sync models
-            Mapper.CreateMap<FileId, FileIdModel>().AssertValid();
+            cfg.CreateMap<FileId, FileIdModel>().AssertValid();
             // FileId is built through its constructor, so the map supplies Id, Guid and SyncKey
             // explicitly instead of setting members.
-            Mapper.CreateMap<FileIdModel, FileId>()
+            cfg.CreateMap<FileIdModel, FileId>()
                 .ConstructUsing(
                     fileIdModel => new FileId(fileIdModel.Id, fileIdModel.Guid, fileIdModel.SyncKey)).AssertValid();
+            // Mapped locations always start with ShouldUpdate false, so only links made or
+            // re-flagged while linking by class are sent.
+            cfg.CreateMap<Location, LocationForClass>()
+                .ForMember(dst => dst.ShouldUpdate, opt => opt.MapFrom(src => false))
+                .AssertValid();
+            MYOB.Queries.AccountQuery.CreateMap(cfg);
+            });
         }
     }
 }

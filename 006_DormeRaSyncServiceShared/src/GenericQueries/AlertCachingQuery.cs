@@ -4,7 +4,6 @@ using ProtoBuf;
 using MelreNex.CyleBex.Shared.Reporting;
 using DormeRa.SyncService.Shared.Quickbooks.Models;
 using DormeRa.SyncService.Shared.Utility;
-using DormeRa.SyncClient.ExternalConnections.ConnectionExtensions;
 
 namespace DormeRa.SyncService.Shared.GenericQueries
 {

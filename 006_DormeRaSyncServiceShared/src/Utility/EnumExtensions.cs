@@ -10,7 +10,7 @@ namespace DormeRa.SyncService.Shared.Utility
         private static readonly ConcurrentDictionary<Type, IDictionary<int, string>> CachedEnums =
             new ConcurrentDictionary<Type, IDictionary<int, string>>();
 
-        public static IDictionary<int, string> ToDictionary(Type type)
+        public static IDictionary<int, string> ToDictionary(this Type type)
         {
             // GetOrAdd may run the factory more than once when threads race on the same type. Only
             // one result is stored, and every run gives the same map.

@@ -86,7 +86,7 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries {
               MyobAccountId = account.MyobAccountId,
               Amount = group.Sum(x => x.Amount),
               Date = group.Key,
-              ReportType = ReportType.PandL,
+              ReportType = ReportType.ProfitAndLoss,
               AccountType = account.AccountType
             };
 
@@ -252,7 +252,7 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries {
           .GetAll<AccountType>()
           .Where(x => !string.IsNullOrEmpty(x.MyobName))) {
         if (type.IsPandL) {
-          ClassificationReportTypes.Add(type.MyobName, ReportType.PandL);
+          ClassificationReportTypes.Add(type.MyobName, ReportType.ProfitAndLoss);
         } else if (type.IsBalanceSheet) {
           ClassificationReportTypes.Add(type.MyobName, ReportType.BalanceSheet);
         }

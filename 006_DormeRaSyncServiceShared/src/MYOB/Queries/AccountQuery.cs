@@ -30,16 +30,24 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries
 
         static AccountQuery()
         {
+            Bootstrap.Init();
+        }
+
+        /// <summary>
+        /// Made by Bootstrap inside its single Mapper.Initialize.
+        /// </summary>
+        internal static void CreateMap(IMapperConfigurationExpression cfg)
+        {
             // http://knowledgebase.myob.com/display/KB29/Account+Right+SDK+Interface+Specification#AccountRightSDKInterfaceSpecification-SubAccountClassificationID
-            Mapper.CreateMap<Models.Account, Account>()
+            cfg.CreateMap<Models.Account, Account>()
                 .ForMember(dst => dst.MyobAccountId, opt => opt.MapFrom(src => src.AccountID))
                 .ForMember(dst => dst.ListID, opt => opt.MapFrom(src => src.AccountID.ToString(CultureInfo.InvariantCulture)))
                 .ForMember(dst => dst.ParentRef_ListID, opt => opt.MapFrom(src => src.ParentAccountID.HasValue && src.ParentAccountID.Value != 0 ? src.ParentAccountID.Value.ToString(CultureInfo.InvariantCulture) : null))
                 .ForMember(dst => dst.IsActive, opt => opt.MapFrom(src => src.IsInactive == 0))
                 .ForMember(dst => dst.Name, opt => opt.MapFrom(src => src.AccountName.Replace(':', '.').Replace('·', '.')))
-                .ForMember(dst => dst.FullName, opt => opt.UseValue(null))
+                .ForMember(dst => dst.FullName, opt => opt.MapFrom(src => (string)null))
                 .ForMember(dst => dst.AccountType, opt => opt.MapFrom(src => FromMyobName(src.SubAccountClassificationID)))
-                .ForMember(dst => dst.SpecialAccountType, opt => opt.UseValue<SpecialAccountType?>(null))
+                .ForMember(dst => dst.SpecialAccountType, opt => opt.MapFrom(src => (SpecialAccountType?)null))
                 .ForMember(dst => dst.MyobAccountType, opt => opt.MapFrom(src => src.AccountTypeID))
                 .ForMember(dst => dst.LastYearOpeningBalance, opt => opt.MapFrom(src => src.LastYearOpeningBalance))
                 .AssertValid();

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using MelreNex.CyleBex.Shared.Enumeration;
 using MelreNex.CyleBex.Shared.Reporting;
-using DormeRa.SyncService.Shared.Entities;
 using DormeRa.SyncClient.ExternalConnections;
 
 namespace DormeRa.SyncService.Shared.QBO.Queries

@@ -12,7 +12,7 @@ namespace DormeRa.SyncService.Shared.QBO.Queries
     /// This entity holds all of the requests and responses to/from the connector
     /// </summary>
     [DataContract]
-    public abstract class QBOQuery : Query, IPerformMultipleClientRequests, IAsyncRequest
+    public abstract class QBOQuery : Query, IPerformMultipleClientRequests, IRequest
     {
         /// <summary>
         /// This tells us to process this by the scheduled processing job
@@ -52,5 +52,7 @@ namespace DormeRa.SyncService.Shared.QBO.Queries
 
         [DataMember(Order = 2)]
         public IList<string> QuickbooksTimesInfo { get; set; }
+
+        public string GetQuickbooksTimesInfo() => QuickbooksTimesInfo == null ? null : string.Join(", ", QuickbooksTimesInfo);
     }
 }

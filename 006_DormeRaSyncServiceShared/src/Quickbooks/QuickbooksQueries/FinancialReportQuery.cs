@@ -12,7 +12,6 @@ using DormeRa.SyncService.Shared.Quickbooks.Utility;
 using System;
 using System.Collections.Generic;
 using MelreNex.CyleBex.Shared.Enumeration;
-using DormeRa.SyncService.Shared.Quickbooks.MapperExtensions;
 using DormeRa.SyncService.Shared.Utility;
 
 namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
@@ -213,7 +212,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
             {
                 ReportType.BalanceSheet,
                 ReportType.TrialBalance,
-                ReportType.ExpensesByVendor,
+                ReportType.ExpenseByVendor,
                 ReportType.SalesByCustomer,
             };
 
@@ -366,7 +365,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
                         return "BalanceSheetStandard";
                     case ReportType.SalesByCustomer:
                         return "SalesByCustomerSummary";
-                    case ReportType.ExpensesByVendor:
+                    case ReportType.ExpenseByVendor:
                         return "ExpenseByVendorSummary";
                     case ReportType.TrialBalance:
                         return "TrialBalance";
@@ -405,7 +404,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
                 var qbxmlRequest = new XElement("BudgetSummaryReportQueryRq");
                 qbxmlRequest.Add(new XAttribute("requestID", string.Format("{0}|{1}|{2}",
-                        ReportType.BudgetSummary.GetReportTypeValue(), Month.ToString("yyyy-MM"), ClassListId)));
+                        ReportType.Budget.GetReportTypeValue(), Month.ToString("yyyy-MM"), ClassListId)));
                 qbxmlRequest.Add(new XElement("BudgetSummaryReportType", "ProfitAndLossBudgetOverview"));
                 qbxmlRequest.Add(new XElement("DisplayReport", "false"));
                 // Result rows should filter by accounts and class rows, const of "Accounts" without a ClassListId

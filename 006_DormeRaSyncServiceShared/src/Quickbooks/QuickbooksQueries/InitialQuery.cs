@@ -99,7 +99,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       this.IsCanadianQuickbooks = string.Equals(InitialQuery.GetElementValue(xdoc, "//HostRet/Country", true), "CA", StringComparison.Ordinal);
       this.FileMode = InitialQuery.GetElementValue(xdoc, "//HostRet/QBFileMode");
       this.QuickbooksVersion = string.Format("{0} ({1}.{2})", (object) InitialQuery.GetElementValue(xdoc, "//HostRet/ProductName"), (object) InitialQuery.GetElementValue(xdoc, "//HostRet/MajorVersion"), (object) InitialQuery.GetElementValue(xdoc, "//HostRet/MinorVersion"));
-      string elementValue = InitialQuery.GetElementValue(xdoc, "//HostRet/IsAutomaticLogin");
+      string elementValue = InitialQuery.GetElementValue(xdoc, "//HostRet/IsAutomaticLogin", false);
       bool result;
       // An absent or unparsable value leaves IsAutomaticLogin null, and it is shown as "N/A".
       if (string.IsNullOrEmpty(elementValue) || !bool.TryParse(elementValue, out result))
@@ -121,7 +121,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     {
       // bool.Parse throws if the element holds anything other than a boolean literal.
       this.IsMultiCurrencyOn = bool.Parse(InitialQuery.GetElementValue(xdoc, "//IsMultiCurrencyOn", true));
-      this.HomeCurrencyListId = InitialQuery.GetElementValue(xdoc, "//HomeCurrencyRef/ListID");
+      this.HomeCurrencyListId = InitialQuery.GetElementValue(xdoc, "//HomeCurrencyRef/ListID", false);
       // When no home currency ListID is returned, the currency code is inferred from the country.
       // The currency round trip is then skipped by marking it done.
       if (!string.IsNullOrEmpty(this.HomeCurrencyListId))

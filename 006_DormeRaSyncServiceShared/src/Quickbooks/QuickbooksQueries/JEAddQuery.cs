@@ -11,7 +11,6 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
 	using DormeRa.SyncClient.ExternalConnections;
 	using DormeRa.SyncClient.QuickBooks;
-	using DormeRa.SyncService.Shared.Properties;
 	using DormeRa.SyncService.Shared.Quickbooks.Utility;
 	using DormeRa.SyncService.Shared.Utility;
 

@@ -24,7 +24,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using MelreNex.CyleBex.Shared.Enumeration;
-using MelreNex.CyleBex.Shared.Localization;
 using System.Xml.XPath;
 
 namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries

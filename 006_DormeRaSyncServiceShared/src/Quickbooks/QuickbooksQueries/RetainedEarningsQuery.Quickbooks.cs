@@ -16,7 +16,6 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 	/// QuickBooks query to fetch the account that has the 
 	/// SpecialAccountType of RetainedEarnings.
 	/// </summary>
-	[DataContract]
 	public partial class RetainedEarningsQuery
 	{
 		public class Account

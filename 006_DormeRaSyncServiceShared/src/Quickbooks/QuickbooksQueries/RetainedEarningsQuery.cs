@@ -7,13 +7,10 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 	using System.Xml.XPath;
 
 	using MelreNex.CyleBex.Shared.Enumeration;
-	using MelreNex.CyleBex.Shared.Quickbooks.DashEnums;
 	using MelreNex.CyleBex.Shared.Reporting;
-	using MelreNex.CyleBex.Shared.TimeSupport;
 
 	using DormeRa.SyncClient.ExternalConnections;
 	using DormeRa.SyncClient.QuickBooks;
-	using DormeRa.SyncService.Shared.Properties;
 	using DormeRa.SyncService.Shared.Quickbooks.Utility;
 	using DormeRa.SyncService.Shared.Utility;
 

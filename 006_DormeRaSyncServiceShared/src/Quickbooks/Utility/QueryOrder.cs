@@ -9,7 +9,6 @@ using System.Linq;
 using DormeRa.SyncService.Shared.MYOB.Queries;
 using DormeRa.SyncService.Shared.Excel.Queries;
 using DormeRa.SyncService.Shared.Contract;
-using DormeRa.SyncService.Shared.Common;
 using DormeRa.SyncService.Shared.QBO.Queries;
 using DormeRa.SyncService.Shared.GenericQueries;
 using DormeRa.SyncService.Shared.Xero.Queries;

@@ -22,6 +22,8 @@ namespace DormeRa.SyncService.Shared.Xero.Queries {
         [DataMember(Order = 2)]
         public IList<string> QuickbooksTimesInfo { get; set; }
 
+        public string GetQuickbooksTimesInfo() => QuickbooksTimesInfo == null ? null : string.Join(", ", QuickbooksTimesInfo);
+
         public override bool ProcessByScheduler => true;
 
         public override IList<FileType> ValidFileTypes => new[] {FileType.Xero};
