@@ -174,7 +174,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
         /// Picks the System.Version constructor matching the parts present, since System.Version
         /// reports absent parts as -1 too.
         /// </summary>
-        public static explicit operator Version(ModuleVersion moduleVersion)
+        public static implicit operator Version(ModuleVersion moduleVersion)
         {
             if (moduleVersion.Revision >= 0)
             {
@@ -192,7 +192,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
         /// <summary>
         /// Goes through the string form, so a Version component above 65535 throws here.
         /// </summary>
-        public static explicit operator ModuleVersion(Version version)
+        public static implicit operator ModuleVersion(Version version)
         {
             return new ModuleVersion(version.ToString());
         }
