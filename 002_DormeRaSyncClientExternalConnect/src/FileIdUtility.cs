@@ -3,6 +3,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using MelreNex.CyleBex.Shared;
+using SharedUtility = MelreNex.CyleBex.Shared.SharedUtility;
 
 namespace DormeRa.SyncClient.ExternalConnections
 {
