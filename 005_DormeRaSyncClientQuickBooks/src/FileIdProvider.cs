@@ -121,8 +121,9 @@ namespace DormeRa.SyncClient.QuickBooks
                         new XElement("DataExtValue", x.x.requiredDataExt.ValueText))))
                 .ToArray());
 
-            // If both fields already match, the message list is empty and the request still goes
-            // out.
+            // If both fields already match, there is nothing to send.
+            if (!xdoc.Root.Element("QBXMLMsgsRq").HasElements)
+                return;
             var xStatus = QbxmlResponseHelper.GetStatus(ProcessRequest(xdoc), null);
             if (xStatus.Code != 0)
                 throw new InvalidOperationException("Unable to add DataExt: " + xStatus.Message);
@@ -151,6 +152,9 @@ namespace DormeRa.SyncClient.QuickBooks
                         new XElement("OtherDataExtType", "Company"))))
                 .ToArray());
 
+            // A file without values has nothing to delete.
+            if (!xdoc.Root.Element("QBXMLMsgsRq").HasElements)
+                return;
             var xStatus = QbxmlResponseHelper.GetStatus(ProcessRequest(xdoc), null);
             if (xStatus.Code != 0)
                 throw new InvalidOperationException("Unable to del DataExt: " + xStatus.Message);
