@@ -1,0 +1,82 @@
+using System;
+using System.Configuration;
+using System.IO;
+using DormeRa.SyncClient.ExternalConnections;
+using DormeRa.SyncClient.QuickBooks;
+using NUnit.Framework;
+
+namespace DorraNex.Tests
+{
+    /// <summary>
+    /// 005 against the QuickBooks stand-in (stubs/QuickBooks, chosen by the appSetting
+    /// QBRequestProcessorType), on a temporary copy of its sample company file.
+    /// </summary>
+    [TestFixture]
+    public class QuickBooksTests
+    {
+        private string _companyFile;
+
+        [OneTimeSetUp]
+        public void RequireStandIn()
+        {
+            // Without the setting 005 creates the COM processor by CLSID, which aborts Mono.
+            if (ConfigurationManager.AppSettings["QBRequestProcessorType"] == null)
+                Assert.Fail("tests/App.config needs the appSetting QBRequestProcessorType");
+        }
+
+        [SetUp]
+        public void CopySampleFile()
+        {
+            _companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".qbw.xml");
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "Sample.qbw.xml"), _companyFile);
+        }
+
+        [TearDown]
+        public void DeleteFile() => File.Delete(_companyFile);
+
+        private QbIConnection Open()
+        {
+            var connection = new QbIConnection(_companyFile);
+            connection.OpenConnection();
+            return connection;
+        }
+
+        [Test]
+        public void FileIdPlacedIsReadBackByANewConnectionAndCleared()
+        {
+            var fileId = new FileId(42, Guid.NewGuid(), FileIdUtility.GenerateSyncKey(_companyFile));
+            using (var connection = Open())
+            {
+                Assert.IsNull(connection.GetFileId());
+                connection.UpdateFileId(fileId);
+            }
+
+            using (var connection = Open())
+            {
+                Assert.AreEqual(fileId, connection.GetFileId());
+                connection.ClearFileId();
+                Assert.IsNull(connection.GetFileId());
+            }
+        }
+
+        [Test]
+        public void PlacingTheSameFileIdAgainAndClearingAnUnstampedFileSendNothing()
+        {
+            using (var connection = Open())
+            {
+                connection.ClearFileId();
+                connection.UpdateFileId(new FileId(7));
+                connection.UpdateFileId(new FileId(7));
+                Assert.AreEqual(new FileId(7), connection.GetFileId());
+            }
+        }
+
+        [Test]
+        public void FailureToOpenTheCompanyFileReachesTheErrorHandler()
+        {
+            File.Delete(_companyFile);
+            var exception = Assert.Catch(() => Open().Dispose());
+            Assert.AreEqual("Error 80040403: QuickBooks® was unable to open the linked QBW file.", QbErrorHandler.GetQBErrorStringFromException(exception));
+        }
+    }
+}
