@@ -9,6 +9,9 @@ done
 if [ ${#need[@]} -gt 0 ]; then
   apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${need[@]}"
 fi
+# MYOB stand-in: the SQLite ODBC driver under the AccountRight driver name, and the company file built from its script.
+odbcinst -q -d -n MYOAU1001 >/dev/null 2>&1 || odbcinst -i -d -f stubs/Myob/odbcinst.ini
+mkdir -p stubs/Myob/bin && rm -f stubs/Myob/bin/Company.myo && sqlite3 stubs/Myob/bin/Company.myo < stubs/Myob/company.sql
 export MONO_IOMAP=all
 dotnet build DorraNex.slnx -c Release -nologo -v q
 xvfb-run -a dotnet test tests/DorraNex.Tests.csproj -c Release --no-build -nologo
