@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.AppStyling;
 using NLog;
@@ -64,7 +65,8 @@ namespace DormeRa.SyncClient
       // Delete old logfiles
       string logStoragePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Weltebex");
       Logger.Trace(string.Format("Removing old (> {0}) logs found in {1}:", MaxLogfileAge, logStoragePath));
-      foreach(string logfile in Directory.EnumerateFiles(logStoragePath, "*.log", SearchOption.TopDirectoryOnly))
+      // Before the first log is written the folder may not exist yet: then there is nothing to remove.
+      foreach(string logfile in Directory.Exists(logStoragePath) ? Directory.EnumerateFiles(logStoragePath, "*.log", SearchOption.TopDirectoryOnly) : Enumerable.Empty<string>())
       {
         var lastWriteTime = File.GetLastWriteTime(logfile);
         // Compares local last-write time with now, so a file untouched for more than seven days is

@@ -1,6 +1,5 @@
 using NLog;
 using MelreNex.CyleBex.Shared.Reporting;
-using MelreNex.CyleBex.Shared.StringExtension;
 using DormeRa.SyncClient.Content;
 using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncClient.Linking;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using DormeRa.SyncClient.AutoUpdate;
 using JetBrains.Annotations;
 using MelreNex.CyleBex.Shared;
+using SharedUtility = MelreNex.CyleBex.Shared.SharedUtility;
 using DormeRa.SyncClient.Notification;
 using DormeRa.SyncClient.Syncing;
 using NLog;

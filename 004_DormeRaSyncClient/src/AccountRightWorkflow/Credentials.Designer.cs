@@ -33,7 +33,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             Infragistics.Win.Appearance appearance12 = new Infragistics.Win.Appearance();
             this.AcountRightSave = new Infragistics.Win.Misc.UltraButton();
             this.AccountRightCancel = new Infragistics.Win.Misc.UltraButton();
-            this.fixTableLayoutPanel1 = new DormeRa.SyncClient.AccountRightWorkflow.FixTableLayoutPanel();
+            this.fixTableLayoutPanel1 = new DormeRa.SyncClient.FixTableLayoutPanel();
             this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
             this.ultraLabel2 = new Infragistics.Win.Misc.UltraLabel();
             this.ultraLabel3 = new Infragistics.Win.Misc.UltraLabel();

@@ -97,7 +97,7 @@ public class LocationSelectForm : Form
     /// </summary>
     private void InitializeComponent()
     {
-        this.fixTableLayoutPanel1 = new DormeRa.SyncClient.Linking.FixTableLayoutPanel();
+        this.fixTableLayoutPanel1 = new DormeRa.SyncClient.FixTableLayoutPanel();
         this.linkLocationGrid1 = new DormeRa.SyncClient.Grid.LinkLocationGrid();
         this.Cancel = new Infragistics.Win.Misc.UltraButton();
         this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using DormeRa.SyncClient.Content;
 using DormeRa.SyncClient.AutoUpdate;
-using DormeRa.Properties;
 using Infragistics.Win.UltraWinTabControl;
 using System.Drawing.Text;
 using Infragistics.Win;

@@ -6,7 +6,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinProgressBar;
 using Infragistics.Win.UltraWinTabControl;
 using DormeRa.SyncClient.Syncing;
-using DormeRa.SyncClient.ThemeHelper;
 
 namespace DormeRa.SyncClient.ProgressBar
 {

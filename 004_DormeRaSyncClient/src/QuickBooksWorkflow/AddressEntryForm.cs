@@ -2,19 +2,8 @@ using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
 using MelreNex.CyleBex.Shared.Enumeration;
-using DormeRa.SyncClient.Business.Models;
-using DormeRa.SyncClient.ChartOfAccounts.Modules.COACommonCode.Workflow;
-using DormeRa.SyncClient.ExternalConnections.Shared.Models.General;
-using DormeRa.SyncClient.Model;
-using DormeRa.SyncClient.QuickBooksWorkflow.Modules.QBAccountCommonCode.Workflow;
 using DormeRa.SyncClient.ServiceConnection;
-using DormeRa.SyncClient.UI.Shared;
-using DormeRa.SyncService.Shared.ChartOfAccounts;
-using DormeRa.SyncService.Shared.InterComBase;
 using DormeRa.SyncService.Shared.Quickbooks.Models;
-using DormeRa.SyncService.Shared.Quickbooks.Resources;
-using DormeRa.SyncService.Shared.UserAndWorkbook.Models.UserProfile;
-using DormeRa.SyncService.Shared.UserOperation;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -179,7 +168,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            this.fixTableLayoutPanel1 = new DormeRa.SyncClient.ResizableControls.FixTableLayoutPanel();
+            this.fixTableLayoutPanel1 = new DormeRa.SyncClient.FixTableLayoutPanel();
             this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
             this.ultraLabel2 = new Infragistics.Win.Misc.UltraLabel();
             this.ultraLabel3 = new Infragistics.Win.Misc.UltraLabel();
@@ -418,7 +407,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 
         private IContainer components;
 
-        private DormeRa.SyncClient.ResizableControls.FixTableLayoutPanel fixTableLayoutPanel1;
+        private DormeRa.SyncClient.FixTableLayoutPanel fixTableLayoutPanel1;
 
         private UltraLabel ultraLabel1;
 

@@ -33,15 +33,6 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private readonly Guid _currentFileGuid;
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
-        static ByClassForm()
-        {
-            // Mapped locations always start with ShouldUpdate false, so only links made or
-            // re-flagged in this dialog are sent.
-            Mapper.CreateMap<Location, LocationForClass>()
-                .ForMember(dst => dst.ShouldUpdate, opt => opt.UseValue(false))
-                .AssertValid();
-        }
-
         public ByClassForm(IList<ClassModel> selectedClasses, string currentFile, string currentFullFile, FileId currentFileId)
         {
             InitializeComponent();
@@ -148,7 +139,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             {
                 if (col.Key.Contains("Link") || col.Key.Contains("AddressReset"))
                 {
-                    col.Style = ColumnStyle.Button;
+                    col.Style = Infragistics.Win.UltraWinGrid.ColumnStyle.Button;
                     col.ButtonDisplayStyle = ButtonDisplayStyle.Always;
                 }
                 // This hides Id, FileId, ContainerFileId, ClassListId and CompanyId; they stay
@@ -530,7 +521,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private static void PlaceNewFileIdInFile(QbConnection qbCn, FileIdModel fileIdModel)
         {
             // The multi-user mode lets the id be written while the file stays open for others.
-            using (var qbSession = qbCn.BeginSession(null, QBFileMode.MultiUser))
+            using (var qbSession = qbCn.BeginSession(null, QBFileMode.qbFileOpenMultiUser))
             {
                 var fileIdProvider = new FileIdProvider(qbSession);
                 fileIdProvider.PlaceFileId(new FileId(fileIdModel.Id, fileIdModel.Guid, fileIdModel.SyncKey));

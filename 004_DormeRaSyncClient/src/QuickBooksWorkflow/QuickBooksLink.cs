@@ -79,7 +79,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         {
             try
             {
-                using (var connection = QbConnection.GetConnection(Logger, true, QBXMLRPConnectionType.ctLocalQBD))
+                using (var connection = QbConnection.GetConnection(Logger, true, QBXMLRPConnectionType.localQBD))
                 using (var session = connection.BeginSession(null, QBFileMode.qbFileOpenDoNotCare))
                 {
                     File = session.GetCurrentCompanyFilename();

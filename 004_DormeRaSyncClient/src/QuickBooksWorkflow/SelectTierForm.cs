@@ -37,7 +37,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 
             using (var qbConnection = QbConnection.GetConnection(Logger, false, QBXMLRPConnectionType.localQBD))
             {
-                using (var session = qbConnection.BeginSession(null, QBFileMode.qbFileDoNotCare))
+                using (var session = qbConnection.BeginSession(null, QBFileMode.qbFileOpenDoNotCare))
                 {
                     var request = new Qbxml(new XElement("ClassQueryRq",
                         new XElement("ActiveStatus", "ActiveOnly"),

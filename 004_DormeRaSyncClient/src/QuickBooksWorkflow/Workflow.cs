@@ -23,19 +23,6 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private IList<LocationForClass> _locations;
 
         /// <summary>
-        /// Runs once per AppDomain, before the first use of Workflow. AssertValid makes any
-        /// unmapped destination member fail here, as a type-initialization error, rather than later
-        /// during a map.
-        /// </summary>
-        static Workflow()
-        {
-            // Mapped entries always start with ShouldUpdate false; nothing in this class sets it.
-            Mapper.CreateMap<Location, LocationForClass>()
-                .ForMember(dst => dst.ShouldUpdate, opt => opt.UseValue(false))
-                .AssertValid();
-        }
-
-        /// <summary>
         /// Only parentForm is checked; the credentials are stored as given and passed on to
         /// FileLinker.
         /// </summary>

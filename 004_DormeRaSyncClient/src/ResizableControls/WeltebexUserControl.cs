@@ -1,4 +1,3 @@
-using DormeRa.SyncClient.UI.Shared;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -4,6 +4,7 @@ namespace DormeRa.SyncClient.Scheduling
 	using System.Collections.Generic;
 	using System.Net.Sockets;
 	using MelreNex.CyleBex.Shared;
+	using SharedUtility = MelreNex.CyleBex.Shared.SharedUtility;
 	using DormeRa.SyncScheduleShared;
 
 	/// <summary>

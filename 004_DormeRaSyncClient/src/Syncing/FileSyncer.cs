@@ -8,7 +8,6 @@ using System.Threading;
 using AutoMapper;
 using NLog;
 using MelreNex.CyleBex.Shared;
-using MelreNex.CyleBex.Shared.Serialization;
 using MelreNex.CyleBex.Shared.SharedExtensions;
 using DormeRa.SyncClient.AutoUpdate;
 using DormeRa.SyncClient.ExternalConnections;

@@ -5,6 +5,7 @@ namespace DormeRa.SyncClient.Syncing
 	using System.Threading;
 	using NLog;
 	using MelreNex.CyleBex.Shared;
+	using SharedUtility = MelreNex.CyleBex.Shared.SharedUtility;
 
 	/// <summary>
 	/// Retry helper for flaky calls.

@@ -12,6 +12,7 @@ namespace DormeRa.SyncClient.Syncing
 	using Newtonsoft.Json.Linq;
 	using ProtoBuf;
 	using MelreNex.CyleBex.Shared;
+	using SharedUtility = MelreNex.CyleBex.Shared.SharedUtility;
 
 	/// <summary>
 	/// Posts data to the sync service and reads protobuf replies. Every request goes through

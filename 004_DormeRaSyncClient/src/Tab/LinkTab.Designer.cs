@@ -29,9 +29,9 @@ namespace DormeRa.SyncClient.Tab
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.fixPanel1 = new DormeRa.SyncClient.Tab.FixPanel();
+            this.fixPanel1 = new DormeRa.SyncClient.FixPanel();
             this.fileSelectionControl1 = new DormeRa.SyncClient.ResizableControls.FileSelectionControl();
-            this.weltebexLoginControl1 = new DormeRa.SyncClient.Tab.WeltebexLoginControl();
+            this.weltebexLoginControl1 = new DormeRa.SyncClient.WeltebexLoginControl();
             this.fixPanel1.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Infragistics.Win;
-using DormeRa.SyncClient.Logger;
 using DormeRa.SyncClient.ProgressBar;
 using DormeRa.SyncClient.ResizableControls;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using Infragistics.Win;
-using DormeRa.SyncClient.Logger;
 using DormeRa.SyncClient.ResizableControls;
 
 namespace DormeRa.SyncClient.Tab

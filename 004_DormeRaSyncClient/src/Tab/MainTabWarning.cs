@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DormeRa.SyncClient.Utilities;
 
 namespace DormeRa.SyncClient.Tab
 {
