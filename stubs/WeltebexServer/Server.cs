@@ -262,7 +262,8 @@ namespace WeltebexServer
         /// <summary>Runs server-only queries here, fills the next client query's inputs and serializes it.</summary>
         private Reply Answer(FileRecord file, UserRecord user, SyncRun run, Query next)
         {
-            while (next != null && next.ServerOnly)
+            // Whether a query stays on the server can depend on its inputs (ClassQuery without classes).
+            while (next != null && Fill(next, file, user).ServerOnly)
             {
                 if (next is SetSyncFinishedQuery)
                 {
@@ -277,7 +278,6 @@ namespace WeltebexServer
                 Store.Save();
                 return Reply.Empty();
             }
-            Fill(next, file, user);
             Log.Write("File {0}: next query {1}", file.Id, next.GetType().Name);
             return Reply.Proto(next);
         }
@@ -300,7 +300,7 @@ namespace WeltebexServer
         }
 
         /// <summary>Sets the inputs a query needs from what the server knows of the file.</summary>
-        private void Fill(Query query, FileRecord file, UserRecord user)
+        private Query Fill(Query query, FileRecord file, UserRecord user)
         {
             query.Classes = ClassesOf(file);
             var years = user?.MaxSyncYearsAllowed ?? 3;
@@ -335,6 +335,7 @@ namespace WeltebexServer
                     activity.FiscalMonth = file.FiscalMonth;
                     break;
             }
+            return query;
         }
 
         /// <summary>The linked classes of a file (or the one class of a class file).</summary>

@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Security;
+using System.Threading;
+using CyleBex.GeneralLedgerSDK.Connectors;
+using DormeRa.SyncClient;
+using DormeRa.SyncClient.ExternalConnections;
+using DormeRa.SyncClient.QuickBooks;
+using DormeRa.SyncClient.ServiceConnection;
+using DormeRa.SyncClient.Syncing;
+using DormeRa.SyncService.Shared.Contract;
+using MelreNex.CyleBex.Shared.Reporting;
+using NUnit.Framework;
+
+/// <summary>
+/// Runs the Weltebex server stand-in (stubs/WeltebexServer) on its 127.0.0.1 ports, on a fresh copy
+/// of its data folder, for the tests of the namespaces below (the first commit's 001 ApiTests and
+/// these), and stops it afterwards so other tests can listen on those ports.
+/// </summary>
+public abstract class WeltebexServerRun
+{
+    public static WeltebexServer.Server Server;
+    private string _data;
+
+    [OneTimeSetUp]
+    public void Start()
+    {
+        _data = Path.Combine(Path.GetTempPath(), "weltebex-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(_data);
+        foreach (var file in Directory.GetFiles(Path.Combine(TestContext.CurrentContext.TestDirectory, "data")))
+            File.Copy(file, Path.Combine(_data, Path.GetFileName(file)));
+        Server = new WeltebexServer.Server(_data);
+        Server.Start();
+    }
+
+    [OneTimeTearDown]
+    public void Stop()
+    {
+        Server?.Dispose();
+        Directory.Delete(_data, true);
+    }
+}
+
+namespace CyleBex.GeneralLedgerSDK.ApiTests
+{
+    [SetUpFixture]
+    public class WeltebexServerForApiTests : WeltebexServerRun { }
+}
+
+namespace DorraNex.Tests.Weltebex
+{
+    [SetUpFixture]
+    public class WeltebexServerForTests : WeltebexServerRun { }
+
+    [TestFixture, NonParallelizable]
+    public class WeltebexServerTests
+    {
+        /// <summary>Opens the client's channel (004 CustomChannelFactory, App.config endpoint) and runs call on it.</summary>
+        private static T WithChannel<T>(string password, Func<IContributorService, T> call)
+        {
+            var secure = new SecureString();
+            foreach (var c in password) secure.AppendChar(c);
+            var done = new ManualResetEvent(false);
+            T result = default;
+            Exception failure = null;
+            CustomChannelFactory<IContributorService>.BeginOpen(metadata =>
+            {
+                try { result = call(metadata.Channel); }
+                catch (Exception e) { failure = e; }
+                finally { metadata.ChannelFactory.SafeClose(); done.Set(); }
+            }, "demo@example.com", secure);
+            Assert.That(done.WaitOne(TimeSpan.FromSeconds(30)), "no answer from the channel");
+            if (failure != null) throw failure;
+            return result;
+        }
+
+        [Test]
+        public void SignInIsRefusedForAWrongPasswordAndListsTheUsersLocationsOtherwise()
+        {
+            var refused = Assert.Catch(() => WithChannel("wrong", x => x.GetLocations()));
+            Assert.That(refused.IsInvalidCredentailsException(), refused.ToString());
+
+            var locations = WithChannel("demo-pass", x => x.GetLocations());
+            Assert.That(locations.Select(x => x.Name), Is.EquivalentTo(new[] { "Head Office", "North Store", "South Store" }));
+        }
+
+        [Test]
+        public void GeneralLedgerConnectorsStoreReportsAndClassesAndFilterThem()
+        {
+            var realm = Guid.NewGuid().ToString();
+            var run = Guid.NewGuid();
+            var parser = new QBDParseConnector();
+            Assert.That(parser.StartSync(realm, run), Is.True);
+            Assert.That(parser.StartSync(realm, Guid.NewGuid()), Is.False, "a second run while one is open");
+            new QBDClassesConnector().SendClasses(realm, new[] { new ClassDTO("Retail", "80000201-1", false) });
+            parser.SendGLReports(realm, run, new QBDParseConnector.GLPackage { AccountType = "Bank", ReportXML = Report });
+            Assert.That(parser.FinishSync(run), Is.True);
+
+            // Date filters are left out: RestSharp's encoding of a "/" swaps Mono's configuration
+            // system for System.Web's in the test domain, and appSettings read afterwards are null.
+            var lineItems = new GeneralLedgerLineItemConnector();
+            Assert.That(lineItems.GetLineItems(realm, "Checking").Select(x => x.Amount), Is.EquivalentTo(new[] { -1500m, 4200m }));
+            Assert.That(lineItems.GetLineItems(realm, "Bank", "Rent", null, null).Single().ClassID, Is.EqualTo("80000201-1"));
+            Assert.That(lineItems.GetAllAccountNamesByRealmId(realm), Is.EquivalentTo(new[] { "Rent Expense", "Checking" }));
+            Assert.That(lineItems.GetLastModifiedDateInFile(realm), Is.GreaterThan(DateTime.Now.AddMinutes(-5)));
+
+            new GLDeleteConnector().DeleteData(realm);
+            Assert.That(lineItems.GetLineItems(realm), Is.Empty);
+        }
+
+        [Test]
+        public void FileSyncerRunsTheServersQueriesOnALinkedFileUntilItIsComplete()
+        {
+            var companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".qbw.xml");
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "Sample.qbw.xml"), companyFile);
+            try
+            {
+                var fileId = WithChannel("demo-pass", x => x.LinkFileToLocation(102, companyFile, new FileIdModel(), FileType.Quickbooks));
+                using (var connection = new QbIConnection(companyFile))
+                {
+                    connection.OpenConnection();
+                    connection.UpdateFileId(new FileId(fileId.Id, fileId.Guid, fileId.SyncKey));
+                }
+
+                Assert.That(Sync(companyFile).Message, Does.StartWith("File completed syncing"));
+                var uploads = Directory.GetFiles(Path.Combine(WeltebexServerRun.Server.Store.StateFolder, "uploads", fileId.Id.ToString()), "*.pb", SearchOption.AllDirectories)
+                    .Select(Path.GetFileNameWithoutExtension).OrderBy(x => x).Select(x => x.Substring(3)).ToList();
+                // ClassQuery stays on the server for a file without linked classes.
+                Assert.That(uploads, Is.EqualTo(new[] { "InitialQuery", "JEAddQuery", "AddressQuery", "ClosingDateQuery", "AccountQuery", "EntityQuery",
+                    "AgingReportQuery", "FinancialReportQuery", "RetainedEarningsQuery", "ClassesQuery", "GeneralLedgerReportQuery" }));
+                Assert.That(WeltebexServerRun.Server.Store.Realm(fileId.Guid.ToString()).Lines, Is.Not.Empty, "the GL query's reports");
+
+                Assert.That(Sync(companyFile).Message, Is.EqualTo("File is up to date in Weltebex."), "the file has not changed since");
+                Assert.That(Directory.GetFiles(Path.Combine(WeltebexServerRun.Server.Store.StateFolder, "uploads", fileId.Id.ToString()), "*.pb", SearchOption.AllDirectories),
+                    Has.Length.EqualTo(uploads.Count));
+            }
+            finally
+            {
+                File.Delete(companyFile);
+            }
+        }
+
+        /// <summary>FileSyncer (internal to 004) started through reflection; its SyncComplete event ends the wait.</summary>
+        private static SyncEventArgs Sync(string companyFile)
+        {
+            // Mono's settings provider saves a setting not read yet as empty (FileSyncer's version check
+            // saves before ServerUrl is read), and a user.config left so hides ServerUrl's default:
+            // start from the defaults, read, so that a save keeps them.
+            var settings = (ApplicationSettingsBase)typeof(SyncClientSettings).Assembly.GetType("DormeRa.SyncClient.Properties.Settings")
+                .GetProperty("Default").GetValue(null);
+            settings.Reset();
+            foreach (SettingsProperty property in settings.Properties)
+                Assert.That(settings[property.Name], Is.Not.Null);
+            var fileSyncer = typeof(SyncClientSettings).Assembly.GetType("DormeRa.SyncClient.Syncing.FileSyncer");
+            var completion = new Completion();
+            var syncComplete = fileSyncer.GetEvent("SyncComplete");
+            var handler = Delegate.CreateDelegate(syncComplete.EventHandlerType, completion, nameof(Completion.Set));
+            syncComplete.AddEventHandler(null, handler);
+            try
+            {
+                fileSyncer.GetMethod("Start").Invoke(null, new object[] { false, new QbIConnection(companyFile) });
+                Assert.That(completion.Done.WaitOne(TimeSpan.FromMinutes(3)), "the sync did not complete");
+                return completion.Args;
+            }
+            finally
+            {
+                syncComplete.RemoveEventHandler(null, handler);
+            }
+        }
+
+        private class Completion
+        {
+            public readonly ManualResetEvent Done = new ManualResetEvent(false);
+            public SyncEventArgs Args;
+
+            public void Set(SyncEventArgs args)
+            {
+                Args = args;
+                Done.Set();
+            }
+        }
+
+        private const string Report = @"<QBXML><QBXMLMsgsRs><GeneralDetailReportQueryRs statusCode=""0""><ReportRet>
+<ColDesc colID=""1""><ColType>Date</ColType></ColDesc><ColDesc colID=""2""><ColType>Memo</ColType></ColDesc>
+<ColDesc colID=""3""><ColType>Debit</ColType></ColDesc><ColDesc colID=""4""><ColType>Credit</ColType></ColDesc><ColDesc colID=""5""><ColType>Class</ColType></ColDesc>
+<ReportData>
+<DataRow><RowData rowType=""account"" value=""Rent Expense"" /><ColData colID=""1"" value=""2025-03-31"" /><ColData colID=""2"" value=""March rent"" /><ColData colID=""3"" value=""1500.00"" /><ColData colID=""5"" value=""Retail"" /></DataRow>
+<DataRow><RowData rowType=""account"" value=""Checking"" /><ColData colID=""1"" value=""2025-03-31"" /><ColData colID=""2"" value=""March rent"" /><ColData colID=""4"" value=""1500.00"" /></DataRow>
+<DataRow><RowData rowType=""account"" value=""Checking"" /><ColData colID=""1"" value=""2025-06-30"" /><ColData colID=""2"" value=""Export order"" /><ColData colID=""3"" value=""4200.00"" /></DataRow>
+</ReportData></ReportRet></GeneralDetailReportQueryRs></QBXMLMsgsRs></QBXML>";
+    }
+}
