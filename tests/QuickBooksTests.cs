@@ -1,8 +1,12 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncClient.QuickBooks;
+using DormeRa.SyncService.Shared.Quickbooks.CustomExceptions;
+using DormeRa.SyncService.Shared.Quickbooks.Models;
+using DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries;
 using NUnit.Framework;
 
 namespace DorraNex.Tests
@@ -69,6 +73,27 @@ namespace DorraNex.Tests
                 connection.UpdateFileId(new FileId(7));
                 Assert.AreEqual(new FileId(7), connection.GetFileId());
             }
+        }
+
+        [Test]
+        public void ClassQueryRenamesTheKnownClasses()
+        {
+            var query = new ClassQuery { Classes = new[] { new ClassModel { ListId = "80000203-1600000000", FullName = "Export" } } };
+            using (var connection = Open())
+                query.ProcessUsing(connection);
+            Assert.AreEqual("Wholesale:Export", query.Classes.Single().FullName);
+        }
+
+        [Test]
+        public void AClassMissingInQuickBooksIsReportedAfterTheOtherClassesAreQueried()
+        {
+            var query = new AgingReportQuery { Classes = new[] { new ClassModel { ListId = "80000099-1600000000" }, new ClassModel { ListId = "80000201-1600000000" } } };
+            using (var connection = Open())
+            {
+                var exception = Assert.Throws<MissingQuickBooksClassListException>(() => query.ProcessUsing(connection));
+                Assert.AreEqual(new[] { "80000099-1600000000", "80000099-1600000000" }, exception.MissingClassExceptions.Select(x => x.ClassRequestId));
+            }
+            Assert.AreEqual(2, query.QbxmlResponses.Count);
         }
 
         [Test]
