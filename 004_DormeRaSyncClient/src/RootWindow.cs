@@ -13,8 +13,9 @@ namespace DormeRa.SyncClient
       _syncClientContext = syncClientContext;
 
       // Creates an invisible message-only style window so another launch can post the show message
-      // to this process even while no form is open.
-      CreateHandle(new CreateParams());
+      // to this process even while no form is open. The caption is empty rather than null, which
+      // Mono's X11 backend cannot set as a window title.
+      CreateHandle(new CreateParams { Caption = string.Empty });
     }
 
     protected override void WndProc(ref Message message)
@@ -33,7 +34,16 @@ namespace DormeRa.SyncClient
 
     public void Dispose()
     {
-      DestroyHandle();
+      // Mono's X11 backend throws InvalidCastException destroying a window that belongs to no
+      // control; the handle is then only released and its window goes with the process.
+      try
+      {
+        DestroyHandle();
+      }
+      catch(InvalidCastException)
+      {
+        ReleaseHandle();
+      }
     }
 
     #endregion

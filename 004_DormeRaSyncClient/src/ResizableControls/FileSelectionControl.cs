@@ -139,7 +139,8 @@ namespace DormeRa.SyncClient.ResizableControls
             // 
             this.LinkQuickBooks.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F);
             this.LinkQuickBooks.Name = "LinkQuickBooks";
-            this.LinkQuickBooks.Size = new System.Drawing.Size(220, 30);
+            this.LinkQuickBooks.AutoSize = true;
+            this.LinkQuickBooks.Size = new System.Drawing.Size(160, 30);
             this.LinkQuickBooks.TabIndex = 0;
             this.LinkQuickBooks.Text = "Link Open QuickBooks File";
             this.LinkQuickBooks.Click += new System.EventHandler(this.LinkQuickBooks_Click);
@@ -148,7 +149,8 @@ namespace DormeRa.SyncClient.ResizableControls
             // 
             this.LinkAccountRight.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F);
             this.LinkAccountRight.Name = "LinkAccountRight";
-            this.LinkAccountRight.Size = new System.Drawing.Size(220, 30);
+            this.LinkAccountRight.AutoSize = true;
+            this.LinkAccountRight.Size = new System.Drawing.Size(160, 30);
             this.LinkAccountRight.TabIndex = 1;
             this.LinkAccountRight.Text = "Link AccountRight File";
             this.LinkAccountRight.Click += new System.EventHandler(this.LinkAccountRight_Click);
@@ -157,7 +159,8 @@ namespace DormeRa.SyncClient.ResizableControls
             // 
             this.LinkFolders.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F);
             this.LinkFolders.Name = "LinkFolders";
-            this.LinkFolders.Size = new System.Drawing.Size(220, 30);
+            this.LinkFolders.AutoSize = true;
+            this.LinkFolders.Size = new System.Drawing.Size(160, 30);
             this.LinkFolders.TabIndex = 2;
             this.LinkFolders.Text = "Link Recorded Folders";
             this.LinkFolders.Click += new System.EventHandler(this.LinkFolders_Click);
