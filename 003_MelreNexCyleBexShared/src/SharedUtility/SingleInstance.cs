@@ -39,7 +39,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
             {
                 return WinApi.RegisterWindowMessage(message);
             }
-            catch (DllNotFoundException)
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
             {
                 return -1;
             }
