@@ -1,0 +1,58 @@
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DormeRa.SyncClient;
+using Infragistics.Win.UltraWinTabControl;
+using NUnit.Framework;
+
+namespace DorraNex.Tests
+{
+    /// <summary>
+    /// 004's start: the real SyncClientContext (tray icon, menu, timers) opens the main window,
+    /// whose three tabs each show their page.
+    /// </summary>
+    [TestFixture, Apartment(ApartmentState.STA)]
+    public class ClientTests
+    {
+        [Test]
+        public void ContextOpensTheWindowAndItsTabsSwitch()
+        {
+            var context = SyncClientContext.Instance;
+            context.ShowForm();
+            var form = context.SyncClientForm;
+            try
+            {
+                Application.DoEvents();
+                Assert.That(form.Visible, Is.True);
+                var tabs = (UltraTabControl)form.Controls.Find("UltraTabControl1", true).Single();
+                Assert.That(Enumerable.Range(0, 3).Select(i => tabs.Tabs[i].Text), Is.EqualTo(new[] { "In-file Sync", "Link", "Bulk Sync" }));
+                // Opened idle: the idle panel of the In-file Sync tab shows.
+                Assert.That(Shown(form, "_mainTabIdleTab1"), Is.True);
+
+                // Link shows the sign-in until locations are loaded.
+                tabs.SelectedTab = tabs.Tabs[1];
+                Application.DoEvents();
+                Assert.That(Shown(form, "weltebexLoginControl1"), Is.EqualTo(WeltebexLoginControl.Locations == null));
+                Assert.That(Shown(form, "fileSelectionControl1"), Is.EqualTo(WeltebexLoginControl.Locations != null));
+                Assert.That(Shown(form, "_mainTabIdleTab1"), Is.False);
+
+                // Bulk Sync asks for the sign-in until there are locations to list.
+                tabs.SelectedTab = tabs.Tabs[2];
+                Application.DoEvents();
+                Assert.That(Shown(form, "SignInText"), Is.EqualTo(WeltebexLoginControl.Locations == null));
+                Assert.That(Shown(form, "bulkLocationGrid1"), Is.EqualTo(WeltebexLoginControl.Locations != null));
+
+                tabs.SelectedTab = tabs.Tabs[0];
+                Application.DoEvents();
+                Assert.That(Shown(form, "_mainTabIdleTab1"), Is.True);
+            }
+            finally
+            {
+                form.Close();
+            }
+            Assert.That(context.SyncClientForm, Is.Null);
+        }
+
+        private static bool Shown(Form form, string name) => form.Controls.Find(name, true).Single().Visible;
+    }
+}
