@@ -14,4 +14,6 @@ odbcinst -q -d -n MYOAU1001 >/dev/null 2>&1 || odbcinst -i -d -f stubs/Myob/odbc
 mkdir -p stubs/Myob/bin && rm -f stubs/Myob/bin/Company.myo && sqlite3 stubs/Myob/bin/Company.myo < stubs/Myob/company.sql
 export MONO_IOMAP=all
 dotnet build DorraNex.slnx -c Release -nologo -v q
-xvfb-run -a dotnet test tests/DorraNex.Tests.csproj -c Release --no-build -nologo
+log=$(mktemp)
+xvfb-run -a dotnet test tests/DorraNex.Tests.csproj -c Release --no-build -nologo | tee "$log"
+sed -nE 's/.*Failed: +([0-9]+), Passed: +([0-9]+), Skipped: +([0-9]+).*/\2 passed, \1 failed, \3 skipped/p' "$log" | tail -1
