@@ -55,8 +55,9 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             _closeTimer.Enabled = true;
 
             // Reads the file off the UI thread so the countdown keeps running while the user
-            // approves access.
-            ThreadPool.QueueUserWorkItem(unused => GetOpenedQuickbooksFile());
+            // approves access. Started once the window exists, so its Close is marshalled to the
+            // UI thread (closed before that, the form is disposed and ShowDialog throws).
+            Load += (sender, args) => ThreadPool.QueueUserWorkItem(unused => GetOpenedQuickbooksFile());
         }
 
         private void closeTimerElapsed(object sender, ElapsedEventArgs e)
