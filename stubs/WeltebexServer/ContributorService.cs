@@ -100,6 +100,8 @@ namespace WeltebexServer
                         input.SyncKey, input.Filename, FileType.Quickbooks);
                 }
                 container.Disconnected = false;
+                // Linking classes replaces the file's whole-file link (the client warns the user so).
+                container.LocationId = 0;
                 foreach (var model in classes)
                 {
                     var existing = _store.State.Files.FirstOrDefault(x => x.ContainerFileId == container.Id && x.ClassListId == model.ListId && !x.Disconnected);
