@@ -47,6 +47,10 @@ namespace DormeRa.SyncClient.Syncing
 				Logger.Debug($"Sync complete ({args.Status}): {args.Message}");
 				waitHandle.Set();
 			};
+			// The context (and its tray icon) is made on this thread, which outlives the sync and
+			// removes the icon before the exit below; left to Mono's finalizer at exit, the icon
+			// talks to the closed X connection and the process ends with 255.
+			var context = SyncClientContext.Instance;
 			FileSyncer.Start(true, new QuickBooks.QbIConnection(file));
 
 			waitHandle.WaitOne();
@@ -54,6 +58,7 @@ namespace DormeRa.SyncClient.Syncing
 			// that hangs cannot stop the exit below.
 			ThreadPool.QueueUserWorkItem(unused => QuickBooks.QbConnection.CloseConnection());
 			Thread.Sleep(TimeSpan.FromSeconds(5));
+			context.Dispose();
 			if (!failure)
 			{
 				Logger.Debug($"Completed syncing qbw file: {file}");
