@@ -45,6 +45,14 @@ namespace DormeRa.SyncClient.Linking.QuickbooksAsFolder
         public override string ProcessRequest(string request)
         {
             _queryCount++;
+            // The recording also holds the file id lookups that GetFileId made during the sync (the
+            // GL and classes queries ask for it). Connection answers GetFileId from the config, so
+            // each lookup's two responses (DataExtDefQueryRs, then the company's DataExtRet) are
+            // passed over.
+            while (GetResponseXml(_queryCount, false).XPathSelectElement("//DataExtDefQueryRs") != null)
+            {
+                _queryCount += 2;
+            }
             var xdoc = GetResponseXml(_queryCount, true);
 
             using (var sw = new StringWriter())
