@@ -24,6 +24,17 @@ namespace DormeRa.SyncClient.ProgressBar
             HandleListeners(true);
         }
 
+        /// <summary>
+        /// The bar stays hidden until a bulk run, so it has no window handle when the first sync
+        /// event arrives. Mono then answers InvokeRequired false and runs Invoke on the calling
+        /// thread, where Windows marshals through the nearest parent with a handle: the handler
+        /// ran on the sync thread, made the bar's window there, and every later Invoke waited on a
+        /// thread with no message loop. Until the bar has its own handle, both go through the parent.
+        /// </summary>
+        private Control Marshaling => IsHandleCreated || Parent == null ? this : Parent;
+        private new bool InvokeRequired => Marshaling.InvokeRequired;
+        private void Invoke(Action action) => ControlExtensions.Invoke(Marshaling, action);
+
         protected override void OnParentChanged(EventArgs e)
         {
             // Sync events arrive on worker threads, so every handler here re-enters itself on the

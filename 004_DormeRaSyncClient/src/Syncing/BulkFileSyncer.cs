@@ -155,9 +155,11 @@ namespace DormeRa.SyncClient.Syncing
 					{
 						FileSyncer.Start(true, connection);
 						// Released by SyncComplete, which only signals while a bulk run is in
-						// progress.
+						// progress. The finished sync stops itself once its SyncComplete handlers
+						// have run, and the wait above for the next file lasts until it has: a Stop
+						// here let the next file start first, and that late Stop then disposed the
+						// next file's connection and ended its sync.
 						WaitHandle.WaitOne();
-						FileSyncer.Stop();
 					}
 					if (i.OnComplete != null)
 					{
