@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml.Linq;
 using System.Xml.XPath;
@@ -40,9 +41,9 @@ namespace DormeRa.SyncClient.Linking.QuickbooksAsFolder
             var fileId = new FileId(int.Parse(location.Element("FileId").ElementValue("Id")), Guid.Parse(location.Element("FileId").ElementValue("Guid")), location.Element("FileId").ElementValue("SyncKey"));
             var locationIdAsInt = int.Parse(location.ElementValue("LocationId"));
             var locationName = location.ElementValue("LocationName");
-            // Parsing uses the current culture, the same culture that wrote the value through
-            // SetElementValue.
-            var multiplier = double.Parse(location.ElementValue("Multiplier"));
+            // SetElementValue writes the value in the invariant culture (XmlConvert), so it is parsed
+            // in that culture too: "1.5" must not read back as 15 where the decimal mark is a comma.
+            var multiplier = double.Parse(location.ElementValue("Multiplier"), CultureInfo.InvariantCulture);
             var sourceQuickbooksFile = location.ElementValue("SourceQuickbooksFile");
             var result = new Model()
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -77,11 +78,13 @@ namespace DormeRa.SyncClient.Linking.QuickbooksAsFolder
 
             // Every ColData value that parses as a double is multiplied; for example "10" with a
             // multiplier of 1.5 becomes 15. Values that do not parse as numbers stay unchanged.
+            // qbXML numbers are culture-invariant, so they are parsed that way ("1500.00" is not
+            // 150000 where the decimal mark is a comma).
             var values = xdoc.Descendants("ColData").Select(x => x.Attribute("value")).Where(x => x != null);
             foreach (var value in values)
             {
                 var dbl = 0.0;
-                if (double.TryParse(value.Value, out dbl))
+                if (double.TryParse(value.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dbl))
                 {
                     dbl = dbl * _multiplier;
                     value.SetValue(dbl);
