@@ -1,11 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security;
+using System.Threading;
+using DormeRa.SyncClient;
+using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncClient.MYOB.Connection;
 using DormeRa.SyncClient.MYOB.Models;
+using DormeRa.SyncClient.MYOB.Utility;
+using DormeRa.SyncService.Shared.Contract;
+using MelreNex.CyleBex.Shared.Reporting;
 using DormeRa.SyncService.Shared.MYOB.Queries;
 using NUnit.Framework;
 
@@ -22,18 +29,22 @@ namespace DorraNex.Tests
         private string _companyFile;
 
         [OneTimeSetUp]
-        public void BuildCompanyFile()
+        public void BuildCompanyFile() => _companyFile = NewCompanyFile();
+
+        /// <summary>A new company file in the temp folder, built from stubs/Myob/company.sql.</summary>
+        internal static string NewCompanyFile()
         {
             var dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "stubs", "Myob", "company.sql")))
                 dir = dir.Parent;
-            _companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".myo");
-            using (var sqlite = Process.Start(new ProcessStartInfo("sqlite3", _companyFile) { UseShellExecute = false, RedirectStandardInput = true }))
+            var companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".myo");
+            using (var sqlite = Process.Start(new ProcessStartInfo("sqlite3", companyFile) { UseShellExecute = false, RedirectStandardInput = true }))
             {
                 sqlite.StandardInput.Write(File.ReadAllText(Path.Combine(dir.FullName, "stubs", "Myob", "company.sql")));
                 sqlite.StandardInput.Close();
                 sqlite.WaitForExit();
             }
+            return companyFile;
         }
 
         [OneTimeTearDown]
@@ -78,6 +89,117 @@ namespace DorraNex.Tests
                 // Sales (income, sign flipped) for July 2026 from two journal lines; the cheque account's running balance.
                 Assert.That(activity.Items.Single(x => x.MyobAccountId == 14 && x.Date == new DateTime(2026, 7, 1)).Amount, Is.EqualTo(3000m));
                 Assert.That(activity.Items.Single(x => x.MyobAccountId == 3 && x.Date == new DateTime(2026, 8, 1)).Amount, Is.EqualTo(7920m));
+            }
+        }
+    }
+}
+
+namespace DorraNex.Tests.Weltebex
+{
+    /// <summary>
+    /// The two MYOB user jobs against the server stand-in (this namespace's WeltebexServerForTests), with the
+    /// MYOB links kept in a temporary ApplicationData (XDG_CONFIG_HOME).
+    /// </summary>
+    [TestFixture, NonParallelizable]
+    public class MyobServerTests
+    {
+        private string _companyFile;
+        private string _config;
+        private string _oldConfig;
+
+        [SetUp]
+        public void Start()
+        {
+            _companyFile = DorraNex.Tests.MyobTests.NewCompanyFile();
+            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            _config = Path.Combine(Path.GetTempPath(), "myob-config-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _config);
+        }
+
+        [TearDown]
+        public void Stop()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
+            File.Delete(_companyFile);
+            if (Directory.Exists(_config))
+                Directory.Delete(_config, true);
+        }
+
+        private static SecureString Secure(string text)
+        {
+            var secure = new SecureString();
+            foreach (var c in text) secure.AppendChar(c);
+            return secure;
+        }
+
+        /// <summary>The end of the AccountRight workflow: FileLinker (internal to 004) through reflection, "Link" without a sync.</summary>
+        [Test]
+        public void LinkingAMyobFileKeepsTheLinkUnderTheServersFileId()
+        {
+            var syncAfterLink = SyncClientSettings.Instance.SyncAfterLink;
+            SyncClientSettings.Instance.SyncAfterLink = false;
+            var fileLinker = typeof(SyncClientSettings).Assembly.GetType("DormeRa.SyncClient.Linking.FileLinker");
+            var outcome = new LinkOutcome();
+            var handlers = new Dictionary<string, Delegate>();
+            foreach (var name in new[] { "LinkComplete", "LinkError" })
+            {
+                handlers[name] = Delegate.CreateDelegate(fileLinker.GetEvent(name).EventHandlerType, outcome, name == "LinkComplete" ? nameof(LinkOutcome.Complete) : nameof(LinkOutcome.Error));
+                fileLinker.GetEvent(name).AddEventHandler(null, handlers[name]);
+            }
+            try
+            {
+                fileLinker.GetMethod("LinkMyobFileTo").Invoke(null, new object[] { 101, _companyFile, "MYOAU1001", "demo@example.com", Secure("demo-pass"), "Administrator", Secure("file-pass") });
+                Assert.That(outcome.Done.WaitOne(TimeSpan.FromSeconds(30)), "the link did not finish");
+                Assert.That(outcome.Failure, Is.Null);
+            }
+            finally
+            {
+                foreach (var handler in handlers)
+                    fileLinker.GetEvent(handler.Key).RemoveEventHandler(null, handler.Value);
+                SyncClientSettings.Instance.SyncAfterLink = syncAfterLink;
+            }
+
+            var link = new MyobLinkPersister().GetForLocation(101);
+            Assert.That(new object[] { link.FileId.Id, link.FilePath, link.Driver, link.MyobUsername, new System.Net.NetworkCredential("", link.MyobPassword).Password },
+                Is.EqualTo(new object[] { outcome.FileId, _companyFile, "MYOAU1001", "Administrator", "file-pass" }));
+            Assert.That(WeltebexServerRun.Server.Store.FindFile(outcome.FileId).FileType, Is.EqualTo(FileType.AccountRight.Value));
+        }
+
+        /// <summary>FileSyncer on a MyobConnection: the server hands out an AccountRight file's queries and keeps each upload.</summary>
+        [Test]
+        public void FileSyncerUploadsTheMyobQueriesOfALinkedFileToTheServer()
+        {
+            var fileId = WeltebexServerTests.WithChannel("demo-pass", x => x.LinkFileToLocation(103, _companyFile, new FileIdModel(), FileType.AccountRight));
+            var link = new MyobLink
+            {
+                FileId = new FileId(fileId.Id, fileId.Guid, fileId.SyncKey), LocationId = 103, FilePath = _companyFile,
+                Driver = "MYOAU1001", MyobUsername = "Administrator", MyobPassword = new SecureString()
+            };
+
+            Assert.That(WeltebexServerTests.Sync(new MyobConnection(link)).Message, Does.StartWith("File completed syncing"));
+            var uploads = Directory.GetFiles(Path.Combine(WeltebexServerRun.Server.Store.StateFolder, "uploads", fileId.Id.ToString()), "*.pb", SearchOption.AllDirectories)
+                .Select(Path.GetFileNameWithoutExtension).OrderBy(x => x).ToList();
+            Assert.That(uploads, Is.EqualTo(new[] { "01-DataFileInformationQuery", "02-AccountQuery", "03-AccountActivityQuery" }));
+            var file = WeltebexServerRun.Server.Store.FindFile(fileId.Id);
+            Assert.That(new object[] { file.CompanyName, file.FiscalMonth }, Is.EqualTo(new object[] { "Clearwater Demo Pty Ltd", 7 }));
+        }
+
+        private class LinkOutcome
+        {
+            public readonly ManualResetEvent Done = new ManualResetEvent(false);
+            public int FileId;
+            public Exception Failure;
+
+            public void Complete(int locationId, int fileId, string filename, FileType fileType)
+            {
+                FileId = fileId;
+                Done.Set();
+            }
+
+            public void Error(int locationId, Exception exception)
+            {
+                Failure = exception;
+                Done.Set();
             }
         }
     }

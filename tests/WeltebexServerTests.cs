@@ -59,7 +59,7 @@ namespace DorraNex.Tests.Weltebex
     public class WeltebexServerTests
     {
         /// <summary>Opens the client's channel (004 CustomChannelFactory, App.config endpoint) and runs call on it.</summary>
-        private static T WithChannel<T>(string password, Func<IContributorService, T> call)
+        internal static T WithChannel<T>(string password, Func<IContributorService, T> call)
         {
             var secure = new SecureString();
             foreach (var c in password) secure.AppendChar(c);
@@ -125,7 +125,7 @@ namespace DorraNex.Tests.Weltebex
                     connection.UpdateFileId(new FileId(fileId.Id, fileId.Guid, fileId.SyncKey));
                 }
 
-                Assert.That(Sync(companyFile).Message, Does.StartWith("File completed syncing"));
+                Assert.That(Sync(new QbIConnection(companyFile)).Message, Does.StartWith("File completed syncing"));
                 var uploads = Directory.GetFiles(Path.Combine(WeltebexServerRun.Server.Store.StateFolder, "uploads", fileId.Id.ToString()), "*.pb", SearchOption.AllDirectories)
                     .Select(Path.GetFileNameWithoutExtension).OrderBy(x => x).Select(x => x.Substring(3)).ToList();
                 // ClassQuery stays on the server for a file without linked classes.
@@ -133,7 +133,7 @@ namespace DorraNex.Tests.Weltebex
                     "AgingReportQuery", "FinancialReportQuery", "RetainedEarningsQuery", "ClassesQuery", "GeneralLedgerReportQuery" }));
                 Assert.That(WeltebexServerRun.Server.Store.Realm(fileId.Guid.ToString()).Lines, Is.Not.Empty, "the GL query's reports");
 
-                Assert.That(Sync(companyFile).Message, Is.EqualTo("File is up to date in Weltebex."), "the file has not changed since");
+                Assert.That(Sync(new QbIConnection(companyFile)).Message, Is.EqualTo("File is up to date in Weltebex."), "the file has not changed since");
                 Assert.That(Directory.GetFiles(Path.Combine(WeltebexServerRun.Server.Store.StateFolder, "uploads", fileId.Id.ToString()), "*.pb", SearchOption.AllDirectories),
                     Has.Length.EqualTo(uploads.Count));
             }
@@ -144,7 +144,7 @@ namespace DorraNex.Tests.Weltebex
         }
 
         /// <summary>FileSyncer (internal to 004) started through reflection; its SyncComplete event ends the wait.</summary>
-        private static SyncEventArgs Sync(string companyFile)
+        internal static SyncEventArgs Sync(IConnection connection)
         {
             // Mono's settings provider saves a setting not read yet as empty (FileSyncer's version check
             // saves before ServerUrl is read), and a user.config left so hides ServerUrl's default:
@@ -161,7 +161,7 @@ namespace DorraNex.Tests.Weltebex
             syncComplete.AddEventHandler(null, handler);
             try
             {
-                fileSyncer.GetMethod("Start").Invoke(null, new object[] { false, new QbIConnection(companyFile) });
+                fileSyncer.GetMethod("Start").Invoke(null, new object[] { false, connection });
                 Assert.That(completion.Done.WaitOne(TimeSpan.FromMinutes(3)), "the sync did not complete");
                 return completion.Args;
             }
