@@ -18,8 +18,15 @@ namespace DormeRa.SyncClient.AutoUpdate
             UpdateTimer = new System.Threading.Timer(CheckForUpdates);
         }
 
+        /// <summary>
+        /// The UI thread's context, taken by StartUpdateTimer (the context starts the timer there,
+        /// after making the tray icon). The update closes the tray icon and main window through it.
+        /// </summary>
+        internal static System.Threading.SynchronizationContext UiThread;
+
         public static void StartUpdateTimer()
         {
+            UiThread = System.Threading.SynchronizationContext.Current;
             UpdateTimer.Change(TimeSpan.FromMinutes(30d), TimeSpan.FromMinutes(30d));
         }
 

@@ -7,8 +7,8 @@ using DormeRa.SyncClient.Properties;
 namespace DormeRa.SyncClient.AutoUpdate
 {
 	/// <summary>
-	/// Serialises update checks so only one check-and-download runs at a time; later calls return
-	/// while one is in progress.
+	/// Serialises update checks so only one check-and-download runs at a time; a call made while
+	/// one is in progress gets its callback when that check ends.
 	/// </summary>
 	internal static class VersionCheck
 	{
@@ -16,16 +16,19 @@ namespace DormeRa.SyncClient.AutoUpdate
 		private static readonly Logger Logger        = LogManager.GetCurrentClassLogger();
 
 		private static bool _inProgress;
+		// Callbacks of the calls made while a check runs: the sync or sign-in that asked waits on it.
+		private static Action _waiting;
 		public static  bool BypassAllChecks = false;
 
 		public static void CheckAndDownload([CanBeNull] Action onComplete, bool force = false)
 		{
-			// The flag is tested and set under the lock so two callers cannot both pass; it is
-			// cleared without the lock once work ends.
+			// The flag is tested and set under the lock so two callers cannot both pass; a caller
+			// that finds a check running leaves its callback to run when that check ends.
 			lock (LockingObject)
 			{
 				if (_inProgress)
 				{
+					_waiting += () => SafeExecute(onComplete);
 					return;
 				}
 				_inProgress = true;
@@ -38,7 +41,7 @@ namespace DormeRa.SyncClient.AutoUpdate
 				{
 					if (onComplete != null)
 						ThreadPool.QueueUserWorkItem(x => SafeExecute(onComplete));
-					_inProgress = false;
+					EndCheck();
 					return;
 				}
 				Settings.Default.LastUpdateCheck = DateTime.Now;
@@ -52,6 +55,22 @@ namespace DormeRa.SyncClient.AutoUpdate
 				                             // are logged, not thrown.
 				                             CheckSyncVersion(() => SafeExecute(onComplete), force);
 			                             });
+		}
+
+		/// <summary>
+		/// Clears the flag under the lock and runs the callbacks left while the check ran.
+		/// </summary>
+		private static void EndCheck()
+		{
+			Action waiting;
+			lock (LockingObject)
+			{
+				_inProgress = false;
+				waiting = _waiting;
+				_waiting = null;
+			}
+			if (waiting != null)
+				ThreadPool.QueueUserWorkItem(x => waiting());
 		}
 
 		private static void SafeExecute(Action action)
@@ -87,12 +106,16 @@ namespace DormeRa.SyncClient.AutoUpdate
 					}
 
 					// The tray icon and main form close before the update form takes over this
-					// thread's message loop.
-					SyncClientContext.Instance.WeltebexNotifyIcon.Dispose();
-					if (SyncClientContext.Instance.SyncClientForm != null)
+					// thread's message loop. They belong to the UI thread and are closed there (under
+					// Mono a window touched from another thread waits forever for its X events).
+					AutoUpdateForm.UiThread.Send(x =>
 					{
-						SyncClientContext.Instance.SyncClientForm.Close();
-					}
+						SyncClientContext.Instance.WeltebexNotifyIcon.Dispose();
+						if (SyncClientContext.Instance.SyncClientForm != null)
+						{
+							SyncClientContext.Instance.SyncClientForm.Close();
+						}
+					}, null);
 
 					var updateForm = new AutoUpdateForm();
 
@@ -110,7 +133,7 @@ namespace DormeRa.SyncClient.AutoUpdate
 			}
 			finally
 			{
-				_inProgress = false;
+				EndCheck();
 				onComplete?.Invoke();
 			}
 		}

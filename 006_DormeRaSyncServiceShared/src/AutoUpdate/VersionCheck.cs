@@ -69,7 +69,7 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
             {
                 Logger.Trace($"Obtaining mutex: {UpdateMutexName}");
                 System.Version maxVersion;
-                using (new Mutex(true, UpdateMutexName, out createdNew))
+                using (var mutex = new Mutex(true, UpdateMutexName, out createdNew))
                 {
                     Logger.Trace($"Obtained mutex, createdNew={createdNew}");
                     if(!createdNew)
@@ -80,6 +80,9 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
                     }
                     
                     maxVersion = GetMaxLocalVersion();
+                    // Released before the handle closes: the owning (main) thread would otherwise keep
+                    // it, and under Mono its name with it, so DownloadUpdate never got the mutex.
+                    mutex.ReleaseMutex();
                     if(maxVersion == null || RunningVersion >= maxVersion)
                     {
                         Logger.Trace("Running max version.  Not attempting further action to update.");
