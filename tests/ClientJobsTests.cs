@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DormeRa.SyncClient;
+using DormeRa.SyncClient.ExternalConnections;
+using DormeRa.SyncClient.MYOB.Connection;
+using DormeRa.SyncClient.MYOB.Models;
+using DormeRa.SyncClient.MYOB.Utility;
+using DormeRa.SyncClient.QuickBooks;
+using DormeRa.SyncClient.Syncing;
+using DormeRa.SyncService.Shared.Contract;
+using MelreNex.CyleBex.Shared.Reporting;
+using NUnit.Framework;
+
+namespace DorraNex.Tests.Weltebex
+{
+    /// <summary>
+    /// 004's jobs that run by themselves or from the tray, against the server stand-in (this namespace's
+    /// WeltebexServerForTests): bulk sync, the idle watcher, the settings the server sends, the tray menu.
+    /// </summary>
+    [TestFixture, NonParallelizable, Apartment(ApartmentState.STA)]
+    public class ClientJobsTests
+    {
+        private readonly List<string> _files = new List<string>();
+        private string _config;
+        private string _oldConfig;
+
+        /// <summary>
+        /// ApplicationData (XDG_CONFIG_HOME) in a temporary folder, for the settings key and MYOB links. Not for
+        /// QuickBooks: QbSession keeps the folder it first saw for the whole process.
+        /// </summary>
+        private string TemporaryAppData()
+        {
+            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            _config = Path.Combine(Path.GetTempPath(), "jobs-config-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _config);
+            return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+        }
+
+        [TearDown]
+        public void Stop()
+        {
+            _files.ForEach(File.Delete);
+            _files.Clear();
+            if (_config == null)
+                return;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
+            if (Directory.Exists(_config))
+                Directory.Delete(_config, true);
+            _config = null;
+        }
+
+        /// <summary>A copy of the QuickBooks stand-in's sample linked to the location; it is the stand-in's open file after.</summary>
+        private string LinkedCompanyFile(int locationId)
+        {
+            var companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".qbw.xml");
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "Sample.qbw.xml"), companyFile);
+            _files.Add(companyFile);
+            var fileId = WeltebexServerTests.WithChannel("demo-pass", x => x.LinkFileToLocation(locationId, companyFile, new FileIdModel(), FileType.Quickbooks));
+            using (var connection = new QbIConnection(companyFile))
+            {
+                connection.OpenConnection();
+                connection.UpdateFileId(new FileId(fileId.Id, fileId.Guid, fileId.SyncKey));
+            }
+            return companyFile;
+        }
+
+        [Test]
+        public void BulkSyncRunsTheFilesOneAfterAnotherEachToItsEnd()
+        {
+            var files = new[] { LinkedCompanyFile(101), LinkedCompanyFile(102) };
+            var synced = new List<SyncEventArgs>();
+            var completed = new List<string>();
+            Status bulkStatus = null;
+            var done = new ManualResetEvent(false);
+            BulkFileSyncer.BulkSyncCompleteHandler bulkComplete = (status, message) => { bulkStatus = status; done.Set(); };
+            // A slow handler after the bulk syncer's, as the window's are: the file's own Stop comes late.
+            FileSyncer.SyncCompleteHandler syncComplete = args => { synced.Add(args); Thread.Sleep(300); };
+            BulkFileSyncer.BulkSyncComplete += bulkComplete;
+            FileSyncer.SyncComplete += syncComplete;
+            try
+            {
+                BulkFileSyncer.Queue(files.Select(x => (ILink)new QuickBooksLink(x)).ToList(), x => completed.Add(x.DataSource));
+                Assert.That(done.WaitOne(TimeSpan.FromMinutes(3)), "the bulk sync did not complete");
+            }
+            finally
+            {
+                BulkFileSyncer.BulkSyncComplete -= bulkComplete;
+                FileSyncer.SyncComplete -= syncComplete;
+            }
+            Assert.That(bulkStatus, Is.EqualTo(Status.Success));
+            Assert.That(completed, Is.EqualTo(files));
+            Assert.That(synced.Select(x => x.FilePath), Is.EqualTo(files));
+            Assert.That(synced.Select(x => x.Message), Has.All.StartsWith("File completed syncing"));
+        }
+
+        /// <summary>
+        /// The idle watcher's timer, polling as often as the settings say, starts a sync of the MYOB link by
+        /// itself. (Its QuickBooks triggers read user32, which Mono lacks: the heartbeat's catch logs it.)
+        /// </summary>
+        [Test]
+        public void IdleWatcherStartsASyncOfALinkedMyobFileByItself()
+        {
+            TemporaryAppData();
+            var companyFile = MyobTests.NewCompanyFile();
+            _files.Add(companyFile);
+            var fileId = WeltebexServerTests.WithChannel("demo-pass", x => x.LinkFileToLocation(103, companyFile, new FileIdModel(), FileType.AccountRight));
+            new MyobLinkPersister().CreateOrUpdate(new MyobLink
+            {
+                FileId = new FileId(fileId.Id, fileId.Guid, fileId.SyncKey), LocationId = 103, FilePath = companyFile,
+                Driver = "MYOAU1001", MyobUsername = "Administrator", MyobPassword = new System.Security.SecureString()
+            });
+            var settings = SyncClientSettings.Instance;
+            SyncEventArgs synced = null;
+            var done = new ManualResetEvent(false);
+            FileSyncer.SyncCompleteHandler syncComplete = args =>
+            {
+                // Back to the defaults before this sync stops, so the watcher starts no other.
+                settings.IdleAttemptDelay = TimeSpan.FromMinutes(45);
+                settings.IdleSyncPolling = TimeSpan.FromSeconds(60);
+                synced = args;
+                done.Set();
+            };
+            FileSyncer.SyncComplete += syncComplete;
+            try
+            {
+                settings.IdleAttemptDelay = TimeSpan.FromMilliseconds(1);
+                settings.IdleSyncPolling = TimeSpan.FromMilliseconds(100);
+                IdleWatcher.Start();
+                Assert.That(done.WaitOne(TimeSpan.FromMinutes(2)), "the idle watcher started no sync");
+            }
+            finally
+            {
+                FileSyncer.SyncComplete -= syncComplete;
+                settings.IdleAttemptDelay = TimeSpan.FromMinutes(45);
+                settings.IdleSyncPolling = TimeSpan.FromSeconds(60);
+                IdleWatcher.Start();
+            }
+            Assert.That(synced.FilePath, Is.EqualTo(companyFile));
+            Assert.That(synced.Message, Does.StartWith("File completed syncing"));
+        }
+
+        /// <summary>UpdateInstance (protected) run now rather than on its timer.</summary>
+        private class ServerSettings : SyncClientSettings
+        {
+            public static void Pull()
+            {
+                NextInstanceUpdate = DateTime.MinValue;
+                UpdateInstance(DateTime.Now);
+            }
+        }
+
+        [Test]
+        public void SettingsFromTheServerShowInTheSettingsViewOfTheTrayMenu()
+        {
+            // The key file as the client names it (a "\" in the name; MONO_IOMAP maps it to the folder).
+            var appData = TemporaryAppData();
+            Directory.CreateDirectory(Path.Combine(appData, "Weltebex"));
+            File.WriteAllText(Path.Combine(appData, @"Weltebex\settingsKey.txt"), "local-settings-key\n");
+            var settings = SyncClientSettings.Instance;
+            settings.IdleSyncTime = TimeSpan.FromMinutes(1);
+            settings.IdleSyncing = false;
+            try
+            {
+                ServerSettings.Pull();
+                Assert.That(new object[] { settings.IdleSyncTime, settings.IdleSyncing }, Is.EqualTo(new object[] { TimeSpan.FromMinutes(5), true }));
+
+                var shown = new Dictionary<string, string>();
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    var view = Application.OpenForms.OfType<SyncSettingsView>().FirstOrDefault();
+                    if (view == null)
+                        return;
+                    timer.Stop();
+                    foreach (var name in new[] { "tb_IdleSyncTime", "tb_IdleSyncPolling", "cb_IdleSyncing" })
+                        shown[name] = view.Controls.Find(name, true).Single() is CheckBox box ? box.Checked.ToString() : view.Controls.Find(name, true).Single().Text;
+                    view.Close();
+                };
+                timer.Start();
+                MenuItem(SyncClientContext.Instance, "S&ettings").PerformClick();
+                timer.Dispose();
+                Assert.That(shown, Is.EqualTo(new Dictionary<string, string>
+                {
+                    { "tb_IdleSyncTime", "00h 05m 00s 000ms" }, { "tb_IdleSyncPolling", "00h 01m 00s 000ms" }, { "cb_IdleSyncing", "True" }
+                }));
+            }
+            finally
+            {
+                settings.IdleSyncTime = TimeSpan.FromMinutes(1);
+                settings.IdleSyncing = true;
+            }
+        }
+
+        private static MenuItem MenuItem(SyncClientContext context, string text) =>
+            context.WeltebexNotificationMenu.MenuItems.Cast<MenuItem>().Single(x => x.Text == text);
+
+        [Test]
+        public void TraySyncNowSyncsTheOpenFileAndTheMenuFollowsIt()
+        {
+            var context = SyncClientContext.Instance;
+            var companyFile = LinkedCompanyFile(103);
+            var syncNow = MenuItem(context, "&Sync Now");
+            string caption = null;
+            var enabled = true;
+            SyncEventArgs synced = null;
+            var done = new ManualResetEvent(false);
+            FileSyncer.QueryCompleteHandler queryComplete = args => { caption = caption ?? syncNow.Text; enabled &= syncNow.Enabled; };
+            FileSyncer.SyncCompleteHandler syncComplete = args => { synced = args; done.Set(); };
+            FileSyncer.QueryComplete += queryComplete;
+            FileSyncer.SyncComplete += syncComplete;
+            try
+            {
+                syncNow.PerformClick();
+                Assert.That(done.WaitOne(TimeSpan.FromMinutes(3)), "the sync did not complete");
+            }
+            finally
+            {
+                FileSyncer.QueryComplete -= queryComplete;
+                FileSyncer.SyncComplete -= syncComplete;
+            }
+            Assert.That(synced.FilePath, Is.EqualTo(companyFile));
+            Assert.That(synced.Message, Does.StartWith("File completed syncing"));
+            Assert.That(new object[] { caption, enabled }, Is.EqualTo(new object[] { "Syncing " + Path.GetFileNameWithoutExtension(companyFile), false }));
+            Assert.That(new object[] { syncNow.Text, syncNow.Enabled }, Is.EqualTo(new object[] { "&Sync Now", true }));
+
+            // The debug items (shown while Shift or Ctrl is held) include the debug status toggle.
+            var debug = context.DebugEnabled;
+            MenuItem(context, "Toggle debug status messages").PerformClick();
+            Assert.That(context.DebugEnabled, Is.Not.EqualTo(debug));
+            context.DebugEnabled = debug;
+        }
+    }
+}
