@@ -96,6 +96,9 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         {
             // Rebinds states to those whose Country matches the selected country by display name.
             // A country with no states leaves an empty list, so the state check cannot pass.
+            // A cleared country (SetAddress without one) has nothing to match; the list stays.
+            if (this.countryBox.SelectedValue == null)
+                return;
             this.stateBox.DataSource = (from x in Enumeration.GetAll<StateEnum>()
                                         where (Enumeration)x.Country == (Enumeration)Enumeration.FromDisplayName<CountryEnum>(this.countryBox.SelectedValue.ToString())
                                         select x).ToList<StateEnum>();
@@ -122,7 +125,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             }
             else
             {
-                this.countryBox.SelectedItem = -1;
+                this.countryBox.SelectedIndex = -1;
             }
 
             // Country is selected first because its index change rebinds stateBox, so the state is

@@ -161,7 +161,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 		{
 			if (comboBox1.SelectedItem == null)
 			{
-				comboBox1.SelectedItem = (object)0;
+				comboBox1.SelectedIndex = 0;
 			}
 
 			// Items hold 1-based tier numbers, so subtract one to compare with TierDepth.
