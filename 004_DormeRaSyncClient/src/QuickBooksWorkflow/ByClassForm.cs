@@ -40,18 +40,19 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             _classModels = selectedClasses;
             _hasLinked = false;
             _unsavedChanges = false;
+            _currentFullFile = currentFullFile;
+            // Set before the grids load: LoadClassGrid matches the classes' locations by this file
+            // id. A null file id leaves 0, Guid.Empty and an empty sync key, which ChannelOpenend
+            // treats as "not yet assigned".
+            _currentFileId = currentFileId?.Id ?? 0;
+            _currentFileGuid = currentFileId?.Guid ?? Guid.Empty;
+            _currentFileSyncKey = currentFileId?.SyncKey ?? string.Empty;
             // The server locations are mapped into a new list, so link edits made here stay local
             // until saved.
             _locations = Mapper.Map<IList<LocationForClass>>(WeltebexLoginControl.Locations);
             LoadLocationGrid(ShowUnLinkedLocations == null || ShowUnLinkedLocations.Checked);
             LoadClassGrid(false);
             UsingOpenFileTxt.Text = string.Format("Using the open QuickBooks file: {0}", currentFile);
-            _currentFullFile = currentFullFile;
-            // A null file id leaves 0, Guid.Empty and an empty sync key, which ChannelOpenend
-            // treats as "not yet assigned".
-            _currentFileId = currentFileId?.Id ?? 0;
-            _currentFileGuid = currentFileId?.Guid ?? Guid.Empty;
-            _currentFileSyncKey = currentFileId?.SyncKey ?? string.Empty;
         }
 
         private void InitializeSourceAndGrids()
