@@ -71,11 +71,11 @@ namespace WeltebexServer
             var location = UserLocation(user, locationId);
             lock (_store.Lock)
             {
-                // The file gets a new id; the location's earlier file and this file's earlier whole-file
-                // link are disconnected.
+                // The file gets a new id; the location's earlier file and this file's earlier links
+                // (whole-file or its classes, as the client warns the user) are disconnected.
                 var guid = currentFileId == null || currentFileId.Guid == Guid.Empty ? Guid.NewGuid() : currentFileId.Guid;
-                foreach (var old in _store.State.Files.Where(x => x.UserName == user.UserName && x.ContainerFileId == null
-                    && (x.LocationId == location.Id || x.Guid == guid)))
+                foreach (var old in _store.State.Files.Where(x => x.UserName == user.UserName
+                    && (x.ContainerFileId == null && x.LocationId == location.Id || x.Guid == guid)))
                     old.Disconnected = true;
                 var file = _store.NewFile(user.UserName, guid, currentFileId?.SyncKey, filePath, (FileType)fileTypeValue);
                 file.LocationId = location.Id;
