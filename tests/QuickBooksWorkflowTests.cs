@@ -71,6 +71,9 @@ namespace DorraNex.Tests.Weltebex
             {
                 FileLinker.LinkQuickbooksFileTo(102, _companyFile, "demo@example.com", Secure("demo-pass"));
                 Assert.That(done.WaitOne(TimeSpan.FromSeconds(30)), "the link did not end");
+                // The linker closes its QuickBooks connection after reporting the link.
+                for (var end = DateTime.Now.AddSeconds(30); FileLinker.InProgress && DateTime.Now < end;)
+                    Thread.Sleep(20);
             }
             finally
             {
