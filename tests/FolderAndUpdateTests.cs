@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -14,8 +13,8 @@ using DormeRa.SyncClient.QuickBooks;
 using DormeRa.SyncClient.ServiceConnection;
 using DormeRa.SyncClient.Syncing;
 using DormeRa.SyncService.Shared.Contract;
-using DormeRa.SyncService.Shared.GenericQueries;
 using MelreNex.CyleBex.Shared.Reporting;
+using DorraNex.Tests.Weltebex;
 using NUnit.Framework;
 using OfficeOpenXml;
 using ClientCheck = DormeRa.SyncClient.AutoUpdate.VersionCheck;
@@ -35,29 +34,18 @@ namespace DorraNex.Tests.FolderAndUpdate
         [Test, Timeout(300000)]
         public void SheetLinksARecordedFolderWhoseSyncReplaysTheRecording()
         {
-            // Mono's ApplicationData, where the recording, the folders and their config live.
-            var appData = Path.Combine(Path.GetTempPath(), "folder-tests-" + Guid.NewGuid().ToString("N"));
-            var companyFile = Path.Combine(appData, "Recorded.qbw.xml");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            // The recording goes to ApplicationData/Weltebex/QBXML/<company file's name>; the
+            // folder links' config beside it is put back afterwards.
+            var name = "Recorded-" + Guid.NewGuid().ToString("N");
+            var companyFile = Path.Combine(Path.GetTempPath(), name + ".qbw.xml");
+            var sheet = Path.Combine(Path.GetTempPath(), name + ".xlsx");
+            var config = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Weltebex", "QuickbooksAsFolder.xml");
+            var configBefore = File.Exists(config) ? File.ReadAllText(config) : null;
             try
             {
-                Directory.CreateDirectory(appData);
                 File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "Sample.qbw.xml"), companyFile);
-                DormeRa.SyncClient.Properties.Settings.Default.Reset();
-                var password = new SecureString();
-                foreach (var c in "demo-pass") password.AppendChar(c);
-                FileIdModel linked = null;
-                var opened = new ManualResetEvent(false);
-                CustomChannelFactory<IContributorService>.BeginOpen(m =>
-                {
-                    try
-                    {
-                        linked = m.Channel.LinkFileToLocation(101, companyFile, new FileIdModel(), FileType.Quickbooks);
-                        typeof(WeltebexLoginControl).GetProperty("Locations").SetValue(null, m.Channel.GetLocations());
-                    }
-                    finally { m.ChannelFactory.SafeClose(); opened.Set(); }
-                }, "demo@example.com", password);
-                Assert.That(opened.WaitOne(TimeSpan.FromSeconds(30)) && linked != null, "no link from the server");
+                var linked = WeltebexServerTests.WithChannel("demo-pass", x => x.LinkFileToLocation(101, companyFile, new FileIdModel(), FileType.Quickbooks));
+                typeof(WeltebexLoginControl).GetProperty("Locations").SetValue(null, WeltebexServerTests.WithChannel("demo-pass", x => x.GetLocations()));
                 using (var connection = new QbIConnection(companyFile))
                 {
                     connection.OpenConnection();
@@ -66,39 +54,35 @@ namespace DorraNex.Tests.FolderAndUpdate
 
                 // Record: a sync of the company file with its qbXML written to disk (the setting the
                 // server can send).
-                var synced = new ManualResetEvent(false);
-                FileSyncer.SyncCompleteHandler onSynced = x => synced.Set();
-                FileSyncer.SyncComplete += onSynced;
                 SyncClientSettings.Instance.ManipulatedSyncing = true;
                 try
                 {
-                    FileSyncer.Start(false, new QbIConnection(companyFile));
-                    Assert.That(synced.WaitOne(TimeSpan.FromMinutes(2)), "the recording sync did not end");
+                    Assert.That(WeltebexServerTests.Sync(new QbIConnection(companyFile)).Message, Does.StartWith("File completed syncing"));
                 }
                 finally
                 {
                     SyncClientSettings.Instance.ManipulatedSyncing = false;
-                    FileSyncer.SyncComplete -= onSynced;
                 }
-                Assert.That(File.Exists(Path.Combine(Connection.QBXMLFolder, "Recorded.qbw", "1 - response.xml")));
+                Assert.That(File.Exists(Path.Combine(Connection.QBXMLFolder, name + ".qbw", "1 - response.xml")));
 
                 // The sheet names the folder, the location (any case) and the multiplier; the
                 // workflow links each row and waits for its sync.
-                var sheet = Path.Combine(appData, "links.xlsx");
                 using (var package = new ExcelPackage())
                 {
                     var rows = package.Workbook.Worksheets.Add("Links");
                     rows.Cells[1, 1].Value = "QBW";
-                    rows.Cells[2, 1].Value = "Recorded.qbw";
+                    rows.Cells[2, 1].Value = name + ".qbw";
                     rows.Cells[2, 2].Value = "north store";
                     rows.Cells[2, 3].Value = 1.5;
                     package.SaveAs(new FileInfo(sheet));
                 }
+                var password = new SecureString();
+                foreach (var c in "demo-pass") password.AppendChar(c);
                 var lines = typeof(Workflow).GetMethod("GetLines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { sheet });
                 typeof(Workflow).GetMethod("LinkBackground", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(new Workflow(new Form(), "demo@example.com", password), new[] { lines });
 
-                var folderFile = Store.State.Files.Last(x => x.FilePath == "FolderLink: Recorded.qbw");
+                var folderFile = Store.State.Files.Last(x => x.FilePath == "FolderLink: " + name + ".qbw");
                 Assert.That(folderFile.LocationId, Is.EqualTo(102));
                 // Every GL line of the recording comes back once, its amount multiplied.
                 var recorded = Store.Realm(linked.Guid.ToString()).Lines.Select(x => (decimal)x["Amount"] * 1.5m);
@@ -107,8 +91,11 @@ namespace DorraNex.Tests.FolderAndUpdate
             }
             finally
             {
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-                Directory.Delete(appData, true);
+                File.Delete(companyFile);
+                File.Delete(sheet);
+                if (Directory.Exists(Path.Combine(Connection.QBXMLFolder, name + ".qbw"))) Directory.Delete(Path.Combine(Connection.QBXMLFolder, name + ".qbw"), true);
+                if (configBefore == null) File.Delete(config);
+                else File.WriteAllText(config, configBefore);
             }
         }
 
