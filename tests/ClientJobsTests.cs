@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using DormeRa.SyncClient;
@@ -14,6 +15,18 @@ using DormeRa.SyncClient.Syncing;
 using DormeRa.SyncService.Shared.Contract;
 using MelreNex.CyleBex.Shared.Reporting;
 using NUnit.Framework;
+
+/// <summary>
+/// QbSession (005) fixes its LastResponse file under ApplicationData for the whole run when first used (also by
+/// SyncClientSettings): it is first used here, before tests point ApplicationData (XDG_CONFIG_HOME) at temporary
+/// folders that they delete.
+/// </summary>
+[SetUpFixture]
+public class QbSessionFolderFirst
+{
+    [OneTimeSetUp]
+    public void Fix() => RuntimeHelpers.RunClassConstructor(typeof(QbSession).TypeHandle);
+}
 
 namespace DorraNex.Tests.Weltebex
 {
@@ -28,10 +41,7 @@ namespace DorraNex.Tests.Weltebex
         private string _config;
         private string _oldConfig;
 
-        /// <summary>
-        /// ApplicationData (XDG_CONFIG_HOME) in a temporary folder, for the settings key and MYOB links. Not for
-        /// QuickBooks: QbSession keeps the folder it first saw for the whole process.
-        /// </summary>
+        /// <summary>ApplicationData (XDG_CONFIG_HOME) in a temporary folder, for the settings key and MYOB links.</summary>
         private string TemporaryAppData()
         {
             _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
