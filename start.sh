@@ -4,16 +4,15 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-[ -f 004_DormeRaSyncClient/bin/Release/net48/DorraNex.exe ] || dotnet build DorraNex.slnx -c Release -nologo -v q
+dotnet build DorraNex.slnx -c Release -nologo -v q
 mono stubs/WeltebexServer/bin/Release/net48/WeltebexServer.exe < /dev/null &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 2
-run() { mono 004_DormeRaSyncClient/bin/Release/net48/DorraNex.exe "$@"; }
+exe=004_DormeRaSyncClient/bin/Release/net48/DorraNex.exe
 if [ -z "${DISPLAY:-}" ]; then
   command -v trayer >/dev/null || { apt-get update -q && apt-get install -y -q trayer; }
-  export -f run
-  xvfb-run -a -s "-screen 0 1280x1024x24" bash -c '(trayer --edge bottom --align right --widthtype request &); sleep 1; run "$@"' run "$@"
+  xvfb-run -a -s "-screen 0 1280x1024x24" bash -c 'trayer --edge bottom --align right --widthtype request & sleep 1; mono "$0" "$@"' "$exe" "$@"
 else
-  run "$@"
+  mono "$exe" "$@"
 fi
