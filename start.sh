@@ -4,7 +4,7 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-dotnet build DorraNex.slnx -c Release -nologo -v q
+dotnet build DorraNex.slnx -c Release -nologo -v q || exit 1
 mono stubs/WeltebexServer/bin/Release/net48/WeltebexServer.exe < /dev/null &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
