@@ -15,5 +15,6 @@ mkdir -p stubs/Myob/bin && rm -f stubs/Myob/bin/Company.myo && sqlite3 stubs/Myo
 export MONO_IOMAP=all
 dotnet build DorraNex.slnx -c Release -nologo -v q
 log=$(mktemp)
-xvfb-run -a dotnet test tests/DorraNex.Tests.csproj -c Release --no-build -nologo | tee "$log"
+xvfb-run -a dotnet test tests/DorraNex.Tests.csproj -c Release --no-build -nologo | tee "$log" && rc=0 || rc=$?
 sed -nE 's/.*Failed: +([0-9]+), Passed: +([0-9]+), Skipped: +([0-9]+).*/\2 passed, \1 failed, \3 skipped/p' "$log" | tail -1
+exit $rc

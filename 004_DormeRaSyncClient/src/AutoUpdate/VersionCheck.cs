@@ -107,8 +107,9 @@ namespace DormeRa.SyncClient.AutoUpdate
 
 					// The tray icon and main form close before the update form takes over this
 					// thread's message loop. They belong to the UI thread and are closed there (under
-					// Mono a window touched from another thread waits forever for its X events).
-					AutoUpdateForm.UiThread.Send(x =>
+					// Mono a window touched from another thread waits forever for its X events); with no
+					// UI thread taken yet they are closed here.
+					(AutoUpdateForm.UiThread ?? new SynchronizationContext()).Send(x =>
 					{
 						SyncClientContext.Instance.WeltebexNotifyIcon.Dispose();
 						if (SyncClientContext.Instance.SyncClientForm != null)
