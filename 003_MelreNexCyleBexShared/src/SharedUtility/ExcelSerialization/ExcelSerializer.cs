@@ -31,7 +31,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
         [NotNull]
         public Stream GenerateFor<T>([NotNull] T item) {
             // The package is tied to a file named after the title, but nothing is saved; the
-            // stream is returned from inside the using block, which disposes the package.
+            // workbook is returned as a new stream, as disposing the package closes its own.
             using (var pck = new ExcelPackage(new FileInfo(_title + ".xlsx"))) {
                 var worksheet = pck.Workbook.Worksheets.Add(_title);
                 // Columns are laid out in ascending Order, one per attribute, starting at column
@@ -49,7 +49,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
                 pck.Workbook.Properties.Company = CompanyName;
                 SetPrinterSettings(worksheet);
                 SetFormat(worksheet, 1, col);
-                return pck.Stream;
+                return new MemoryStream(pck.GetAsByteArray());
             }
         }
 

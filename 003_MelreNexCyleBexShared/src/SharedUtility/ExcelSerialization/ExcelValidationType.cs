@@ -177,9 +177,12 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
                 validation.Error = "Value must be between numeric with a maximum of 2 decimal places.";
                 validation.ShowErrorMessage = true;
                 // The rule accepts a value only when it has at most two decimal places, e.g. 12.34
-                // passes and 12.345 fails. It always refers to cell B4, not to the cell being
-                // validated.
-                validation.Formula.ExcelFormula = "=B4=INT(B4*100)/100";
+                // passes and 12.345 fails. It refers to the range's first cell, relative, so each
+                // cell is checked itself (a sheet's formula is kept without its leading "=").
+                validation.Formula.ExcelFormula = $"{address.Start.Address}=INT({address.Start.Address}*100)/100";
+                // EPPlus refuses to save its default operator (between) without a second formula;
+                // Excel ignores the operator of a custom rule.
+                validation.Operator = ExcelDataValidationOperator.equal;
             }
         }
 

@@ -4,7 +4,7 @@ using OfficeOpenXml;
 using MelreNex.CyleBex.Shared.Enumeration;
 
 namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
-    public class ToExcelAttribute {
+    public class ToExcelAttribute : System.Attribute {
 
         /**
          *  <summary>
@@ -21,16 +21,17 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
          *  
          *  <param name="asValidation">
          *   (Optional) The validation type that should be used on the column if validation should occur regardless of record type.
+         *   An ExcelValidationType.Set, taken as object: a nullable enum is no valid attribute parameter type.
          *  </param>
          **/
-        public ToExcelAttribute([NotNull] string displayName, int order, ExcelValidationType.Set? asValidation = null) {
+        public ToExcelAttribute([NotNull] string displayName, int order, object asValidation = null) {
             DisplayName = displayName;
             Order = order;
-            if (asValidation.HasValue) {
+            if (asValidation is ExcelValidationType.Set set) {
                 // First throws if no registered validation has a matching TypeEnum.
                 ValidationType =
                     Enumeration.Enumeration.GetAll<ExcelValidationType>()
-                        .First(m => m.TypeEnum == asValidation.GetValueOrDefault());
+                        .First(m => m.TypeEnum == set);
             }
         }
 
