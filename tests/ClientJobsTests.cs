@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -76,6 +77,43 @@ namespace DorraNex.Tests.Weltebex
                 connection.UpdateFileId(new FileId(fileId.Id, fileId.Guid, fileId.SyncKey));
             }
             return companyFile;
+        }
+
+        /// <summary>
+        /// DorraNex.exe (copied beside the tests with its config) run by Mono with a company file: it syncs the
+        /// file and exits 0; a missing file exits 1. A private HOME keeps its settings and logs apart.
+        /// </summary>
+        [Test]
+        public void CommandLineSyncUploadsTheFileAndExitsWithItsCode()
+        {
+            var companyFile = LinkedCompanyFile(101);
+            var fileId = WeltebexServerRun.Server.Store.State.Files.Single(x => x.FilePath == companyFile && !x.Disconnected).Id;
+            var home = Path.Combine(Path.GetTempPath(), "cli-home-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            try
+            {
+                Assert.That(RunDorraNex(home, companyFile), Is.EqualTo(0));
+                Assert.That(Directory.GetFiles(Path.Combine(WeltebexServerRun.Server.Store.StateFolder, "uploads", fileId.ToString()), "*.pb", SearchOption.AllDirectories),
+                    Is.Not.Empty);
+                Assert.That(RunDorraNex(home, companyFile + ".missing"), Is.EqualTo(1));
+            }
+            finally
+            {
+                Directory.Delete(home, true);
+            }
+        }
+
+        private static int RunDorraNex(string home, string argument)
+        {
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(TestContext.CurrentContext.TestDirectory, "DorraNex.exe")}\" \"{argument}\"") { UseShellExecute = false };
+            start.EnvironmentVariables["HOME"] = home;
+            start.EnvironmentVariables.Remove("XDG_CONFIG_HOME");
+            start.EnvironmentVariables.Remove("XDG_DATA_HOME");
+            using (var process = Process.Start(start))
+            {
+                Assert.That(process.WaitForExit(120000), "DorraNex.exe did not exit");
+                return process.ExitCode;
+            }
         }
 
         [Test]

@@ -1,8 +1,11 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DormeRa.SyncClient;
 using Infragistics.Win.UltraWinTabControl;
+using MelreNex.CyleBex.Shared.SharedUtility;
 using NUnit.Framework;
 
 namespace DorraNex.Tests
@@ -51,6 +54,34 @@ namespace DorraNex.Tests
                 form.Close();
             }
             Assert.That(context.SyncClientForm, Is.Null);
+        }
+
+        /// <summary>
+        /// A second launch as far as Mono goes: its named mutexes are per process, so the second start is made
+        /// here, and user32 (which posts the show message to every window) is missing, so the message is handed
+        /// to the running context's root window directly.
+        /// </summary>
+        [Test]
+        public void ASecondStartFindsTheFirstWhoseRootWindowShowsTheWindowOnItsMessage()
+        {
+            Assert.That(SingleInstance.Start(), Is.True);
+            Assert.That(SingleInstance.Start(), Is.False);
+
+            var context = SyncClientContext.Instance;
+            Assert.That(context.SyncClientForm, Is.Null);
+            var rootWindow = (RootWindow)typeof(SyncClientContext).GetField("_rootWindow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context);
+            typeof(RootWindow).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(rootWindow, new object[] { Message.Create(rootWindow.Handle, SingleInstance.WM_SHOWFIRSTINSTANCE, IntPtr.Zero, IntPtr.Zero) });
+            var form = context.SyncClientForm;
+            try
+            {
+                Application.DoEvents();
+                Assert.That(form?.Visible, Is.True);
+            }
+            finally
+            {
+                form?.Close();
+            }
         }
 
         private static bool Shown(Form form, string name) => form.Controls.Find(name, true).Single().Visible;

@@ -8,7 +8,11 @@ using MelreNex.CyleBex.Shared.Enumeration;
 using MelreNex.CyleBex.Shared.Reporting;
 using MelreNex.CyleBex.Shared.Reporting.DateHelpers;
 using MelreNex.CyleBex.Shared.SharedUtility;
+using MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization;
 using NUnit.Framework;
+using OfficeOpenXml;
+using OfficeOpenXml.DataValidation;
+using OfficeOpenXml.DataValidation.Contracts;
 
 namespace DorraNex.Tests
 {
@@ -129,6 +133,34 @@ namespace DorraNex.Tests
 
             Assert.Throws<DataMisalignedException>(() => new ObjectFromProperties<Row>(true).GetItem(new List<object> { 1, "x" }, new List<string> { "Id", "Extra" }));
             Assert.Throws<NullReferenceException>(() => new ObjectFromProperties<Row>().GetItem(new List<object> { DBNull.Value }, new List<string> { "State" }));
+        }
+
+        public class SheetRow
+        {
+            [ToExcel("Amount", 3, ExcelValidationType.Set.AsCurrency)] public decimal Amount { get; set; }
+            [ToExcel("Name", 1, ExcelValidationType.Set.AsString)] public string Name { get; set; }
+            [ToExcel("Count", 2, ExcelValidationType.Set.AsInt)] public int Count { get; set; }
+            [ToExcel("Memo", 4)] public string Memo { get; set; }
+            public string NotInSheet { get; set; }
+        }
+
+        [Test]
+        public void ExcelSerializerWritesTheHeadersInOrderWithEachColumnsValidation()
+        {
+            using (var stream = new ExcelSerializer("Rows").GenerateFor(new SheetRow()))
+            using (var package = new ExcelPackage(stream))
+            {
+                var sheet = package.Workbook.Worksheets["Rows"];
+                Assert.That(Enumerable.Range(1, 5).Select(c => sheet.Cells[1, c].Value), Is.EqualTo(new object[] { "Name", "Count", "Amount", "Memo", null }));
+                var rules = sheet.DataValidations.ToDictionary(x => x.Address.Address);
+                Assert.That(rules.Keys, Is.EquivalentTo(new[] { "A2:A5000", "B2:B5000", "C2:C5000" }));
+                var name = (IExcelDataValidationInt)rules["A2:A5000"];
+                Assert.That((name.ValidationType.Type, name.Operator, name.Formula.Value), Is.EqualTo((eDataValidationType.TextLength, ExcelDataValidationOperator.greaterThan, 0)));
+                var count = (IExcelDataValidationInt)rules["B2:B5000"];
+                Assert.That((count.ValidationType.Type, count.Operator, count.Formula.Value), Is.EqualTo((eDataValidationType.Whole, ExcelDataValidationOperator.greaterThan, 0)));
+                // Two decimal places at most, in the validated cell (relative to the range's first cell).
+                Assert.That(((IExcelDataValidationCustom)rules["C2:C5000"]).Formula.ExcelFormula, Is.EqualTo("C2=INT(C2*100)/100"));
+            }
         }
 
         [Test]
