@@ -1,12 +1,12 @@
 // Stand-in for the Weltebex WCF service: implements the project's own IContributorService contract
-// (006) on a basicHttpBinding with TransportCredentialOnly/Basic. The HTTP Basic user and password are
-// checked against users.json by UserValidator (Mono answers 401 when it throws); each call then acts for
-// that user: its locations with what is linked to them, linking a file or classes to its locations.
+// (006) on a basicHttpBinding for the client's TransportCredentialOnly/Basic. Each call checks the HTTP
+// Basic user and password against users.json (BasicChallenge answers 401 when they are missing or wrong)
+// and then acts for that user: its locations with what is linked to them, linking a file or classes to
+// its locations.
 using System;
 using System.Collections.Generic;
-using System.IdentityModel.Selectors;
-using System.IdentityModel.Tokens;
 using System.Linq;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
@@ -31,19 +31,13 @@ namespace WeltebexServer
 
         public static ServiceHost Host(Store store, Uri address)
         {
-            var binding = new BasicHttpBinding(BasicHttpSecurityMode.TransportCredentialOnly)
+            var binding = new BasicHttpBinding
             {
                 MaxReceivedMessageSize = 64 * 1024 * 1024
             };
-            binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
             var host = new ServiceHost(new ContributorService(store), address);
             var endpoint = host.AddServiceEndpoint(typeof(IContributorService), binding, "");
-            host.Credentials.UserNameAuthentication.UserNamePasswordValidationMode =
-                System.ServiceModel.Security.UserNamePasswordValidationMode.Custom;
-            host.Credentials.UserNameAuthentication.CustomUserNamePasswordValidator = new UserValidator(store);
-            // Mono's HTTP channel only checks Basic credentials when the ServiceCredentials are among
-            // the binding parameters, which its ServiceHost leaves out.
-            endpoint.Behaviors.Add(new CredentialsParameter(host.Credentials));
+            endpoint.Behaviors.Add(new BasicChallenge());
             return host;
         }
 
@@ -179,48 +173,37 @@ namespace WeltebexServer
         private UserRecord CurrentUser()
         {
             var request = (HttpRequestMessageProperty)OperationContext.Current.IncomingMessageProperties[HttpRequestMessageProperty.Name];
-            return _store.CheckBasic(request.Headers["Authorization"]) ?? throw new FaultException("Unauthorized");
+            return _store.CheckBasic(request.Headers["Authorization"]) ?? throw new UnauthorizedAccessException("Unauthorized");
         }
 
-        private class UserValidator : UserNamePasswordValidator
+        /// <summary>
+        /// Answers a call without the user's HTTP Basic credentials with 401 and a Basic challenge (the
+        /// client sends them only then). Mono's HttpListener, left to challenge, answered before reading
+        /// the request's body, kept the connection alive and dropped it when the body was not in within
+        /// a second; the client's retry on it failed with ReceiveFailure (ReadDoneAsync2).
+        /// </summary>
+        private class BasicChallenge : IEndpointBehavior, IErrorHandler
         {
-            private readonly Store _store;
-
-            public UserValidator(Store store)
-            {
-                _store = store;
-            }
-
-            public override void Validate(string userName, string password)
-            {
-                if (_store.Check(userName, password) == null)
-                {
-                    Log.Write("WCF sign-in refused for {0}", userName);
-                    throw new SecurityTokenException("Unknown user name or wrong password");
-                }
-            }
-        }
-
-        private class CredentialsParameter : IEndpointBehavior
-        {
-            private readonly ServiceCredentials _credentials;
-
-            public CredentialsParameter(ServiceCredentials credentials)
-            {
-                _credentials = credentials;
-            }
-
-            public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection parameters)
-            {
-                if (!parameters.Contains(typeof(ServiceCredentials)))
-                    parameters.Add(_credentials);
-            }
+            public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection parameters) { }
 
             public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime) { }
 
-            public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher) { }
+            public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher) =>
+                endpointDispatcher.ChannelDispatcher.ErrorHandlers.Add(this);
 
             public void Validate(ServiceEndpoint endpoint) { }
+
+            public bool HandleError(Exception error) => false;
+
+            public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+            {
+                if (!(error is UnauthorizedAccessException))
+                    return;
+                fault = Message.CreateMessage(version, null);
+                var reply = new HttpResponseMessageProperty { StatusCode = HttpStatusCode.Unauthorized };
+                reply.Headers[HttpResponseHeader.WwwAuthenticate] = "Basic realm=\"ContributorService\"";
+                fault.Properties[HttpResponseMessageProperty.Name] = reply;
+            }
         }
     }
 }
