@@ -84,6 +84,55 @@ namespace DorraNex.Tests
             }
         }
 
+        /// <summary>
+        /// Sign-in on the Link tab with no password: one "required" message, and when the window is activated
+        /// again once the box is closed (as a window manager does) the focus goes back to the sign-in form
+        /// with the email kept, and no second sign-in starts.
+        /// </summary>
+        [Test]
+        public void AnEmptyPasswordIsRefusedOnceAndTheWindowIsActivatedBackToTheSignIn()
+        {
+            var username = WeltebexLoginControl.ContributorUsername;
+            var form = new Form { Width = 900, Height = 500 };
+            form.Controls.Add(new DormeRa.SyncClient.Tab.LinkTab { Dock = DockStyle.Fill });
+            var boxes = new System.Collections.Generic.HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, args) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm" && !x.InvokeRequired).ToList())
+                {
+                    boxes.Add(box);
+                    box.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                var email = form.Controls.Find("UsernameInput", true).Single();
+                email.Text = "demo@example.com";
+                var accept = (Button)form.Controls.Find("Accept", true).Single();
+                accept.Focus();
+                accept.PerformClick();
+                Assert.That(boxes, Has.Count.EqualTo(1));
+
+                typeof(Form).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { Message.Create(form.Handle, 0x0006 /* WM_ACTIVATE */, (IntPtr)1, IntPtr.Zero) });
+                Application.DoEvents();
+                Assert.That(boxes, Has.Count.EqualTo(1));
+                Assert.That(email.Text, Is.EqualTo("demo@example.com"));
+                Assert.That(email.ContainsFocus, Is.True);
+                Assert.That(accept.Enabled, Is.True);
+            }
+            finally
+            {
+                timer.Dispose();
+                form.Close();
+                typeof(WeltebexLoginControl).GetProperty("ContributorUsername").SetValue(null, username);
+            }
+        }
+
         private static bool Shown(Form form, string name) => form.Controls.Find(name, true).Single().Visible;
     }
 }
