@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security;
 using System.Threading;
 using CyleBex.GeneralLedgerSDK.Connectors;
+using CyleBex.GeneralLedgerSDK.Models;
 using DormeRa.SyncClient;
 using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncClient.QuickBooks;
@@ -14,6 +16,7 @@ using DormeRa.SyncClient.Syncing;
 using DormeRa.SyncService.Shared.Contract;
 using MelreNex.CyleBex.Shared.Reporting;
 using NUnit.Framework;
+using RestSharp;
 
 /// <summary>
 /// Runs the Weltebex server stand-in (stubs/WeltebexServer) on its 127.0.0.1 ports, on a fresh copy
@@ -109,6 +112,34 @@ namespace DorraNex.Tests.Weltebex
 
             new GLDeleteConnector().DeleteData(realm);
             Assert.That(lineItems.GetLineItems(realm), Is.Empty);
+        }
+
+        [Test]
+        public void SyncLimitsFallBackToThreeYearsWhenTheServiceGivesNoStatus()
+        {
+            var connector = new QBOGrabberConnector();
+            var limits = (RestClient)typeof(QBOGrabberConnector).GetField("_apiSyncLimitClient", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(connector);
+            limits.BaseUrl = new Uri("http://127.0.0.1:1/"); // nothing listens: an empty body
+            Assert.AreEqual(3, connector.RequestGLSyncLimitations(1));
+            limits.BaseUrl = new Uri("http://127.0.0.1:8731/elsewhere"); // the server's "No route" text
+            Assert.AreEqual(3, connector.RequestGLSyncLimitations(1));
+        }
+
+        [Test]
+        public void AJournalEntryPackageKeepsTheClassAndEntityOfItsLines()
+        {
+            var id = Guid.NewGuid().ToString();
+            var package = new JournalEntryPackageDTO
+            {
+                JournalEntries = new List<JournalEntryPackageDTO.JournalEntryDTO> { new JournalEntryPackageDTO.JournalEntryDTO { WeltebexJournalEntryID = id, DateTransaction = "2025-03-31" } },
+                LineItems = new List<JournalEntryPackageDTO.JournalEntryLineItemDTO> { new JournalEntryPackageDTO.JournalEntryLineItemDTO
+                {
+                    WeltebexJournalEntryID = id, Amount = "1500", QuickBooksAccountListID = "80000010-1", QuickBooksClassListID = "80000201-1",
+                    QuickBooksEntityListID = "80000005-1", IsDebit = "true"
+                } }
+            };
+            var line = package.ToJournalEntryAddModels().Single().DebitLines.Single();
+            Assert.AreEqual(new[] { "80000201-1", "80000005-1" }, new[] { line.ClassListID, line.EntityListId });
         }
 
         [Test]

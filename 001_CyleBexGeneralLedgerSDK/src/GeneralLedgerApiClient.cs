@@ -74,7 +74,7 @@ namespace CyleBex.GeneralLedgerSDK
                         if (request.ErrorException != null)
                         {
                             // With the default until of 5, the fifth transport error throws. That
-                            // exception then enters the catch below and is counted again there.
+                            // exception passes the catches below to the caller.
                             if (attempts >= until) // Make sure the loop isn't infinite
                             {
                                 EventLogger.Log("Unable to communicate with General Ledger API at this time - Exceeded allowed retry attempts", EventLogEntryType.Error);
@@ -98,6 +98,10 @@ namespace CyleBex.GeneralLedgerSDK
                         EventLogger.Log("Connection to General Ledger API has failed, Response object is null", EventLogEntryType.Error);
                         throw new Exception("Connection to General Ledger API has failed.");
                     }
+                }
+                catch (ApplicationException)
+                {
+                    throw;
                 }
                 catch (Exception)
                 {

@@ -34,10 +34,14 @@ namespace CyleBex.GeneralLedgerSDK.Connectors {
 			request.AddHeader("X-apiToken", syncApiKey);
 			request.RequestFormat = DataFormat.Json;
 			IRestResponse response = this._apiSyncLimitClient.Execute(request);
-			// Parse throws if the body is not JSON, for example when the request gets no response,
-			// so the fallback below does not cover that case.
-			var answer = JObject.Parse(response.Content);
-			if (answer["status"].ToString() == "Success") {
+			// A body that is not a JSON object, for example when the request gets no response, or a
+			// reply without a status takes the fallback below.
+			JObject answer = null;
+			try {
+				answer = JObject.Parse(response.Content);
+			} catch (JsonReaderException) {
+			}
+			if (answer?["status"]?.ToString() == "Success") {
 				// Throws if yearsToSync is missing or not an integer even when status is Success.
 				return int.Parse(answer["yearsToSync"].ToString());
 			} else {

@@ -42,14 +42,15 @@ namespace CyleBex.GeneralLedgerSDK.Models
                 IEnumerable<JournalEntryLineItemDTO> lineItems = LineItems.Where(x => x.WeltebexJournalEntryID == je.WeltebexJournalEntryID);
                 foreach(var li in lineItems)
                 {
-                    // Only the account list ID, amount and memo carry over. The class and entity
-                    // IDs on the DTO are dropped.
+                    // The account, class and entity list IDs, amount and memo carry over.
                     var journalLine = new JournalEntryAddModel.JournalLine()
                     {
                         AccountListId = li.QuickBooksAccountListID,
                         AccountFullName = string.Empty,
                         Amount = Convert.ToDecimal(li.Amount),
                         Memo = li.CustomerMemo,
+                        ClassListID = li.QuickBooksClassListID,
+                        EntityListId = li.QuickBooksEntityListID,
                     };
                     
                     //ADD THE OBJECT TO THE APPROPRIATE SIDE OF THE JOURNAL ENTRY.
