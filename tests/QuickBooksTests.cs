@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncClient.QuickBooks;
 using DormeRa.SyncService.Shared.Quickbooks.CustomExceptions;
@@ -94,6 +95,50 @@ namespace DorraNex.Tests
                 Assert.AreEqual(new[] { "80000099-1600000000", "80000099-1600000000" }, exception.MissingClassExceptions.Select(x => x.ClassRequestId));
             }
             Assert.AreEqual(2, query.QbxmlResponses.Count);
+        }
+
+        /// <summary>A processor whose QuickBooks does not start on the first try; a session needs an opened connection.</summary>
+        public class LateStartingRequestProcessor : QuickBooks.Stub.RequestProcessor, IRequestProcessor4
+        {
+            private static bool _started;
+            private bool _open;
+
+            public new void OpenConnection2(string appID, string appName, QBXMLRPConnectionType connPref)
+            {
+                _open = _started;
+                _started = true;
+                if (!_open) throw new COMException("Could not start QuickBooks.");
+            }
+
+            public new string BeginSession(string qbFileName, QBFileMode reqFileMode) =>
+                _open ? base.BeginSession(qbFileName, reqFileMode) : throw new COMException("The connection is not open.");
+        }
+
+        [Test]
+        public void AConnectionThatFailedToOpenIsNotReturnedAgain()
+        {
+            // The processor is named by an appSetting: the case runs in a domain whose configuration names this one.
+            var config = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");
+            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
+                .Replace("QuickBooks.Stub.RequestProcessor, QuickBooks.Stub", typeof(LateStartingRequestProcessor).AssemblyQualifiedName));
+            var domain = AppDomain.CreateDomain("late QuickBooks", null, new AppDomainSetup { ApplicationBase = TestContext.CurrentContext.TestDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.SetData("file", _companyFile);
+                domain.DoCallBack(OpenAfterAFailedStart);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
+        private static void OpenAfterAFailedStart()
+        {
+            Assert.Throws<COMException>(() => QbConnection.GetConnection(NLog.LogManager.GetCurrentClassLogger(), false));
+            using (var connection = new QbIConnection((string)AppDomain.CurrentDomain.GetData("file")))
+                connection.OpenConnection();
         }
 
         [Test]

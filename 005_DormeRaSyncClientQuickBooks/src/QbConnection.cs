@@ -48,19 +48,20 @@ namespace DormeRa.SyncClient.QuickBooks
                 if (_instance == null)
                 {
                     logger.Trace("Creating new instance");
-                    // IsConnected is set before OpenConnection2 runs, so an exception there leaves
-                    // an instance marked connected in _instance.
-                    _instance = new QbConnection
+                    // The instance is kept, and marked connected, only once OpenConnection2 has
+                    // run, so an exception before that leaves _instance null for the next call.
+                    var connection = new QbConnection
                     {
                         _logger = logger,
-                        RequestProcessor = QBXMLObjectFactory.CreateRequestProcessor(),
-                        IsConnected = true
+                        RequestProcessor = QBXMLObjectFactory.CreateRequestProcessor()
                     };
-                    _instance.SetConnectionDefaults(forceDialog);
+                    connection.SetConnectionDefaults(forceDialog);
 
                     // Later calls return this same instance, and their forceDialog and
                     // connectionType arguments are ignored.
-                    _instance.RequestProcessor.OpenConnection2("DorraNex", "Weltebex Sync", connectionType);
+                    connection.RequestProcessor.OpenConnection2("DorraNex", "Weltebex Sync", connectionType);
+                    connection.IsConnected = true;
+                    _instance = connection;
                 }
                 else
                 {
@@ -174,11 +175,13 @@ namespace DormeRa.SyncClient.QuickBooks
         /// </summary>
         public static void CloseConnection()
         {
-            // This read of _instance is outside the lock, but Dispose takes it before tearing
-            // down.
-            if (_instance != null)
+            // _instance is read under the lock, so a concurrent close cannot null it in between.
+            lock (LockingObject)
             {
-                _instance.Dispose();
+                if (_instance != null)
+                {
+                    _instance.Dispose();
+                }
             }
 
         }
