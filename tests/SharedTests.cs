@@ -7,6 +7,7 @@ using JetBrains.Annotations;
 using MelreNex.CyleBex.Shared.Enumeration;
 using MelreNex.CyleBex.Shared.Reporting;
 using MelreNex.CyleBex.Shared.Reporting.DateHelpers;
+using MelreNex.CyleBex.Shared.SharedExtensions;
 using MelreNex.CyleBex.Shared.SharedUtility;
 using MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization;
 using NUnit.Framework;
@@ -133,6 +134,38 @@ namespace DorraNex.Tests
 
             Assert.Throws<DataMisalignedException>(() => new ObjectFromProperties<Row>(true).GetItem(new List<object> { 1, "x" }, new List<string> { "Id", "Extra" }));
             Assert.Throws<NullReferenceException>(() => new ObjectFromProperties<Row>().GetItem(new List<object> { DBNull.Value }, new List<string> { "State" }));
+        }
+
+        [Test]
+        public void ObjectFromPropertiesMapsASingleColumnToANullableValue()
+        {
+            var mapper = new ObjectFromProperties<int?>();
+            Assert.That(mapper.GetItem(new List<object> { 7L }, new List<string> { "Id" }), Is.EqualTo(7));
+            Assert.That(mapper.GetItem(new List<object> { DBNull.Value }, new List<string> { "Id" }), Is.Null);
+        }
+
+        [Test]
+        public void PdfEntitiesTokenTakesTheReportsEntities()
+        {
+            PDFLookUpEnum.ReportEntitiesList.ReportInfo = new ReportInfo { ReportLocations = "North, South", ReportEntities = "Acme Ltd, Acme Pty" };
+            Assert.That(PDFLookUpEnum.ReportEntitiesList.Replace, Is.EqualTo("Acme Ltd, Acme Pty"));
+        }
+
+        [Test]
+        public void ExtensionsGiveTheSameResultOnEveryEnumerationAndAnyKeyLength()
+        {
+            var firstPerLetter = new[] { "apple", "avocado", "banana" }.DistinctBy(x => x[0]);
+            Assert.That(firstPerLetter.Count(), Is.EqualTo(2));
+            Assert.That(firstPerLetter, Is.EqualTo(new[] { "apple", "banana" }));
+
+            Assert.That("Dear {name}, {name} owes {total}.".DistinctIndexOf(new[] { "{name}", "{missing}", "{name}", "{total}", "." }),
+                Is.EqualTo(new[] { 5, -1, 13, 25, 32 }));
+
+            var list = new List<int> { 1, 2, 3, 4 };
+            var removed = list.RemoveAndReturn(x => x % 2 == 0);
+            Assert.That(list, Is.EqualTo(new[] { 1, 3 }));
+            Assert.That(removed, Is.EqualTo(new[] { 4, 2 }));
+            Assert.Throws<ArgumentNullException>(() => list.RemoveAndReturn(null));
         }
 
         public class SheetRow

@@ -166,11 +166,7 @@ namespace MelreNex.CyleBex.Shared.Enumeration {
     {
       internal ReportEntitiesLookup() : base(14, "%%ReportEntities%%") { }
 
-      /// <summary>
-      /// This reads ReportLocations, not ReportEntities, so %%ReportEntities%% and
-      /// %%ReportLocations%% give the same text.
-      /// </summary>
-      public override string Replace => ReportInfo.ReportLocations;
+      public override string Replace => ReportInfo.ReportEntities;
     }
 
     private class ReportFirstEntityLookup : PDFLookUpEnum

@@ -239,6 +239,15 @@ namespace MelreNex.CyleBex.Shared.Enumeration
                 };
             }
             protected override VocabItem _VocabOptions { get; set; }
+
+            /// <summary>
+            /// "Industry" takes "Industries"; the Legacy term adds "s".
+            /// </summary>
+            public override string GetPluralVocabByDictionaryType(VocabDictionaryType vocabDictionaryType)
+            {
+                string term = GetVocabByDictionaryType(vocabDictionaryType);
+                return term == "Industry" ? "Industries" : term + "s";
+            }
         }
         [Serializable]
         public class CompanyStaffVocab : VocabEnum

@@ -72,20 +72,20 @@ namespace MelreNex.CyleBex.Shared.SharedExtensions {
      */
         [NotNull]
         public static IEnumerable<T> RemoveAndReturn<T>([CanBeNull] this IList<T> list, [NotNull] Func<T, bool> predicate) {
-            // Because this is an iterator, nothing runs, including the null check, until the
-            // result is enumerated; items are removed only as far as it is enumerated.
             if (predicate == null) {
                 throw new ArgumentNullException("predicate");
             }
-            if (list == null || list.Count == 0) yield break;
+            var removed = new List<T>();
+            if (list == null || list.Count == 0) return removed;
             // Items are returned last to first, the reverse of their list order.
             for (int i = list.Count - 1; i >= 0; i--) {
                 var item = list[i];
                 if (predicate(item)) {
                     list.RemoveAt(i);
-                    yield return item;
+                    removed.Add(item);
                 }
             }
+            return removed;
         }
 
         /**

@@ -82,8 +82,8 @@ public static class StringBuilderExtensions
 
     /// <summary>
     /// Returns the position of each key in order, searching only after the previous match, so
-    /// repeated keys map to successive occurrences. Each step skips index + 2 characters, which
-    /// assumes two-character keys.
+    /// repeated keys map to successive occurrences. A key that is not found gives -1 and moves
+    /// the search on by nothing.
     /// </summary>
     public static IList<int> DistinctIndexOf(this string value, IEnumerable<string> indexKeys)
     {
@@ -92,11 +92,15 @@ public static class StringBuilderExtensions
         int takenLength = 0;
         foreach (string kpEntry in indexKeys)
         {
-            // A key that is not found gives -1, which then skews every later position.
             int index = sentencePart.IndexOf(kpEntry, StringComparison.Ordinal);
+            if (index < 0)
+            {
+                positions.Enqueue(-1);
+                continue;
+            }
             positions.Enqueue(takenLength + index);
-            sentencePart = sentencePart.Remove(0, index + 2);
-            takenLength = takenLength + index + 2;
+            sentencePart = sentencePart.Remove(0, index + kpEntry.Length);
+            takenLength = takenLength + index + kpEntry.Length;
         }
 
         return positions.ToList();

@@ -77,23 +77,22 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
         }
 
         /// <summary>
-        /// Keeps the first element for each key in source order. The seen-key set is created once
-        /// per call, so enumerating the result a second time yields nothing, every key already
-        /// being recorded.
+        /// Keeps the first element for each key in source order. The seen-key set is created anew
+        /// for each enumeration of the result.
         /// </summary>
         public static IEnumerable<TSource> DistinctBy<TSource, TKey>(this IEnumerable<TSource> source,
             Func<TSource, TKey> keySelector)
         {
 
             var seenKeys = new HashSet<TKey>();
-            return source.Where(element => seenKeys.Add(keySelector(element)));
+            foreach (TSource kept in source.Where(element => seenKeys.Add(keySelector(element)))) yield return kept;
         }
 
         public static IEnumerable<TSource> DistinctBy<TSource, TKey>(this IEnumerable<TSource> source,
             Func<TSource, TKey> keySelector, IEqualityComparer<TKey> equalityComparer)
         {
             var seenKeys = new HashSet<TKey>(equalityComparer);
-            return source.Where(element => seenKeys.Add(keySelector(element)));
+            foreach (TSource kept in source.Where(element => seenKeys.Add(keySelector(element)))) yield return kept;
         }
 
         public static IEnumerable<TSource> DistinctBy<TSource, TKey>(this IEnumerable<TSource> source,

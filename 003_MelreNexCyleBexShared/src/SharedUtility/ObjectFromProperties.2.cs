@@ -140,7 +140,8 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
         }
 
         /// <summary>
-        /// A non-class T needs exactly one value, converted with Convert.ChangeType.
+        /// A non-class T needs exactly one value, converted with Convert.ChangeType (to the
+        /// underlying type of a nullable T, whose database null gives null).
         /// </summary>
         private static T GetSingleValue(IList<object> values)
         {
@@ -155,7 +156,13 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
                 throw new DataMisalignedException($"Unable to create a non-class item with more than one column.  Type: {typeof(T)}, values: {valuesString}");
             }
 
-            return (T)Convert.ChangeType(values[0], typeof(T));
+            Type nullableOf = Nullable.GetUnderlyingType(typeof(T));
+            if (nullableOf != null && (values[0] == null || values[0] == DBNull.Value))
+            {
+                return default(T);
+            }
+
+            return (T)Convert.ChangeType(values[0], nullableOf ?? typeof(T));
         }
 
 

@@ -22,8 +22,8 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
         private static readonly IDictionary<Type, ArrayList> NotNullProperties = new ConcurrentDictionary<Type, ArrayList>(new TypeComparer());
 
         /// <summary>
-        /// Equality is by full name, but hashing uses the type's own hash code, so two distinct
-        /// types sharing a full name fall into different buckets.
+        /// Equality is by the type itself, as is hashing, so two distinct types sharing a full
+        /// name (loaded twice) keep their own entries; ordering is by full name.
         /// </summary>
         private class TypeComparer : IComparer<Type>, IEqualityComparer<Type>
         {
@@ -34,7 +34,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility
 
             public bool Equals(Type x, Type y)
             {
-                return string.Equals(x.FullName, y.FullName, StringComparison.Ordinal);
+                return x == y;
             }
 
             public int GetHashCode(Type obj)

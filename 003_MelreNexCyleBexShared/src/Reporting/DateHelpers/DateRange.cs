@@ -65,9 +65,9 @@ namespace MelreNex.CyleBex.Shared.Reporting.DateHelpers
             }
 
             if (ReferenceEquals(this, obj)) return true;
-            // Derived types never equal a base DateRange through object.Equals, though the typed
-            // Equals still compares them.
-            if (obj.GetType() != typeof(DateRange)) return false;
+            // Only ranges of the same type are equal through object.Equals, though the typed
+            // Equals still compares a base DateRange with a derived one.
+            if (obj.GetType() != GetType()) return false;
             return Equals((DateRange)obj);
         }
 

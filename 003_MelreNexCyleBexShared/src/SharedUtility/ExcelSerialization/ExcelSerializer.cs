@@ -41,14 +41,13 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
                 foreach (var attribute in attributes) {
                     var address = new ExcelAddress(1, col, 1, col);
                     attribute.InsertHeader(worksheet, address);
-                    // After the loop col is one past the last header column, so the formatted
-                    // range runs one column beyond the headers.
+                    // After the loop col is one past the last header column.
                     col ++;
                 }
                 pck.Workbook.Properties.Title = _title;
                 pck.Workbook.Properties.Company = CompanyName;
                 SetPrinterSettings(worksheet);
-                SetFormat(worksheet, 1, col);
+                SetFormat(worksheet, 1, System.Math.Max(1, col - 1));
                 return new MemoryStream(pck.GetAsByteArray());
             }
         }
