@@ -144,6 +144,33 @@ namespace DorraNex.Tests.FolderAndUpdate
         }
 
         [Test]
+        public void AFailedInstallerDownloadIsReportedAsAnError()
+        {
+            // The server holds no installer: its answer is 404 Not Found.
+            var installer = Path.Combine(Path.GetTempPath(), "DorraNex-" + Version.Parse(File.ReadAllText(Path.Combine(Store.DataFolder, "version.txt")).Trim()) + ".exe");
+            try
+            {
+                using (var check = new UpdateCheck(new Uri(WeltebexServer.Server.HttpPrefix)))
+                {
+                    Exception error = null;
+                    string completed = null;
+                    var ended = new ManualResetEvent(false);
+                    check.DownloadComplete += x => { completed = x; ended.Set(); };
+                    check.DownloadError += x => { error = x; ended.Set(); };
+
+                    check.DownloadInstaller();
+                    Assert.That(ended.WaitOne(TimeSpan.FromMinutes(1)), "the download did not end");
+                    Assert.That(completed, Is.Null);
+                    Assert.That(((error as WebException)?.Response as HttpWebResponse)?.StatusCode, Is.EqualTo(HttpStatusCode.NotFound), error?.ToString());
+                }
+            }
+            finally
+            {
+                File.Delete(installer);
+            }
+        }
+
+        [Test]
         public void ASecondCheckWhileOneRunsStillCallsBack()
         {
             // The first check's version request waits on this listener until the second call is made.

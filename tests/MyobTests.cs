@@ -91,6 +91,51 @@ namespace DorraNex.Tests
                 Assert.That(activity.Items.Single(x => x.MyobAccountId == 3 && x.Date == new DateTime(2026, 8, 1)).Amount, Is.EqualTo(7920m));
             }
         }
+
+        [Test]
+        public void APostingAccountUnderATopHeaderAndAnEarlierCurrentEarningsLineReachTheSync()
+        {
+            // The sample plus a posting account straight under the Income header and an August line on
+            // Current Year Earnings (12), before the months' earnings entries are added to it.
+            var changed = NewCompanyFile();
+            try
+            {
+                using (var sqlite = Process.Start(new ProcessStartInfo("sqlite3", changed) { UseShellExecute = false, RedirectStandardInput = true }))
+                {
+                    sqlite.StandardInput.Write("INSERT INTO Accounts VALUES (26, 13, 0, 'Consulting', '4-2000', 'I', 'OPR', 2, 'D', 0);\n" +
+                        "INSERT INTO JournalRecords (Date, AccountID, TaxExclusiveAmount, Memo) VALUES ('2026-08-20', 12, -250, 'Adjustment'), ('2026-08-20', 3, 250, 'Adjustment');\n");
+                    sqlite.StandardInput.Close();
+                    sqlite.WaitForExit();
+                }
+                var before = CurrentEarningsBalances(_companyFile, out _);
+                var after = CurrentEarningsBalances(changed, out var accounts);
+
+                Assert.That(accounts.Single(x => x.Name == "Consulting").FullName, Is.EqualTo("Consulting"));
+                // The line (an equity credit, sent as +250) moves every balance from August on, and only those.
+                decimal At(Dictionary<DateTime, decimal> balances, DateTime date) => balances.TryGetValue(date, out var amount) ? amount : 0m;
+                foreach (var date in before.Keys.Union(after.Keys))
+                    Assert.That(At(after, date), Is.EqualTo(At(before, date) + (date >= new DateTime(2026, 8, 1) ? 250m : 0m)), date.ToString("yyyy-MM"));
+            }
+            finally
+            {
+                File.Delete(changed);
+            }
+        }
+
+        private static Dictionary<DateTime, decimal> CurrentEarningsBalances(string file, out IList<AccountQuery.Account> accounts)
+        {
+            using (var connection = Open(file))
+            {
+                var info = new DataFileInformationQuery();
+                info.ProcessUsing(connection);
+                var accountQuery = new AccountQuery();
+                accountQuery.ProcessUsing(connection);
+                accounts = accountQuery.Accounts;
+                var activity = new AccountActivityQuery { FiscalMonth = info.StartMonthInFinancialYear, CurrentSyncTimestamp = DateTimeOffset.Now };
+                activity.ProcessUsing(connection);
+                return activity.Items.Where(x => x.MyobAccountId == 12 && x.ReportType == ReportType.BalanceSheet).ToDictionary(x => x.Date, x => x.Amount);
+            }
+        }
     }
 }
 

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using AutoMapper;
 using DormeRa.SyncClient.QuickBooks;
@@ -194,6 +196,43 @@ namespace DorraNex.Tests
             }.Select(x => x.GetReportTypeValue())));
             Assert.That(answers.Where(x => x.Name == "GeneralSummaryReportQueryRs").SelectMany(x => x.Descendants("DataRow")), Is.Not.Empty);
             Assert.That(query.GetDetailsAfterSync(), Is.EqualTo("Finished."));
+        }
+
+        [Test]
+        public void RetainedEarningsQueryReadsJournalAmountsUnderACommaDecimalCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var query = new RetainedEarningsQuery();
+                Process(query);
+
+                // The sample's journal lines on Retained Earnings: a debit of 2000.00, a credit of 500.00.
+                var amounts = query.GetQbxmlResponses().Single().Descendants("ColData").Where(x => (string)x.Attribute("colID") == "3");
+                Assert.That(amounts.Select(x => (string)x.Attribute("value")), Is.EqualTo(new[] { "-2000.00", "500.00" }));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Test]
+        public void AQueryThatStoredNoResponseReadsNone()
+        {
+            // Starting beyond the budget range (the end of next year), the report query asks QuickBooks nothing.
+            var query = new FinancialReportQuery
+            {
+                FileIdModel = new FileIdModel(5, Guid.NewGuid(), "key"),
+                StartReportDate = new DateTime(DateTime.Today.Year + 3, 1, 1),
+                CurrentSyncTimestamp = DateTimeOffset.Now,
+                QBXMLReportBasis = "Accrual",
+                QBXMLAmountColumn = "Amount"
+            };
+            Process(query);
+
+            Assert.That(query.GetQbxmlResponses(), Is.Empty);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using JetBrains.Annotations;
 using NLog;
 
@@ -92,15 +93,15 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
 
         protected virtual string QuoteArgument(string arg)
         {
-            // Only spaces trigger quoting. Embedded quotes are not escaped, so an argument that
-            // holds a quote can split when parsed.
-            bool hasSpace = arg.Contains(' ');
+            // Spaces, tabs and quotes trigger quoting. Each quote, and the backslashes before it or
+            // before the closing quote, are escaped so the child parses the argument back whole.
+            bool hasSpace = arg.IndexOfAny(new[] { ' ', '\t', '"' }) >= 0;
             if (!hasSpace)
             {
                 return arg;
             }
 
-            string working = $"\"{arg}\"";
+            string working = "\"" + Regex.Replace(Regex.Replace(arg, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"";
             return working;
         }
 

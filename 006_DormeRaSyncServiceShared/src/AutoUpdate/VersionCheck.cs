@@ -288,15 +288,17 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
                 {
                     webClient.Headers.Add("User-Agent", "Weltebex-" + RunningVersion);
 
-                    var waitHandle = new AutoResetEvent(false);
+                    using var waitHandle = new AutoResetEvent(false);
+                    Exception downloadError = null;
                     webClient.DownloadProgressChanged +=
                         (s, args) => OnDownloadProgress((int)args.BytesReceived, (int)args.TotalBytesToReceive);
-                    webClient.DownloadFileCompleted += (s, args) => waitHandle.Set();
+                    webClient.DownloadFileCompleted += (s, args) => { downloadError = args.Error ?? (args.Cancelled ? new OperationCanceledException() : null); waitHandle.Set(); };
 
                     Uri downloadUri = new Uri(_baseUri, DownloadUrl);
                     Logger.Trace("  From url: " + downloadUri + ", to temp file: " + tempPath);
                     webClient.DownloadFileAsync(downloadUri, tempPath);
                     waitHandle.WaitOne();
+                    if (downloadError != null) throw downloadError;
                 }
 
                 Logger.Trace("Download complete");
@@ -424,15 +426,17 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
 
                 using (var webClient = new WebClient())
                 {
-                    var waitHandle = new AutoResetEvent(false);
+                    using var waitHandle = new AutoResetEvent(false);
+                    Exception downloadError = null;
 
                     webClient.DownloadProgressChanged +=
                         (s, args) => OnDownloadProgress((int)args.BytesReceived, (int)args.TotalBytesToReceive);
-                    webClient.DownloadFileCompleted += (s, args) => waitHandle.Set();
+                    webClient.DownloadFileCompleted += (s, args) => { downloadError = args.Error ?? (args.Cancelled ? new OperationCanceledException() : null); waitHandle.Set(); };
 
                     var url = new Uri(_baseUri, InstallerUrl);
                     webClient.DownloadFileAsync(url, tempPath);
                     waitHandle.WaitOne();
+                    if (downloadError != null) throw downloadError;
                 }
 
                 OnDownloadComplete(tempPath);

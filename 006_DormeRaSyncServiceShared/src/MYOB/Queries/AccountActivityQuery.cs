@@ -156,7 +156,7 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries {
           Date = startThisFiscalYear
         };
 
-        retainedEarningsAccountActivities.Add(firstItem);
+        retainedEarningsAccountActivities.Insert(retainedEarningsAccountActivities.Count(x => x.Date < startThisFiscalYear), firstItem);
       }
 
       firstItem.Amount += lastYearEarnings;
@@ -183,7 +183,7 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries {
           Date = startThisFiscalYear
         };
 
-        currentEarningsAccountActivities.Add(firstItem);
+        currentEarningsAccountActivities.Insert(currentEarningsAccountActivities.Count(x => x.Date < startThisFiscalYear), firstItem);
       }
 
       // The current earnings opening entry is reduced by the same amount that was added to
@@ -206,7 +206,7 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries {
             Date = date
           };
 
-          currentEarningsAccountActivities.Add(firstItem);
+          currentEarningsAccountActivities.Insert(currentEarningsAccountActivities.Count(x => x.Date < date), firstItem);
         }
 
         firstItem.Amount += amount;

@@ -174,9 +174,10 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries
         }
 
         /// <summary>
-        /// Flattens one header level: top headers (no parent or parent 0) and their direct children
-        /// are dropped, and grandchildren become top level. In the sample, 205 is removed along
-        /// with 200 and 201, and 206–209 lose their parent.
+        /// Flattens one header level: top headers (no parent or parent 0) and their direct header
+        /// children are dropped, and grandchildren and posting accounts directly under a top header
+        /// become top level. In the sample, 205 is removed along with 200 and 201, and 206–209 lose
+        /// their parent.
         /// </summary>
         private static void RemoveExtraHeaderAccounts(List<Models.Account> myobAccounts)
         {
@@ -184,7 +185,7 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries
             // turns 0 into a null ParentRef_ListID.
             var topHeaderIds = myobAccounts.Where(x => !x.ParentAccountID.HasValue || x.ParentAccountID == 0).Select(x => x.AccountID).ToArray();
 
-            var parentHeaderAccountIds = myobAccounts.Where(x => x.ParentAccountID.HasValue && topHeaderIds.Contains(x.ParentAccountID.Value)).Select(x => x.AccountID).ToArray();
+            var parentHeaderAccountIds = myobAccounts.Where(x => x.ParentAccountID.HasValue && topHeaderIds.Contains(x.ParentAccountID.Value) && x.AccountTypeID == MyobAccountType.Header).Select(x => x.AccountID).ToArray();
 
             // remove parent for parent header accounts that are now top level (to use lookup dictionary later)
             // View browser sql -> order by Name
@@ -207,7 +208,7 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries
              | 100       | Expense                    | Expenses             |                 |
              */
 
-            foreach (var myobAccount in myobAccounts.Where(x => x.ParentAccountID.HasValue && parentHeaderAccountIds.Contains(x.ParentAccountID.Value)).ToArray())
+            foreach (var myobAccount in myobAccounts.Where(x => x.ParentAccountID.HasValue && (parentHeaderAccountIds.Contains(x.ParentAccountID.Value) || topHeaderIds.Contains(x.ParentAccountID.Value))).ToArray())
             {
                 // Parent IDs must be cleared before the removal below; otherwise the surviving
                 // accounts would point at IDs that are no longer in the list.

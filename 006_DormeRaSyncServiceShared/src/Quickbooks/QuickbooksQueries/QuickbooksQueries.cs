@@ -269,9 +269,9 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
         private static decimal GetAmount(XElement line)
         {
-            // A line with no Amount counts as zero. Convert.ToDecimal parses using the current
+            // A line with no Amount counts as zero. qbXML amounts are parsed with the invariant
             // culture.
-            return line.Element("Amount") != null ? Convert.ToDecimal(line.Element("Amount").Value) : 0;
+            return line.Element("Amount") != null ? Convert.ToDecimal(line.Element("Amount").Value, CultureInfo.InvariantCulture) : 0;
         }
 
         private Qbxml GetQbxmlForQuery()
@@ -330,9 +330,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
         [UsedImplicitly]
         public virtual IEnumerable<XDocument> GetQbxmlResponses()
         {
-            // Throws if no response was ever stored, because QbxmlResponses stays null until the
-            // first reply arrives.
-            foreach (var response in QbxmlResponses)
+            // No response stored yet (QbxmlResponses still null) gives an empty sequence.
+            foreach (var response in QbxmlResponses ?? Enumerable.Empty<byte[]>())
             {
                 using (var mstream = new MemoryStream(response))
                 {
