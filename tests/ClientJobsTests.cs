@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using DormeRa.SyncClient;
@@ -147,7 +149,8 @@ namespace DorraNex.Tests.Weltebex
 
         /// <summary>
         /// The idle watcher's timer, polling as often as the settings say, starts a sync of the MYOB link by
-        /// itself. (Its QuickBooks triggers read user32, which Mono lacks: the heartbeat's catch logs it.)
+        /// itself, once the main window (its focus in the idle panel's Sync button) is no longer the active one.
+        /// (Its QuickBooks triggers read user32, which Mono lacks: the heartbeat's catch logs it.)
         /// </summary>
         [Test]
         public void IdleWatcherStartsASyncOfALinkedMyobFileByItself()
@@ -175,14 +178,24 @@ namespace DorraNex.Tests.Weltebex
             FileSyncer.SyncComplete += syncComplete;
             try
             {
+                SyncClientContext.Instance.ShowForm();
+                var form = SyncClientContext.Instance.SyncClientForm;
+                form.Controls.Find("SyncStart", true).Single().Focus();
+                SetActiveWindow(form);
                 settings.IdleAttemptDelay = TimeSpan.FromMilliseconds(1);
                 settings.IdleSyncPolling = TimeSpan.FromMilliseconds(100);
                 IdleWatcher.Start();
-                Assert.That(done.WaitOne(TimeSpan.FromMinutes(2)), "the idle watcher started no sync");
+                Assert.That(Pump(() => done.WaitOne(0), TimeSpan.FromSeconds(2)), Is.False, "a sync started while the main window was active");
+                SetActiveWindow(null);
+                Assert.That(Pump(() => done.WaitOne(0), TimeSpan.FromMinutes(2)), "the idle watcher started no sync");
             }
             finally
             {
                 FileSyncer.SyncComplete -= syncComplete;
+                SetActiveWindow(null);
+                // A window closed during a sync asks the user to wait (a message box).
+                Pump(() => !FileSyncer.InProgress, TimeSpan.FromMinutes(1));
+                SyncClientContext.Instance.SyncClientForm?.Close();
                 settings.IdleAttemptDelay = TimeSpan.FromMinutes(45);
                 settings.IdleSyncPolling = TimeSpan.FromSeconds(60);
                 IdleWatcher.Start();
@@ -190,6 +203,37 @@ namespace DorraNex.Tests.Weltebex
             Assert.That(synced.FilePath, Is.EqualTo(companyFile));
             Assert.That(synced.Message, Does.StartWith("File completed syncing"));
         }
+
+        /// <summary>Runs the test thread's messages (the watcher reads the window's focus on it) until done or the time is up.</summary>
+        private static bool Pump(Func<bool> done, TimeSpan time)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.Elapsed > time)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        /// <summary>Names the form's X window (or none) active on the root window, as a window manager does (none runs here).</summary>
+        private static void SetActiveWindow(Form form)
+        {
+            var hwnd = typeof(Form).Assembly.GetType("System.Windows.Forms.Hwnd");
+            var window = form == null ? IntPtr.Zero : (IntPtr)hwnd.GetField("whole_window", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(hwnd.GetMethod("ObjectFromHandle").Invoke(null, new object[] { form.Handle }));
+            var display = XOpenDisplay(IntPtr.Zero);
+            XChangeProperty(display, XDefaultRootWindow(display), XInternAtom(display, "_NET_ACTIVE_WINDOW", false), (IntPtr)33 /* XA_WINDOW */, 32, 0, ref window, 1);
+            XCloseDisplay(display);
+        }
+
+        [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport("libX11")] private static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+        [DllImport("libX11")] private static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, ref IntPtr data, int elements);
+        [DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
 
         /// <summary>UpdateInstance (protected) run now rather than on its timer.</summary>
         private class ServerSettings : SyncClientSettings

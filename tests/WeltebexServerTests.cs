@@ -143,6 +143,95 @@ namespace DorraNex.Tests.Weltebex
             }
         }
 
+        /// <summary>A copy of the QuickBooks stand-in's sample linked to the location.</summary>
+        private static string LinkedCompanyFile(int locationId, out FileIdModel fileId)
+        {
+            var companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".qbw.xml");
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "Sample.qbw.xml"), companyFile);
+            var linked = fileId = WithChannel("demo-pass", x => x.LinkFileToLocation(locationId, companyFile, new FileIdModel(), FileType.Quickbooks));
+            using (var connection = new QbIConnection(companyFile))
+            {
+                connection.OpenConnection();
+                connection.UpdateFileId(new FileId(linked.Id, linked.Guid, linked.SyncKey));
+            }
+            return companyFile;
+        }
+
+        /// <summary>
+        /// After the first query: a second Start (dropped while the run goes on) and the server out of reach (ServerUrl
+        /// at a closed port until the client reports the lost connection). The upload is retried and every later query
+        /// is still run on the file before the one completion.
+        /// </summary>
+        [Test]
+        public void FileSyncerKeepsItsRunThroughASecondStartAndALostConnection()
+        {
+            var companyFile = LinkedCompanyFile(101, out var fileId);
+            var settings = DormeRa.SyncClient.Properties.Settings.Default;
+            string serverUrl = null;
+            var processed = 0;
+            FileSyncer.QueryCompleteHandler queryComplete = args =>
+            {
+                if (processed++ > 0)
+                    return;
+                serverUrl = settings.ServerUrl;
+                settings.ServerUrl = "http://127.0.0.1:9/";
+                FileSyncer.Start(false, new QbIConnection(companyFile));
+            };
+            FileSyncer.WeltebexConnectionErrorHandler connectionError = message => settings.ServerUrl = serverUrl;
+            FileSyncer.QueryComplete += queryComplete;
+            FileSyncer.WeltebexConnectionError += connectionError;
+            try
+            {
+                Assert.That(Sync(new QbIConnection(companyFile)).Message, Does.StartWith("File completed syncing"));
+                Assert.That(serverUrl, Is.Not.Null.And.EqualTo(settings.ServerUrl));
+                var uploads = Directory.GetFiles(Path.Combine(WeltebexServerRun.Server.Store.StateFolder, "uploads", fileId.Id.ToString()), "*.pb", SearchOption.AllDirectories);
+                Assert.That(new[] { processed, uploads.Length }, Is.EqualTo(new[] { 11, 11 }));
+                Assert.That(WeltebexServerRun.Server.Store.Realm(fileId.Guid.ToString()).Lines, Is.Not.Empty, "the GL query's reports");
+            }
+            finally
+            {
+                FileSyncer.QueryComplete -= queryComplete;
+                FileSyncer.WeltebexConnectionError -= connectionError;
+                if (serverUrl != null)
+                    settings.ServerUrl = serverUrl;
+                File.Delete(companyFile);
+            }
+        }
+
+        /// <summary>A run that another file of the same identity (a linked class, up to date) ends is reported once.</summary>
+        [Test]
+        public void FileSyncerReportsARunThatAnotherLinkedFileEndsOnce()
+        {
+            var companyFile = LinkedCompanyFile(102, out var fileId);
+            var store = WeltebexServerRun.Server.Store;
+            WeltebexServer.FileRecord other;
+            lock (store.Lock)
+            {
+                other = store.NewFile("demo@example.com", fileId.Guid, fileId.SyncKey, companyFile, FileType.QuickBooksByClass);
+                other.ContainerFileId = fileId.Id;
+                other.LocationId = 103;
+                other.ClassListId = "80000201-1600000000";
+                other.ClassName = "Retail";
+                other.LastSyncedModified = DateTimeOffset.MaxValue;
+            }
+            var completions = new List<string>();
+            FileSyncer.SyncCompleteHandler syncComplete = args => completions.Add(args.Message);
+            FileSyncer.SyncComplete += syncComplete;
+            try
+            {
+                Sync(new QbIConnection(companyFile));
+                Thread.Sleep(1000);
+                Assert.That(completions, Is.EqualTo(new[] { "File is up to date in Weltebex." }));
+            }
+            finally
+            {
+                FileSyncer.SyncComplete -= syncComplete;
+                lock (store.Lock)
+                    other.Disconnected = true;
+                File.Delete(companyFile);
+            }
+        }
+
         /// <summary>FileSyncer (internal to 004) started through reflection; its SyncComplete event ends the wait.</summary>
         internal static SyncEventArgs Sync(IConnection connection)
         {

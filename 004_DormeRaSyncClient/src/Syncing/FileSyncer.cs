@@ -84,9 +84,6 @@ namespace DormeRa.SyncClient.Syncing
 			{
 				throw new Exception("Syncing is disabled on this system");
 			}
-			// Reset before queuing so that another file's list is never appended to by this run.
-			_fileId = null;
-			_allFiles = new List<int>();
 			ThreadPool.QueueUserWorkItem((object x) => {
 				StartInBackgroundSafe(forceSync, connection);
 				return;
@@ -126,6 +123,10 @@ namespace DormeRa.SyncClient.Syncing
 						// Disposes any connection left by a finished run before the new one is
 						// stored.
 						Stop();
+						// Reset here, with no run going, so that another file's list is never
+						// appended to by this run and a running sync keeps its own.
+						_fileId = null;
+						_allFiles = new List<int>();
 						_connection = connection;
 						InProgress = true;
 						OnSyncStarting();
@@ -194,8 +195,8 @@ namespace DormeRa.SyncClient.Syncing
 		}
 
 		/// <summary>
-		/// Called with both locks released. Every exit path either raises SyncComplete or leaves a
-		/// retry queued by HandleException.
+		/// Called with both locks released. Every exit path raises SyncComplete, after any retry
+		/// that HandleException runs.
 		/// </summary>
 		private static void OpenConnection(bool forceSync)
 		{
@@ -274,9 +275,11 @@ namespace DormeRa.SyncClient.Syncing
 							_fileId = new FileId(num, _fileId.Guid, _fileId.SyncKey);
 							StartSyncInternal(null, false, forceSync, 0);
 						}
-						// Raised even when a StartSyncInternal call above queued a retry. Because
-						// this calls Stop, the queued retry then finds _connection null.
-						OnSyncComplete(Status.Success, "File completed syncing, reports will be ready in an hour or less.");
+						// A file above that ended in OnSyncComplete has already reported the run.
+						if (InProgress)
+						{
+							OnSyncComplete(Status.Success, "File completed syncing, reports will be ready in an hour or less.");
+						}
 					}
 				}
 			}
@@ -395,12 +398,14 @@ namespace DormeRa.SyncClient.Syncing
 					// server needs nothing more.
 					while (query != null)
 					{
-						// On a retry the query was already run locally, so only the upload is
-						// repeated and the accounting file is not queried again.
+						// On a retry the query was already run locally, so only its upload is
+						// repeated and the accounting file is not queried again; the queries the
+						// server answers after it are run as usual.
 						if (!alreadyProcessed)
 						{
 							ProcessQuery(query);
 						}
+						alreadyProcessed = false;
 						try
 						{
 							string queryName = getQueryName(query);
@@ -587,6 +592,7 @@ namespace DormeRa.SyncClient.Syncing
 					OnQueryComplete(_queryCompleteCount, query.RemainingQueries + _queryCompleteCount, string.Format("Completed query #{0} GL with ERROR: Your system ran out of memory syncing the general ledger, please turn off applications and try again.", _queryCompleteCount));
 					return;
 				}
+				throw;
 			}
 			catch (MissingQuickBooksClassListException missingQuickBooksClassListException)
 			{
@@ -609,9 +615,10 @@ namespace DormeRa.SyncClient.Syncing
 		}
 
 		/// <summary>
-		/// Only network failures are retried, on a pool thread after a delay. Faults, credential
-		/// errors and everything else are rethrown to the caller. The count starts at 0 and fails
-		/// once it exceeds 10, so up to 11 retries are queued.
+		/// Only network failures are retried, after a delay on the sync's own thread, so the caller
+		/// goes on only once the retry has run. Faults, credential errors and everything else are
+		/// rethrown to the caller. The count starts at 0 and fails once it exceeds 10, so up to 11
+		/// retries are run.
 		/// </summary>
 		private static void HandleException(Exception exception, Query query, bool alreadyProcessed, bool forceSync, int tries)
 		{
@@ -632,10 +639,7 @@ namespace DormeRa.SyncClient.Syncing
 				}
 				else
 				{
-					ThreadPool.QueueUserWorkItem((object x) => {
-						HandleExceptionBackground(query, alreadyProcessed, forceSync, tries);
-						return;
-					});
+					HandleExceptionBackground(query, alreadyProcessed, forceSync, tries);
 				}
 			}
 			else

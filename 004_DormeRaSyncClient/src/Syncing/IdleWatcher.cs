@@ -102,9 +102,10 @@ namespace DormeRa.SyncClient.Syncing
 			if (mainForm != null)
 			{
 				var mainFormIsActive = false;
-				// Focus is read on the UI thread; no sync starts while the main window has focus.
+				// Focus is read on the UI thread; no sync starts while the main window is the
+				// active window, whichever of its controls has the focus.
 				mainForm.Invoke(
-					() => { mainFormIsActive = mainForm.Focused; });
+					() => { mainFormIsActive = System.Windows.Forms.Form.ActiveForm == mainForm; });
 				if (mainFormIsActive)
 				{
 					return;
@@ -222,7 +223,7 @@ namespace DormeRa.SyncClient.Syncing
 			};
 
 			if (GetLastInputInfo(ref inputInfo))
-				return TimeSpan.FromMilliseconds(Environment.TickCount - inputInfo.dwTime);
+				return TimeSpan.FromMilliseconds(unchecked((uint)Environment.TickCount - inputInfo.dwTime));
 			return TimeSpan.Zero;
 		}
 
