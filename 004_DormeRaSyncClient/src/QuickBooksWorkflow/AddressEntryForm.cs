@@ -28,8 +28,11 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 
         private void saveButton_Click(object sender, EventArgs e)
         {
-            // Setting DialogResult closes a modally shown form with OK. No fields are checked
-            // here, so only the per-control Validating handlers guard input.
+            // Setting DialogResult closes a modally shown form with OK. Every field's Validating
+            // handler runs first, so a field never entered (a state or country SetAddress left
+            // empty) keeps the form open with its error shown.
+            if (!this.ValidateChildren())
+                return;
             this.DialogResult = DialogResult.OK;
         }
 

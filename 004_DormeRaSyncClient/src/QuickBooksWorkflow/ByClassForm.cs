@@ -578,9 +578,11 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             }
         }
 
-        private static void OnLinkError(Exception exception)
+        private void OnLinkError(Exception exception)
         {
-            throw exception;
+            // Shown on the form's thread, not thrown: ChannelOpenend runs on a pool thread, where an
+            // exception would end the program.
+            ControlExtensions.Invoke(this, new Action(() => MessageBox.Show(this, exception.Message, "Error Linking", MessageBoxButtons.OK, MessageBoxIcon.Error)));
         }
 
         private void ListofLocations_InitializeRow(object sender, InitializeRowEventArgs e)

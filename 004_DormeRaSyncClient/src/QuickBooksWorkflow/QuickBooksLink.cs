@@ -53,6 +53,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             // Raises Elapsed on the UI thread so the handler can update the button.
             _closeTimer.SynchronizingObject = this;
             _closeTimer.Enabled = true;
+            // Stopped with the dialog, so it no longer ticks against the closed form.
+            FormClosed += (sender, args) => _closeTimer.Dispose();
 
             // Reads the file off the UI thread so the countdown keeps running while the user
             // approves access. Started once the window exists, so its Close is marshalled to the
