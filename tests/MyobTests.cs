@@ -6,7 +6,10 @@ using System.IO;
 using System.Linq;
 using System.Security;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using DormeRa.SyncClient;
+using DormeRa.SyncClient.AccountRightWorkflow;
 using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncClient.MYOB.Connection;
 using DormeRa.SyncClient.MYOB.Models;
@@ -14,6 +17,7 @@ using DormeRa.SyncClient.MYOB.Utility;
 using DormeRa.SyncService.Shared.Contract;
 using MelreNex.CyleBex.Shared.Reporting;
 using DormeRa.SyncService.Shared.MYOB.Queries;
+using Infragistics.Win.UltraWinGrid;
 using NUnit.Framework;
 
 namespace DorraNex.Tests
@@ -89,6 +93,45 @@ namespace DorraNex.Tests
                 // Sales (income, sign flipped) for July 2026 from two journal lines; the cheque account's running balance.
                 Assert.That(activity.Items.Single(x => x.MyobAccountId == 14 && x.Date == new DateTime(2026, 7, 1)).Amount, Is.EqualTo(3000m));
                 Assert.That(activity.Items.Single(x => x.MyobAccountId == 3 && x.Date == new DateTime(2026, 8, 1)).Amount, Is.EqualTo(7920m));
+            }
+        }
+
+        /// <summary>
+        /// The driver dialog with two AccountRight drivers (an odbcinst.ini of its own, ODBCSYSINI): the first row's
+        /// driver is missing and fails, the second connects. Select waits for a connected row; a check that ends
+        /// after the dialog has closed is dropped.
+        /// </summary>
+        [Test, Apartment(ApartmentState.STA)]
+        public void DriverDialogSelectsOnlyAConnectedDriverAndDropsChecksEndingAfterItCloses()
+        {
+            var sysIni = Path.Combine(Path.GetTempPath(), "odbc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sysIni);
+            File.WriteAllText(Path.Combine(sysIni, "odbcinst.ini"), "[MYOAA1000]\nDriver=/nonexistent/libmyob.so\n[MYOAU1001]\nDriver=libsqlite3odbc.so\n");
+            var oldSysIni = Environment.GetEnvironmentVariable("ODBCSYSINI");
+            Environment.SetEnvironmentVariable("ODBCSYSINI", sysIni);
+            var form = new ODBCDrivers("Administrator", new SecureString(), _companyFile);
+            try
+            {
+                var select = form.Controls.Find("SelectODBCDriver", true).Single();
+                var grid = (UltraGrid)form.Controls.Find("DriverGrid", true).Single();
+                form.Show();
+                for (var until = DateTime.Now.AddSeconds(30); !select.Visible && DateTime.Now < until; Thread.Sleep(10))
+                    Application.DoEvents();
+                Assert.That(grid.Rows.Select(x => x.Cells["ConnectionResult"].Value), Is.EqualTo(new[] { "Failure", "Success" }));
+                Assert.That(new object[] { select.Enabled, form.SelectedDriver }, Is.EqualTo(new object[] { false, null }));
+                grid.Rows[1].Activate();
+                Assert.That(new object[] { select.Enabled, form.SelectedDriver }, Is.EqualTo(new object[] { true, "MYOAU1001" }));
+
+                form.Close();
+                var lateCheck = Task.Run(() => typeof(ODBCDrivers).GetMethod("CheckAllMyobDrivers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { MyobDriverList.Get() }));
+                Assert.That(() => lateCheck.Wait(TimeSpan.FromSeconds(30)), Is.True);
+            }
+            finally
+            {
+                form.Dispose();
+                Environment.SetEnvironmentVariable("ODBCSYSINI", oldSysIni);
+                Directory.Delete(sysIni, true);
             }
         }
     }

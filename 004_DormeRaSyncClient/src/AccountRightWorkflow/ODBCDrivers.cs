@@ -61,7 +61,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             // Check if we have to marshall the call back onto the form thread.
             if (InvokeRequired)
             {
-                this.BeginInvoke(() => PopulateMyobGrid(myobDriverList));
+                ControlExtensions.Invoke(this, () => PopulateMyobGrid(myobDriverList));
                 return;
             }
 
@@ -117,10 +117,10 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
                 CheckMyobConnection(driver);
             }
 
-            // DriverUpdateComplete is posted after every UpdateMyobGrid post from this thread, and
-            // BeginInvoke runs posts in order, so _connectionSuccess already holds every result
-            // when it runs. The count is of driver names, not grid rows, since one driver can
-            // yield several versions.
+            // DriverUpdateComplete runs on the form thread after every UpdateMyobGrid from this
+            // thread has run there, so _connectionSuccess already holds every result when it runs.
+            // Once the dialog is closed, none of them runs. The count is of driver names, not grid
+            // rows, since one driver can yield several versions.
             _oneDriver = myobDriverList.Count == 1;
 
             DriverUpdateComplete();
@@ -130,14 +130,14 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
         {
             if (InvokeRequired)
             {
-                this.BeginInvoke(DriverUpdateComplete);
+                ControlExtensions.Invoke(this, DriverUpdateComplete);
                 return;
             }
 
             SelectODBCDriver.Visible = true;
-            // The button is enabled only when some driver connected. Later selection changes
-            // recheck it against SelectedDriver.
-            SelectODBCDriver.Enabled = _connectionSuccess;
+            // The button is enabled only when the selected or active row's driver connected, as
+            // later selection changes recheck it.
+            SelectODBCDriver.Enabled = SelectedDriver != null;
 
             if (_oneDriver && _connectionSuccess)
             {
@@ -177,7 +177,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             // Check if we have to marshall the call back onto the form thread.
             if (InvokeRequired)
             {
-                this.BeginInvoke(() => UpdateMyobGrid(myobSoftware, success, message));
+                ControlExtensions.Invoke(this, () => UpdateMyobGrid(myobSoftware, success, message));
                 return;
             }
 
