@@ -7,13 +7,17 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using DormeRa.SyncClient;
+using DormeRa.SyncClient.Content;
 using DormeRa.SyncClient.ExternalConnections;
+using DormeRa.SyncClient.Grid;
 using DormeRa.SyncClient.MYOB.Connection;
 using DormeRa.SyncClient.MYOB.Models;
 using DormeRa.SyncClient.MYOB.Utility;
+using DormeRa.SyncClient.Notification;
 using DormeRa.SyncClient.QuickBooks;
 using DormeRa.SyncClient.Syncing;
 using DormeRa.SyncService.Shared.Contract;
+using DormeRa.SyncService.Shared.GenericQueries;
 using MelreNex.CyleBex.Shared.Reporting;
 using NUnit.Framework;
 
@@ -145,6 +149,31 @@ namespace DorraNex.Tests.Weltebex
             Assert.That(synced.Select(x => x.Message), Has.All.StartsWith("File completed syncing"));
         }
 
+        /// <summary>The Bulk Sync grid's ticked files: of every type when no type is named, else of the named types.</summary>
+        [Test]
+        public void BulkGridGivesTheTickedFilesOfEveryTypeWhenNoTypeIsNamed()
+        {
+            var form = new Form();
+            var grid = new BulkLocationGrid();
+            form.Controls.Add(grid);
+            try
+            {
+                form.Show();
+                grid.LoadGrid(new[]
+                {
+                    new Location { Id = 1, Name = "North", FilePath = "north.qbw", FileType = FileType.Quickbooks },
+                    new Location { Id = 2, Name = "South", FilePath = "south.myo", FileType = FileType.AccountRight }
+                });
+                string[] Ticked(params FileType[] types) => grid.SyncGridSelectedRows(types).Select(x => (string)x.GetCellValue("FilePath")).OrderBy(x => x).ToArray();
+                Assert.That(Ticked(), Is.EqualTo(new[] { "north.qbw", "south.myo" }));
+                Assert.That(Ticked(FileType.AccountRight), Is.EqualTo(new[] { "south.myo" }));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// The idle watcher's timer, polling as often as the settings say, starts a sync of the MYOB link by
         /// itself. (Its QuickBooks triggers read user32, which Mono lacks: the heartbeat's catch logs it.)
@@ -274,6 +303,11 @@ namespace DorraNex.Tests.Weltebex
             Assert.That(synced.Message, Does.StartWith("File completed syncing"));
             Assert.That(new object[] { caption, enabled }, Is.EqualTo(new object[] { "Syncing " + Path.GetFileNameWithoutExtension(companyFile), false }));
             Assert.That(new object[] { syncNow.Text, syncNow.Enabled }, Is.EqualTo(new object[] { "&Sync Now", true }));
+
+            // A tray icon disposed (as the auto-update does with the context's) is left out of later icon changes.
+            new WeltebexNotifyIcon(new WeltebexNotificationMenu(context), new System.ComponentModel.Container()).Dispose();
+            Assert.That(() => typeof(WeltebexIcon).GetMethod("OnIconChange", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(null, new object[] { WeltebexIcon.Standard }), Throws.Nothing);
 
             // The debug items (shown while Shift or Ctrl is held) include the debug status toggle.
             var debug = context.DebugEnabled;

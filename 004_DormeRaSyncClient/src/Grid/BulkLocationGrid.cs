@@ -33,9 +33,9 @@ namespace DormeRa.SyncClient.Grid
             IEnumerable<Infragistics.Win.UltraWinGrid.UltraGridRow> rows = SyncGrid.FlattenedRows().Where(x => Convert.ToBoolean(x.GetCellValue("Select")));
 
             // Rows that share a FilePath collapse to the first one (compared case-sensitively), so
-            // each file is returned once even when several locations use it. A null fileType skips
-            // the type filter. Calling with no arguments passes an empty array, not null.
-            return (fileType == null ? rows : rows.Where(x => ((Enumeration)Enumeration.GuessFrom<FileType>(x.GetCellValue("FileType"), true)).IsAny(fileType.Cast<Enumeration>().ToArray()))).DistinctBy(x => (object)x.GetCellValue("FilePath"), (x, y) => StringComparer.Ordinal.Equals(x, y));
+            // each file is returned once even when several locations use it. A null or empty
+            // fileType (a call with no arguments) skips the type filter.
+            return (fileType == null || fileType.Length == 0 ? rows : rows.Where(x => ((Enumeration)Enumeration.GuessFrom<FileType>(x.GetCellValue("FileType"), true)).IsAny(fileType.Cast<Enumeration>().ToArray()))).DistinctBy(x => (object)x.GetCellValue("FilePath"), (x, y) => StringComparer.Ordinal.Equals(x, y));
         }
 
         public BulkLocationGrid() => InitializeComponent();

@@ -41,11 +41,11 @@ namespace DormeRa.SyncClient.Notification
         }
 
         /// <summary>
-        /// The WeltebexIcon.IconChange subscription stays attached after disposal; the handler would
-        /// then dereference a null NotifyIcon.
+        /// Detaches from WeltebexIcon.IconChange, so later icon changes leave the disposed wrapper alone.
         /// </summary>
         public void Dispose()
         {
+            WeltebexIcon.IconChange -= WeltebexIconOnIconChange;
             if( NotifyIcon != null )
             {
                 // Clearing the icon before disposing helps remove the tray image straight away.
