@@ -57,9 +57,8 @@ namespace DormeRa.SyncClient
 
 		private static string DisplayTimespan( TimeSpan timeSpan )
 		{
-			// Days are not shown, so spans of a day or more read short: 1 day 2 hours displays as
-			// "02h 00m 00s 000ms".
-			return $"{timeSpan.Hours:D2}h {timeSpan.Minutes:D2}m {timeSpan.Seconds:D2}s {timeSpan.Milliseconds:D3}ms";  
+			// Days count in the hours, so 1 day 2 hours displays as "26h 00m 00s 000ms".
+			return $"{(int)timeSpan.TotalHours:D2}h {timeSpan.Minutes:D2}m {timeSpan.Seconds:D2}s {timeSpan.Milliseconds:D3}ms";  
 		}
 
 		private void cb_SyncFullGL_CheckedChanged(object sender, EventArgs e)

@@ -146,16 +146,17 @@ namespace DormeRa.SyncClient.ProgressBar
                 return;
             }
 
+            // The file in process is the one that just finished, so it is counted before the
+            // counter moves on. Maximum equals the file total, so this is the count scaled back to
+            // Maximum; e.g. 3 of 4 files with Maximum 4 gives Value 3.
+            var calcValue = (int)Math.Floor(((float)_fileInProcess / _filesTotal) * Maximum);
+
             // The counter starts at 1 and stops at the total, so the caption never reads past "N
             // of N".
             if(_fileInProcess < _filesTotal)
             {
                 _fileInProcess ++;
             }
-
-            // Maximum equals the file total, so this is the count scaled back to Maximum; e.g. 3
-            // of 4 files with Maximum 4 gives Value 3.
-            var calcValue = (int)Math.Floor(((float)_fileInProcess / _filesTotal) * Maximum);
 
             Value = calcValue > Maximum ? Maximum : calcValue;
             SetText();            
