@@ -99,6 +99,51 @@ namespace DorraNex.Tests.FolderAndUpdate
             }
         }
 
+        [Test, Apartment(ApartmentState.STA)]
+        public void SheetRowsWithNoNumberForTheirMultiplierAreReportedBeforeAnyLink()
+        {
+            var sheet = Path.Combine(Path.GetTempPath(), "Multipliers-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            var shown = new System.Collections.Generic.List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, args) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    shown.Add((string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box));
+                    box.Close();
+                }
+            };
+            try
+            {
+                using (var package = new ExcelPackage())
+                {
+                    var rows = package.Workbook.Worksheets.Add("Links");
+                    rows.Cells[1, 1].Value = "QBW";
+                    var multipliers = new object[] { 2.0, null, "two" };
+                    for (var i = 0; i < 3; i++)
+                    {
+                        rows.Cells[i + 2, 1].Value = "file" + i + ".qbw";
+                        rows.Cells[i + 2, 2].Value = "north store";
+                        rows.Cells[i + 2, 3].Value = multipliers[i];
+                    }
+                    package.SaveAs(new FileInfo(sheet));
+                }
+                // A blank and a word: the sheet is still read, and the rows are named before anything links.
+                var lines = (System.Collections.IEnumerable)typeof(Workflow).GetMethod("GetLines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { sheet });
+                Assert.That(lines.Cast<object>().Count(), Is.EqualTo(3));
+                timer.Start();
+                var verified = typeof(Workflow).GetMethod("VerifyMultipliers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(new Workflow(new Form(), "demo@example.com", new SecureString()), new object[] { lines });
+                Assert.That(verified, Is.False);
+                Assert.That(shown, Is.EqualTo(new[] { "Unable to read the multiplier of: file1.qbw, file2.qbw" }));
+            }
+            finally
+            {
+                timer.Dispose();
+                File.Delete(sheet);
+            }
+        }
+
         [Test]
         public void VersionCheckFindsTheServersNewerVersionAndDownloadsIt()
         {

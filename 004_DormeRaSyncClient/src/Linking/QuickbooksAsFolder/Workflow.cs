@@ -61,6 +61,10 @@ namespace DormeRa.SyncClient.Linking.QuickbooksAsFolder
 			{
 				return;
 			}
+			if (!VerifyMultipliers(lines))
+			{
+				return;
+			}
 
 			// Linking waits on each sync, so it runs on a pool thread to keep the form responsive.
 			ThreadPool.QueueUserWorkItem(LinkBackground, lines);
@@ -138,6 +142,20 @@ namespace DormeRa.SyncClient.Linking.QuickbooksAsFolder
 		}
 
 
+		private bool VerifyMultipliers(IEnumerable<Line> lines)
+		{
+			// A blank or non-numeric multiplier was read as NaN.
+			string[] qbws = lines.Where(line => double.IsNaN(line.Multiplier)).Select(line => line.QbwFile).ToArray();
+			if (qbws.Any())
+			{
+				MessageBox.Show(_parentForm, "Unable to read the multiplier of: " + string.Join(", ", qbws), "Error Linking",
+					MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				return false;
+			}
+			return true;
+		}
+
+
 		private bool VerifyLocations(IEnumerable<Line> lines)
 		{
 			string[] unfoundLocations =
@@ -176,9 +194,10 @@ namespace DormeRa.SyncClient.Linking.QuickbooksAsFolder
 					}
 					line.QbwFile = line.QbwFile.Trim();
 					line.Location = line.Location.Trim();
-					// The third column must hold a number, or parsing throws and the whole run
-					// stops before any check.
-					line.Multiplier = double.Parse(worksheet.GetValue<string>(row, 3).Trim());
+					// The third column must hold a number; a blank or other cell gives NaN, which
+					// VerifyMultipliers reports before anything is linked.
+					double multiplier;
+					line.Multiplier = double.TryParse(worksheet.GetValue<string>(row, 3), out multiplier) ? multiplier : double.NaN;
 					yield return line;
 				}
 			}
