@@ -19,7 +19,11 @@ namespace DormeRa.SyncClient
 
         public static Icon Icon(string resource)
         {
-            return new Icon(Stream(resource));
+            // The icon copies its data, so the stream is closed once it is made.
+            using (var stream = Stream(resource))
+            {
+                return new Icon(stream);
+            }
         }
     }
 }

@@ -121,9 +121,12 @@ namespace DormeRa.SyncClient
 
         private void PasswordInput_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Enter (13) submits; marking it handled stops the default key processing.
+            // Enter (13) submits, unless a sign-in still running keeps Accept disabled; marking it
+            // handled stops the default key processing.
             if (e.KeyChar == (char)13) {
-                Accept_Click(null, null);
+                if (Accept.Enabled) {
+                    Accept_Click(null, null);
+                }
                 e.Handled = true; // handled
             }
         }

@@ -70,8 +70,9 @@ namespace DormeRa.SyncClient.AutoUpdate
                         }
 
                         // Average since start, e.g. 5,000,000 bytes after 2 seconds gives
-                        // 2,500,000 bytes/sec.
-                        var updateSpeed = Convert.ToDouble(bytesReceived) / (DateTime.Now - _startTime).TotalSeconds;
+                        // 2,500,000 bytes/sec; the first report, with no time passed yet, gives 0.
+                        var elapsed = (DateTime.Now - _startTime).TotalSeconds;
+                        var updateSpeed = elapsed > 0 ? Convert.ToDouble(bytesReceived) / elapsed : 0;
                         var text = $"Downloading: {NumberFormatter.HumanReadableBytes((double)bytesReceived)} / {NumberFormatter.HumanReadableBytes((double)totalBytesToReceive)}, {NumberFormatter.HumanReadableBytes(updateSpeed)}/sec";
                         SetText(text);
                         downloadProgress.Value = currentProgress;

@@ -98,7 +98,7 @@ namespace DormeRa.SyncClient.AutoUpdate
 
 					// The download waits on this handle, so progress and error handlers are
 					// attached before it starts.
-					AutoResetEvent waitHandle = new AutoResetEvent(false);
+					using AutoResetEvent waitHandle = new AutoResetEvent(false);
 
 					if (!versionCheck.DownloadUpdate(true, waitHandle, null))
 					{
