@@ -73,15 +73,8 @@ namespace DorraNex.Tests.Weltebex
         /// <summary>A copy of the QuickBooks stand-in's sample linked to the location; it is the stand-in's open file after.</summary>
         private string LinkedCompanyFile(int locationId)
         {
-            var companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".qbw.xml");
-            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "Sample.qbw.xml"), companyFile);
+            var companyFile = WeltebexServerTests.LinkedCompanyFile(locationId, out _);
             _files.Add(companyFile);
-            var fileId = WeltebexServerTests.WithChannel("demo-pass", x => x.LinkFileToLocation(locationId, companyFile, new FileIdModel(), FileType.Quickbooks));
-            using (var connection = new QbIConnection(companyFile))
-            {
-                connection.OpenConnection();
-                connection.UpdateFileId(new FileId(fileId.Id, fileId.Guid, fileId.SyncKey));
-            }
             return companyFile;
         }
 

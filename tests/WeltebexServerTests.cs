@@ -175,7 +175,7 @@ namespace DorraNex.Tests.Weltebex
         }
 
         /// <summary>A copy of the QuickBooks stand-in's sample linked to the location.</summary>
-        private static string LinkedCompanyFile(int locationId, out FileIdModel fileId)
+        internal static string LinkedCompanyFile(int locationId, out FileIdModel fileId)
         {
             var companyFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".qbw.xml");
             File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "Sample.qbw.xml"), companyFile);
