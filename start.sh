@@ -16,7 +16,7 @@ mono stubs/WeltebexServer/bin/Release/net48/WeltebexServer.exe < /dev/null &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 2
-mono 004_DormeRaSyncClient/bin/Release/net48/DorraNex.exe "$@"
+mono DormeRa.SyncClient/bin/Release/net48/DorraNex.exe "$@"
 rc=$?
 running() {
   for pid in $(pgrep -f 'DorraNex\.exe'); do

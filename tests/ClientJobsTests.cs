@@ -24,7 +24,7 @@ using MelreNex.CyleBex.Shared.Reporting;
 using NUnit.Framework;
 
 /// <summary>
-/// QbSession (005) fixes its LastResponse file under ApplicationData for the whole run when first used (also by
+/// QbSession (DormeRa.SyncClient.QuickBooks) fixes its LastResponse file under ApplicationData for the whole run when first used (also by
 /// SyncClientSettings): it is first used here, before tests point ApplicationData (XDG_CONFIG_HOME) at temporary
 /// folders that they delete.
 /// </summary>
@@ -38,7 +38,7 @@ public class QbSessionFolderFirst
 namespace DorraNex.Tests.Weltebex
 {
     /// <summary>
-    /// 004's jobs that run by themselves or from the tray, against the server stand-in (this namespace's
+    /// DorraNex's jobs that run by themselves or from the tray, against the server stand-in (this namespace's
     /// WeltebexServerForTests): bulk sync, the idle watcher, the settings the server sends, the tray menu.
     /// </summary>
     [TestFixture, NonParallelizable, Apartment(ApartmentState.STA)]

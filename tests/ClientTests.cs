@@ -11,7 +11,7 @@ using NUnit.Framework;
 namespace DorraNex.Tests
 {
     /// <summary>
-    /// 004's start: the real SyncClientContext (tray icon, menu, timers) opens the main window,
+    /// DorraNex's start: the real SyncClientContext (tray icon, menu, timers) opens the main window,
     /// whose three tabs each show their page.
     /// </summary>
     [TestFixture, Apartment(ApartmentState.STA)]

@@ -23,7 +23,7 @@ using NUnit.Framework;
 namespace DorraNex.Tests
 {
     /// <summary>
-    /// The MYOB module (007) and the MYOB queries (006) through the AccountRight driver stand-in: Debian's
+    /// The MYOB module (DormeRa.SyncClient.MYOB) and the MYOB queries (DormeRa.SyncService.Shared) through the AccountRight driver stand-in: Debian's
     /// SQLite ODBC driver registered as MYOAU1001 (build.sh), on a company file built from stubs/Myob/company.sql.
     /// </summary>
     [TestFixture]
@@ -220,7 +220,7 @@ namespace DorraNex.Tests.Weltebex
             return secure;
         }
 
-        /// <summary>The end of the AccountRight workflow: FileLinker (internal to 004) through reflection, "Link" without a sync.</summary>
+        /// <summary>The end of the AccountRight workflow: FileLinker (internal to DorraNex) through reflection, "Link" without a sync.</summary>
         [Test]
         public void LinkingAMyobFileKeepsTheLinkUnderTheServersFileId()
         {

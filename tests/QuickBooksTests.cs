@@ -13,7 +13,7 @@ using NUnit.Framework;
 namespace DorraNex.Tests
 {
     /// <summary>
-    /// 005 against the QuickBooks stand-in (stubs/QuickBooks, chosen by the appSetting
+    /// DormeRa.SyncClient.QuickBooks against the QuickBooks stand-in (stubs/QuickBooks, chosen by the appSetting
     /// QBRequestProcessorType), on a temporary copy of its sample company file.
     /// </summary>
     [TestFixture]
@@ -24,7 +24,7 @@ namespace DorraNex.Tests
         [OneTimeSetUp]
         public void RequireStandIn()
         {
-            // Without the setting 005 creates the COM processor by CLSID, which aborts Mono.
+            // Without the setting DormeRa.SyncClient.QuickBooks creates the COM processor by CLSID, which aborts Mono.
             if (ConfigurationManager.AppSettings["QBRequestProcessorType"] == null)
                 Assert.Fail("tests/App.config needs the appSetting QBRequestProcessorType");
         }

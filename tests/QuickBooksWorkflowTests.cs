@@ -21,7 +21,7 @@ using NUnit.Framework;
 namespace DorraNex.Tests.Weltebex
 {
     /// <summary>
-    /// 004's QuickBooks linking (Linking, QuickBooksWorkflow) against the server stand-in and the
+    /// DorraNex's QuickBooks linking (Linking, QuickBooksWorkflow) against the server stand-in and the
     /// QuickBooks stand-in, whose open company file is a temporary copy of the sample.
     /// </summary>
     [TestFixture, NonParallelizable, Apartment(ApartmentState.STA)]

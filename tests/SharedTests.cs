@@ -18,7 +18,7 @@ using OfficeOpenXml.DataValidation.Contracts;
 namespace DorraNex.Tests
 {
     /// <summary>
-    /// 003 MelreNex.CyleBex.Shared and 002 ExternalConnect through their own code.
+    /// MelreNex.CyleBex.Shared and DormeRa.SyncClient.ExternalConnections through their own code.
     /// </summary>
     [TestFixture]
     public class SharedTests

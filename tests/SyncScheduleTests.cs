@@ -10,7 +10,7 @@ using NUnit.Framework;
 namespace DorraNex.Tests
 {
     /// <summary>
-    /// 004's SyncScheduleControllerConnection against a listener on 127.0.0.1 named by a
+    /// DorraNex's SyncScheduleControllerConnection against a listener on 127.0.0.1 named by a
     /// SyncControllerServer.config under a temporary ALLUSERSPROFILE.
     /// </summary>
     [TestFixture]

@@ -22,7 +22,7 @@ using ProtoBuf.Meta;
 namespace DorraNex.Tests
 {
     /// <summary>
-    /// 006 DormeRa.SyncService.Shared: Bootstrap, the wire format of links and queries, and the
+    /// DormeRa.SyncService.Shared: Bootstrap, the wire format of links and queries, and the
     /// QuickBooks queries run against the QuickBooks stand-in (a temporary copy of its sample file).
     /// </summary>
     [TestFixture]

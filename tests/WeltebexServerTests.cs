@@ -20,7 +20,7 @@ using RestSharp;
 
 /// <summary>
 /// Runs the Weltebex server stand-in (stubs/WeltebexServer) on its 127.0.0.1 ports, on a fresh copy
-/// of its data folder, for the tests of the namespaces below (the first commit's 001 ApiTests and
+/// of its data folder, for the tests of the namespaces below (CyleBex.GeneralLedgerSDK's ApiTests and
 /// these), and stops it afterwards so other tests can listen on those ports.
 /// </summary>
 public abstract class WeltebexServerRun
@@ -61,7 +61,7 @@ namespace DorraNex.Tests.Weltebex
     [TestFixture, NonParallelizable]
     public class WeltebexServerTests
     {
-        /// <summary>Opens the client's channel (004 CustomChannelFactory, App.config endpoint) and runs call on it.</summary>
+        /// <summary>Opens the client's channel (DorraNex CustomChannelFactory, App.config endpoint) and runs call on it.</summary>
         internal static T WithChannel<T>(string password, Func<IContributorService, T> call)
         {
             var secure = new SecureString();
@@ -263,7 +263,7 @@ namespace DorraNex.Tests.Weltebex
             }
         }
 
-        /// <summary>FileSyncer (internal to 004) started through reflection; its SyncComplete event ends the wait.</summary>
+        /// <summary>FileSyncer (internal to DorraNex) started through reflection; its SyncComplete event ends the wait.</summary>
         internal static SyncEventArgs Sync(IConnection connection)
         {
             // Mono's settings provider saves a setting not read yet as empty (FileSyncer's version check

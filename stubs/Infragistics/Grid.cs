@@ -1,5 +1,5 @@
 // Stand-in for the Infragistics WinForms controls (a commercial library that no registry here serves).
-// Only the types and members the DorraNex client (004) uses, built on plain WinForms.
+// Only the types and members the DorraNex client (DormeRa.SyncClient) uses, built on plain WinForms.
 // This file: UltraWinGrid, a grid over a WinForms DataGridView (virtual mode) bound to an
 // UltraDataSource, a DataTable/DataView or a list, with sorting, group-by rows, selection and the active row.
 using System;

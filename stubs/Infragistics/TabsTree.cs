@@ -1,5 +1,5 @@
 // Stand-in for the Infragistics WinForms controls (a commercial library that no registry here serves).
-// Only the types and members the DorraNex client (004) uses, built on plain WinForms.
+// Only the types and members the DorraNex client (DormeRa.SyncClient) uses, built on plain WinForms.
 // This file: UltraWinTabs, UltraWinTabControl, UltraWinTree.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stand-in for QuickBooks Desktop's qbXML request processor (the COM class QBXMLRP2), which cannot
-// be created under Mono. 005's QBXMLObjectFactory creates this class when the appSetting
+// be created under Mono. DormeRa.SyncClient.QuickBooks' QBXMLObjectFactory creates this class when the appSetting
 // "QBRequestProcessorType" names it ("QuickBooks.Stub.RequestProcessor, QuickBooks.Stub").
 //
 // A company file is an XML document of this stand-in's own format (see Sample.qbw.xml): a root

@@ -1,6 +1,6 @@
 // Stand-in for the sync schedule controller (the server that schedules syncs on other machines is not
 // rebuilt): `mono SyncScheduleController.exe [port] [log file]` (default 8733 and SyncScheduleController.log
-// beside the exe) listens on 127.0.0.1, reads each message of 004's MessageConfiguration wire format
+// beside the exe) listens on 127.0.0.1, reads each message of the client's MessageConfiguration wire format
 // (4-byte little-endian length of the rest, int MessageType, int argument count, BinaryWriter strings)
 // and writes one line per message to stdout and the log file. A connection whose first message is not
 // Authenticate is logged as refused and closed. It runs until Enter or Ctrl+C (or until killed).

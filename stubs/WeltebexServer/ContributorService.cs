@@ -1,5 +1,5 @@
 // Stand-in for the Weltebex WCF service: implements the project's own IContributorService contract
-// (006) on a basicHttpBinding for the client's TransportCredentialOnly/Basic. Each call checks the HTTP
+// (DormeRa.SyncService.Shared) on a basicHttpBinding for the client's TransportCredentialOnly/Basic. Each call checks the HTTP
 // Basic user and password against users.json (BasicChallenge answers 401 when they are missing or wrong)
 // and then acts for that user: its locations with what is linked to them, linking a file or classes to
 // its locations.

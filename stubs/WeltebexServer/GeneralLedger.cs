@@ -1,4 +1,4 @@
-// Stand-in for the General Ledger API and the QBO grabber (the REST routes of 001's connectors), served
+// Stand-in for the General Ledger API and the QBO grabber (the REST routes of CyleBex.GeneralLedgerSDK's connectors), served
 // on the Weltebex server stand-in's HTTP port. Posted qbXML general ledger reports are parsed into line
 // items and kept per realm with the posted classes (data/state/gl/<realm>.json); the read routes filter
 // them by their query parameters.

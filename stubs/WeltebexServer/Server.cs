@@ -3,7 +3,7 @@
 //   http://127.0.0.1:8731/  RequestQueue/* (JSON in, protobuf out), Settings/Get/{key}, Home/Version,
 //                           Home/Download and the General Ledger routes (GeneralLedger.cs);
 //   http://127.0.0.1:8732/ContributorService  the WCF IContributorService (ContributorService.cs).
-// A sync hands out the file's queries in 006's QueryOrder, filling each one's inputs from what the
+// A sync hands out the file's queries in DormeRa.SyncService.Shared's QueryOrder, filling each one's inputs from what the
 // server knows of the file, runs the server-only ones itself and stores every upload under
 // data/state/uploads. It runs until Enter or Ctrl+C (or until killed).
 using System;

@@ -8,7 +8,7 @@ data=$(realpath "$1"); version=${2:-1.0.1.0}
 cd "$(dirname "$0")/../.."
 out=$(mktemp -d)
 # Its own intermediate folders (obj/newer), so the regular build's are left as they are.
-dotnet build 004_DormeRaSyncClient/DorraNex.csproj -c Release -nologo -v q -p:Version="$version" \
+dotnet build DormeRa.SyncClient/DorraNex.csproj -c Release -nologo -v q -p:Version="$version" \
   -p:BaseIntermediateOutputPath=obj/newer/ -o "$out"
 rm -rf "$data/RawFiles" && mkdir -p "$data/RawFiles"
 find "$out" -maxdepth 1 -type f ! -name '*.pdb' -exec cp {} "$data/RawFiles/" \;
