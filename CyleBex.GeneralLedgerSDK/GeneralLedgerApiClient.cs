@@ -69,23 +69,23 @@ namespace CyleBex.GeneralLedgerSDK
                     attempts++;
 
                     // Check for validity
-                    if (response is IRestResponse request)
+                    if (response is IRestResponse restResponse)
                     {
-                        if (request.ErrorException != null)
+                        if (restResponse.ErrorException != null)
                         {
                             // With the default until of 5, the fifth transport error throws. That
                             // exception passes the catches below to the caller.
                             if (attempts >= until) // Make sure the loop isn't infinite
                             {
                                 EventLogger.Log("Unable to communicate with General Ledger API at this time - Exceeded allowed retry attempts", EventLogEntryType.Error);
-                                throw new ApplicationException("Unable to communicate with General Ledger API at this time - Exceeded allowed retry attempts", request.ErrorException);
+                                throw new ApplicationException("Unable to communicate with General Ledger API at this time - Exceeded allowed retry attempts", restResponse.ErrorException);
                             }
                         }
-                        else if (!acceptableStatusCodes.Contains(request.StatusCode))
+                        else if (!acceptableStatusCodes.Contains(restResponse.StatusCode))
                         {
                             // An unexpected status also throws into the catch, so it is retried
                             // with backoff, not returned to the caller.
-                            throw new Exception("General Ledger API encountered an unexpected HTTP status code: " + request.StatusCode + "|" + request.Content);
+                            throw new Exception("General Ledger API encountered an unexpected HTTP status code: " + restResponse.StatusCode + "|" + restResponse.Content);
                         }
                         else
                         {
