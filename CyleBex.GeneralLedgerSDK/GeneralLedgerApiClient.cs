@@ -113,7 +113,7 @@ namespace CyleBex.GeneralLedgerSDK
 
                     // The backoff grows with the square of attempts. At attempts = 2 it sleeps
                     // between 2000 and 4000 ms; at attempts = 10, between 50000 and 100000 ms.
-                    Thread.Sleep(ThreadLocalRandom.Next((int)(attempts * attempts * 500), attempts * attempts * 1000));
+                    Thread.Sleep(ThreadLocalRandom.Next(attempts * attempts * 500, attempts * attempts * 1000));
                 }
             }
         }

@@ -100,7 +100,7 @@ namespace CyleBex.GeneralLedgerSDK.Connectors
         public List<GeneralLedgerLineItem> GetLineItems(string realm, string accountType, string accountName, DateTime? sDate, DateTime? edate, bool useExactAccountNames = false)
             => GetLineItems(realm,
             null, null, null, string.Empty, null, null, accountName, null, null, null, string.Empty, string.Empty, string.Empty,
-            string.Empty, sDate, edate, accountType, null, (string)null, useExactAccountNames);
+            string.Empty, sDate, edate, accountType, null, null, useExactAccountNames);
 
         /// <summary>
         /// Returns line items in JSON
