@@ -49,8 +49,7 @@ namespace CyleBex.GeneralLedgerSDK.Connectors
             var response = _apiClient.Execute(request);
             // The JSON is parsed by hand so that the read-only ClassDTO fields can be filled
             // through JsonProperty mapping.
-            var x = JsonConvert.DeserializeObject<List<ClassDTO>>(response.Content);
-            return x;
+            return JsonConvert.DeserializeObject<List<ClassDTO>>(response.Content);
         }
     }
 

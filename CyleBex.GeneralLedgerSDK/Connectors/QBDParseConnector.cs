@@ -69,7 +69,7 @@ namespace CyleBex.GeneralLedgerSDK.Connectors {
                 Method = Method.POST
             };
 			request.AddBody(new List<GLPackage> { report });
-			var response = _apiClient.Execute(request);
+			_apiClient.Execute(request);
 		}
 	}
 }
