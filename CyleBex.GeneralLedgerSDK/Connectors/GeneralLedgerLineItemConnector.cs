@@ -19,7 +19,7 @@ namespace CyleBex.GeneralLedgerSDK.Connectors
         private string ApiEndpointRoute = "api/gl/query";
         private string GetLastModDateRoute = "api/gl/lastModDate";
         private string GetAccountNamesRoute = "api/gl/accountNames";
-        private string GetClassesInFile = "api/gl/classes";
+        private string GetClassesInFileRoute = "api/gl/classes";
 
         public GeneralLedgerLineItemConnector()
         {
@@ -33,15 +33,15 @@ namespace CyleBex.GeneralLedgerSDK.Connectors
         /// </summary>
         public DateTime GetLastModifiedDateInFile(string realmId)
         {
-            var ans = new RestRequest(GetLastModDateRoute);
+            var request = new RestRequest(GetLastModDateRoute);
             if (realmId != null)
-                ans.AddParameter("RealmID", realmId);
-            return _apiClient.Execute<DateTime>(ans);
+                request.AddParameter("RealmID", realmId);
+            return _apiClient.Execute<DateTime>(request);
         }
 
         public List<ClassModel> GetAllClassesByRealmId(string realmId)
         {
-            var request = new RestRequest(GetClassesInFile);
+            var request = new RestRequest(GetClassesInFileRoute);
             // A null realm passes this check, so RealmID is added with a null value.
             if (realmId != string.Empty)
                 request.AddParameter("RealmID", realmId);
