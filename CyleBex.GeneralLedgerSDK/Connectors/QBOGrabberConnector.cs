@@ -53,10 +53,10 @@ namespace CyleBex.GeneralLedgerSDK.Connectors {
 		/// Starts an online sync with an OAuth 1 token and secret; any non-200 reply throws with
 		/// the client's error message.
 		/// </summary>
-		public void SyncGL(string fileHistory, string realmId, string oauthToken, string oauthTokenSecert, string accountingMethod, int fileId) {
+		public void SyncGL(string fileHistory, string realmId, string oauthToken, string oauthTokenSecret, string accountingMethod, int fileId) {
 			var oAuthModel = new QboGrabberOAuthModel {
 				oauth_token = oauthToken,
-				oauth_token_secret = oauthTokenSecert
+				oauth_token_secret = oauthTokenSecret
 			};
 			// The year count is fetched first because it becomes the syncYears query value, e.g. a
 			// reply of 5 sends syncYears=5.
