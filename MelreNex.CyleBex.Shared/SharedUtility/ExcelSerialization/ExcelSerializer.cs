@@ -37,9 +37,9 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
                 // Columns are laid out in ascending Order, one per attribute, starting at column
                 // 1.
                 var attributes = GetAttributes<T>();
-                var col = 1;
+                var col = StartCol;
                 foreach (var attribute in attributes) {
-                    var address = new ExcelAddress(1, col, 1, col);
+                    var address = new ExcelAddress(HeaderRow, col, HeaderRow, col);
                     attribute.InsertHeader(worksheet, address);
                     // After the loop col is one past the last header column.
                     col ++;
@@ -47,7 +47,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
                 pck.Workbook.Properties.Title = _title;
                 pck.Workbook.Properties.Company = CompanyName;
                 SetPrinterSettings(worksheet);
-                SetFormat(worksheet, 1, System.Math.Max(1, col - 1));
+                SetFormat(worksheet, StartCol, System.Math.Max(StartCol, col - 1));
                 return new MemoryStream(pck.GetAsByteArray());
             }
         }
@@ -86,7 +86,7 @@ namespace MelreNex.CyleBex.Shared.SharedUtility.ExcelSerialization {
         [NotNull]
         private ExcelWorksheet SetFormat([NotNull] ExcelWorksheet worksheet, int colStart, int colEnd ) {
             // Styles only row 1, the header row, across the given columns.
-            using (ExcelRange format = worksheet.Cells[1, colStart, 1, colEnd]) {
+            using (ExcelRange format = worksheet.Cells[HeaderRow, colStart, HeaderRow, colEnd]) {
                 format.Style.Fill.PatternType = ExcelFillStyle.Solid;
                 format.Style.Fill.BackgroundColor.SetColor(Color.FromArgb(184, 204, 228));
                 format.Style.Border.Bottom.Style = ExcelBorderStyle.Thin;
