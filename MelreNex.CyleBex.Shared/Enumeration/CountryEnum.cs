@@ -10,10 +10,10 @@ namespace MelreNex.CyleBex.Shared.Enumeration
     [Serializable]
     public abstract class CountryEnum : Enumeration
     {
-        private CountryEnum(int value, string displayName, string abbreviation, string Iso) : base(value, displayName)
+        private CountryEnum(int value, string displayName, string abbreviation, string iso) : base(value, displayName)
         {
             Abbreviation = abbreviation;
-            ISO = Iso;
+            ISO = iso;
         }
 
         public string ISO { get; private set; }
@@ -32,9 +32,9 @@ namespace MelreNex.CyleBex.Shared.Enumeration
         {
             // A non-string argument becomes null through the as cast and never matches either
             // code.
-            var nameMatch = (string.Equals(ISO, anything as string, StringComparison.Ordinal));
-            if (nameMatch)
-                return nameMatch;
+            var isoMatch = (string.Equals(ISO, anything as string, StringComparison.Ordinal));
+            if (isoMatch)
+                return isoMatch;
 
             var abbreviationMatch = (string.Equals(Abbreviation, anything as string, StringComparison.Ordinal));
             return abbreviationMatch || base.MatchesGuessFrom(anything);

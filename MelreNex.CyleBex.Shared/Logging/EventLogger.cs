@@ -54,7 +54,7 @@ namespace MelreNex.CyleBex.Shared.Logging
             // Mutates the caller's builder; an unnamed thread gives an empty name.
             message.Insert(0, $"Thread: {Thread.CurrentThread.Name}{Environment.NewLine}");
             // Keeps the entry under the event log's per-message size limit.
-            string logmessagetomsg = LimitByteLength(message.ToString(), 31740);
+            string truncatedMessage = LimitByteLength(message.ToString(), 31740);
             try
             {
                 // Checking or creating the source usually needs administrator rights; failure goes
@@ -64,7 +64,7 @@ namespace MelreNex.CyleBex.Shared.Logging
                     EventLog.CreateEventSource(source: "Mona Lisa", logName: "Application");
                 }
 
-                EventLog.WriteEntry("Mona Lisa", logmessagetomsg, eventLogEntryType, eventId);
+                EventLog.WriteEntry("Mona Lisa", truncatedMessage, eventLogEntryType, eventId);
             }
             catch (Exception ex)
             {

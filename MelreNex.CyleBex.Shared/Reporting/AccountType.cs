@@ -77,9 +77,9 @@ namespace MelreNex.CyleBex.Shared.Reporting
         /// <summary>
         /// Throws or fails per FromValue when the byte is not a defined enum number.
         /// </summary>
-        public static explicit operator AccountType(byte d)
+        public static explicit operator AccountType(byte value)
         {
-            return Enumeration.Enumeration.FromValue<AccountType>(d);
+            return Enumeration.Enumeration.FromValue<AccountType>(value);
         }
 
         public static explicit operator byte(AccountType accountType)
@@ -132,27 +132,27 @@ namespace MelreNex.CyleBex.Shared.Reporting
         }
 
         [CanBeNull]
-        public static AccountType FromQbName(string qboName)
+        public static AccountType FromQbName(string qbName)
         {
             // These section-style names map to kinds before the general QbxmlName lookup.
-            if (qboName == "OrdinaryIncome")
+            if (qbName == "OrdinaryIncome")
             {
                 return Income;
             }
 
-            if (qboName == "OrdinaryExpense")
+            if (qbName == "OrdinaryExpense")
             {
                 return Expense;
             }
 
-            if (qboName == "CostOfSales")
+            if (qbName == "CostOfSales")
             {
                 return CostOfGoodsSold;
             }
 
             // A null name matches the first kind whose QbxmlName is null.
             return Enumeration.Enumeration.GetAll<AccountType>()
-                              .FirstOrDefault(x => string.Equals(x.QbxmlName, qboName, StringComparison.OrdinalIgnoreCase));
+                              .FirstOrDefault(x => string.Equals(x.QbxmlName, qbName, StringComparison.OrdinalIgnoreCase));
         }
 
         [UsedImplicitly]

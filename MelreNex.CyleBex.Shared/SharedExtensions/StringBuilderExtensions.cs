@@ -23,23 +23,23 @@ public static class StringBuilderExtensions
     /// <summary>
     ///     Does case-sensitive comparison
     /// </summary>
-    public static bool NotEq(this string str1, string str2) => !str1.Eq(str2);
+    public static bool NotEq(this string value, string other) => !value.Eq(other);
 
     /// <summary>
     ///     Does case-sensitive comparison
     /// </summary>
-    public static bool Eq(this string str1, string str2) => str1 == null
-                                                                ? str2 == null
-                                                                : str1.Equals(str2, StringComparison.Ordinal);
+    public static bool Eq(this string value, string other) => value == null
+                                                                  ? other == null
+                                                                  : value.Equals(other, StringComparison.Ordinal);
 
     /// <summary>
     /// Null equals only null; otherwise an ordinal comparison that ignores case, with no culture
     /// rules.
     /// </summary>
-    public static bool EqCaseIns(this string str1, string str2) => str1 == null
-                                                                       ? str2 == null
-                                                                       : str1.Equals(str2,
-                                                                           StringComparison.OrdinalIgnoreCase);
+    public static bool EqCaseIns(this string value, string other) => value == null
+                                                                         ? other == null
+                                                                         : value.Equals(other,
+                                                                             StringComparison.OrdinalIgnoreCase);
 
     //https://stackoverflow.com/questions/272633/add-spaces-before-capital-letters
     public static string PrependSpacesBeforeUppercase(this string text)
@@ -74,10 +74,10 @@ public static class StringBuilderExtensions
     public static string GetValidVariableName(this string inputString)
     {
         // remove weird characters
-        string fileName = Regex.Replace(inputString, @"\W+", string.Empty);
+        string variableName = Regex.Replace(inputString, @"\W+", string.Empty);
 
-        // prepend with _ - just in case the filename starts with a number. 
-        return "_" + fileName;
+        // prepend with _ - just in case the name starts with a number. 
+        return "_" + variableName;
     }
 
     /// <summary>
@@ -90,17 +90,17 @@ public static class StringBuilderExtensions
         Queue<int> positions = new Queue<int>();
         string sentencePart = value.Clone().ToString();
         int takenLength = 0;
-        foreach (string kpEntry in indexKeys)
+        foreach (string key in indexKeys)
         {
-            int index = sentencePart.IndexOf(kpEntry, StringComparison.Ordinal);
+            int index = sentencePart.IndexOf(key, StringComparison.Ordinal);
             if (index < 0)
             {
                 positions.Enqueue(-1);
                 continue;
             }
             positions.Enqueue(takenLength + index);
-            sentencePart = sentencePart.Remove(0, index + kpEntry.Length);
-            takenLength = takenLength + index + kpEntry.Length;
+            sentencePart = sentencePart.Remove(0, index + key.Length);
+            takenLength = takenLength + index + key.Length;
         }
 
         return positions.ToList();

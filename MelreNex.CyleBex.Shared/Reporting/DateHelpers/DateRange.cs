@@ -21,12 +21,12 @@ namespace MelreNex.CyleBex.Shared.Reporting.DateHelpers
         {
         }
 
-        public DateRange(DateTime start, DateTime end, ReportType? reportType = null, bool? isOffset = null)
+        public DateRange(DateTime start, DateTime end, ReportType? reportType = null, bool? requiresThisFYTDOverride = null)
         {
             Start = start;
             End = end;
             ReportType = reportType;
-            RequiresThisFYTDOverride = isOffset;
+            RequiresThisFYTDOverride = requiresThisFYTDOverride;
         }
 
         /// <summary>
