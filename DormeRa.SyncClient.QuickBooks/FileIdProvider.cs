@@ -56,10 +56,10 @@ namespace DormeRa.SyncClient.QuickBooks
                         {
                             // The text value must split into exactly two parts, a Guid and a sync
                             // key; a key containing '|' gives three parts and throws.
-                            var colon = dataExt.ValueText.Split('|');
-                            if (colon.Count() != 2 || !Guid.TryParse(colon[0], out syncGuid))
+                            var parts = dataExt.ValueText.Split('|');
+                            if (parts.Count() != 2 || !Guid.TryParse(parts[0], out syncGuid))
                                 throw new InvalidOperationException($"Unable to parse DataExtName={dataExt.DataExtName}, DataExtValue={dataExt.ValueText}");
-                            syncKey = colon[1];
+                            syncKey = parts[1];
                             break;
                         }
                 }
