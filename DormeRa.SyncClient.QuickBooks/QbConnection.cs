@@ -85,9 +85,9 @@ namespace DormeRa.SyncClient.QuickBooks
             var authPrefs = (IAuthPreferences2)RequestProcessor.AuthPreferences;
 
             if (forceDialog)
-                authPrefs.PutAuthFlags(-2147483633);
+                authPrefs.PutAuthFlags((int)(AuthFlags.ForceAuthDialog | AuthFlags.SupportQBSimpleStart | AuthFlags.SupportQBPro | AuthFlags.SupportQBPremier | AuthFlags.SupportQBEnterprise));
             else
-                authPrefs.PutAuthFlags(15);
+                authPrefs.PutAuthFlags((int)(AuthFlags.SupportQBSimpleStart | AuthFlags.SupportQBPro | AuthFlags.SupportQBPremier | AuthFlags.SupportQBEnterprise));
 
             authPrefs.PutIsReadOnly(false);
 
