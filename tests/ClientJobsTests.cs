@@ -140,6 +140,8 @@ namespace DorraNex.Tests.Weltebex
             }
             Assert.That(bulkStatus, Is.EqualTo(Status.Success));
             Assert.That(completed, Is.EqualTo(files));
+            // The bulk syncer's handler runs first and may end the run before this one has noted the last file.
+            Assert.That(() => synced.Count, Is.EqualTo(files.Length).After(10000, 50));
             Assert.That(synced.Select(x => x.FilePath), Is.EqualTo(files));
             Assert.That(synced.Select(x => x.Message), Has.All.StartsWith("File completed syncing"));
         }
