@@ -35,7 +35,7 @@ namespace DormeRa.SyncClient.Grid
             // Rows that share a FilePath collapse to the first one (compared case-sensitively), so
             // each file is returned once even when several locations use it. A null or empty
             // fileType (a call with no arguments) skips the type filter.
-            return (fileType == null || fileType.Length == 0 ? rows : rows.Where(x => ((Enumeration)Enumeration.GuessFrom<FileType>(x.GetCellValue("FileType"), true)).IsAny(fileType.Cast<Enumeration>().ToArray()))).DistinctBy(x => (object)x.GetCellValue("FilePath"), (x, y) => StringComparer.Ordinal.Equals(x, y));
+            return (fileType == null || fileType.Length == 0 ? rows : rows.Where(x => Enumeration.GuessFrom<FileType>(x.GetCellValue("FileType"), true).IsAny(fileType.Cast<Enumeration>().ToArray()))).DistinctBy(x => x.GetCellValue("FilePath"), (x, y) => StringComparer.Ordinal.Equals(x, y));
         }
 
         public BulkLocationGrid() => InitializeComponent();

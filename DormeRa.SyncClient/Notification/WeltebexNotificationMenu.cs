@@ -127,7 +127,7 @@ namespace DormeRa.SyncClient.Notification
         {
             // A second click during a sync is ignored instead of starting a parallel one.
             if( !FileSyncer.InProgress)
-                FileSyncer.Start(true, new QbIConnection((string)null));
+                FileSyncer.Start(true, new QbIConnection(null));
         }
 
         public static void DisplaySettings()

@@ -226,10 +226,7 @@ namespace DormeRa.SyncClient.Syncing
 				string qBErrorStringFromException = QbErrorHandler.GetQBErrorStringFromException(exception);
 				if (qBErrorStringFromException == null)
 				{
-					Status error = Status.Error;
-					string str = "Unknown error: ";
-					Exception exception1 = exception;
-					OnSyncComplete(error, string.Concat(str, (Exception)exception == null ? null : exception1.ToString()));
+					OnSyncComplete(Status.Error, "Unknown error: " + (exception == null ? null : exception.ToString()));
 				}
 				else
 				{
@@ -285,21 +282,17 @@ namespace DormeRa.SyncClient.Syncing
 			}
 			catch (Exception exception2)
 			{
-				Exception exception3 = exception2;
-				Logger.Error<Exception>("Exception", exception3);
-				if (ExceptionChecker.IsInvalidCredentailsException(exception3))
+				Logger.Error<Exception>("Exception", exception2);
+				if (ExceptionChecker.IsInvalidCredentailsException(exception2))
 				{
 					OnSyncComplete(Status.Warn, string.Format("{0} not linked to Weltebex.", _connection));
 				}
 				else
 				{
-					string qBErrorStringFromException1 = QbErrorHandler.GetQBErrorStringFromException(exception3);
+					string qBErrorStringFromException1 = QbErrorHandler.GetQBErrorStringFromException(exception2);
 					if (qBErrorStringFromException1 == null)
 					{
-						Status status = Status.Error;
-						string str1 = "Unknown error: ";
-						Exception exception4 = exception3;
-						OnSyncComplete(status, string.Concat(str1, (Exception)exception3 == null ? null : exception4.ToString()));
+						OnSyncComplete(Status.Error, "Unknown error: " + (exception2 == null ? null : exception2.ToString()));
 					}
 					else
 					{
@@ -321,10 +314,7 @@ namespace DormeRa.SyncClient.Syncing
 				return true;
 			}
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/IsFileDisconnected");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			FileStatusRequest fileStatusRequest = new FileStatusRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -435,21 +425,16 @@ namespace DormeRa.SyncClient.Syncing
 			}
 			catch (Exception exception2)
 			{
-				Exception exception3 = exception2;
 				// Rethrown so that the caller's handler reports the missing class list in place of
 				// a generic "Unknown error".
-				if (exception3 is MissingQuickBooksClassListException)
+				if (exception2 is MissingQuickBooksClassListException)
 				{
-					Exception exception4 = exception3;
-					throw exception4;
+					throw exception2;
 				}
 				else
 				{
-					Logger.ErrorException("Exception", exception3);
-					Status error = Status.Error;
-					string str = "Unknown error: ";
-					Exception exception5 = exception3;
-					OnSyncComplete(error, string.Concat(str, (Exception)exception3 == null ? null : exception5.ToString()));
+					Logger.ErrorException("Exception", exception2);
+					OnSyncComplete(Status.Error, "Unknown error: " + (exception2 == null ? null : exception2.ToString()));
 				}
 			}
 		}
@@ -460,10 +445,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static bool SetFileData(FileId fileId)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/SetFileData");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			SetFileDataRequest setFileDataRequest = new SetFileDataRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -475,10 +457,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static DorraNexLimitations GetSyncLimitations(FileId fileId)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/GetSyncLimit");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			GetSyncLimitRequest getSyncLimitRequest = new GetSyncLimitRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -486,22 +465,18 @@ namespace DormeRa.SyncClient.Syncing
 			NetworkCredential networkCredential = new NetworkCredential("nouser", "nopass");
 			FileIdModel fileIdModel = WebRequestHelper.JsonPostProtobuf<FileIdModel>(uri, getSyncLimitRequest, networkCredential);
 			// Defaults of desktop, 3 years and no budget range apply when the reply is null.
-			DorraNexLimitations dorraNexLimitation = new DorraNexLimitations()
+			return new DorraNexLimitations()
 			{
 				IsQBDesktop = (fileIdModel != null ? fileIdModel.SyncReqIsQBD : true),
 				MaxSyncYearsAllowed = (fileIdModel != null ? fileIdModel.MaxSyncYearsAllowed : 3),
 				BudgetSyncLimitRange = (fileIdModel != null ? new DateRange(fileIdModel.BudgetSyncStart, fileIdModel.BudgetSyncEnd, new ReportType?(), new bool?()) : null)
 			};
-			return dorraNexLimitation;
 		}
 
 		private static IEnumerable<int> GetOtherFileIds(FileId fileId)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/GetOtherFiles");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			GetOtherFileIdsRequest getOtherFileIdsRequest = new GetOtherFileIdsRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -514,10 +489,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static Query GetInitialQuery(bool forceSync)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "/RequestQueue/SyncStartRequest");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			StartSyncRequest startSyncRequest = new StartSyncRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(_fileId),
@@ -532,10 +504,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static Query GetNextQuery(Query currentQuery)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "/RequestQueue/Upload");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			NetworkCredential networkCredential = new NetworkCredential("nouser", "nopass");
 			return WebRequestHelper.ProtobufPostToProtobuf<Query>(uri, currentQuery, true, networkCredential);
 		}

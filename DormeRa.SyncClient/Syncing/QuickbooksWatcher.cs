@@ -85,10 +85,9 @@ namespace DormeRa.SyncClient.Syncing
 			Process[] processArray = Process.GetProcessesByName("qbw");
 			Process[] array = processesByName.Concat(processArray).ToArray<Process>();
 			bool flag = false;
-			Process[] processArray1 = array;
-			for (int i = 0; i < (int)processArray1.Length; i++)
+			for (int i = 0; i < array.Length; i++)
 			{
-				Process process = processArray1[i];
+				Process process = array[i];
 				// After a match, the loop keeps going only so that every Process handle gets
 				// disposed.
 				if (!flag)
