@@ -263,13 +263,13 @@ namespace DormeRa.SyncClient.Syncing
 							from x in _allFiles
 							where x != _fileId.Id
 							select x).ToList();
-						foreach (int num in _allFiles)
+						foreach (int otherFileId in _allFiles)
 						{
 							if (!InProgress)
 							{
 								break;
 							}
-							_fileId = new FileId(num, _fileId.Guid, _fileId.SyncKey);
+							_fileId = new FileId(otherFileId, _fileId.Guid, _fileId.SyncKey);
 							StartSyncInternal(null, false, forceSync, 0);
 						}
 						// A file above that ended in OnSyncComplete has already reported the run.
@@ -280,24 +280,24 @@ namespace DormeRa.SyncClient.Syncing
 					}
 				}
 			}
-			catch (Exception exception2)
+			catch (Exception exception)
 			{
-				Logger.Error<Exception>("Exception", exception2);
-				if (ExceptionChecker.IsInvalidCredentailsException(exception2))
+				Logger.Error<Exception>("Exception", exception);
+				if (ExceptionChecker.IsInvalidCredentailsException(exception))
 				{
 					OnSyncComplete(Status.Warn, string.Format("{0} not linked to Weltebex.", _connection));
 				}
 				else
 				{
-					string qBErrorStringFromException1 = QbErrorHandler.GetQBErrorStringFromException(exception2);
-					if (qBErrorStringFromException1 == null)
+					string qBErrorStringFromException = QbErrorHandler.GetQBErrorStringFromException(exception);
+					if (qBErrorStringFromException == null)
 					{
-						OnSyncComplete(Status.Error, "Unknown error: " + (exception2 == null ? null : exception2.ToString()));
+						OnSyncComplete(Status.Error, "Unknown error: " + (exception == null ? null : exception.ToString()));
 					}
 					else
 					{
-						Logger.Error(string.Concat("QB exception message: ", qBErrorStringFromException1));
-						OnSyncComplete(Status.Error, qBErrorStringFromException1);
+						Logger.Error(string.Concat("QB exception message: ", qBErrorStringFromException));
+						OnSyncComplete(Status.Error, qBErrorStringFromException);
 					}
 				}
 			}
@@ -406,16 +406,16 @@ namespace DormeRa.SyncClient.Syncing
 							query = Try.This<Query>(() => FileSyncer.GetNextQuery(query), 7, 2000);
 							SyncClientContext.Instance.AddSyncDetail(string.Format("........Send query #{0}, {1} to Weltebex Finished", _queryCompleteCount, queryName));
 						}
-						catch (Exception exception1)
+						catch (Exception exception)
 						{
-							Logger.ErrorException("Exception", exception1);
-							if (ExceptionChecker.IsInvalidCredentailsException(exception1))
+							Logger.ErrorException("Exception", exception);
+							if (ExceptionChecker.IsInvalidCredentailsException(exception))
 							{
 								OnSyncComplete(Status.Warn, "QuickBooks® file not linked to Weltebex.");
 							}
 							else
 							{
-								HandleException(exception1, query, true, forceSync, tries);
+								HandleException(exception, query, true, forceSync, tries);
 							}
 							return;
 						}
@@ -423,18 +423,18 @@ namespace DormeRa.SyncClient.Syncing
 					Logger.Trace("Sync complete");
 				}
 			}
-			catch (Exception exception2)
+			catch (Exception exception)
 			{
 				// Rethrown so that the caller's handler reports the missing class list in place of
 				// a generic "Unknown error".
-				if (exception2 is MissingQuickBooksClassListException)
+				if (exception is MissingQuickBooksClassListException)
 				{
-					throw exception2;
+					throw exception;
 				}
 				else
 				{
-					Logger.ErrorException("Exception", exception2);
-					OnSyncComplete(Status.Error, "Unknown error: " + (exception2 == null ? null : exception2.ToString()));
+					Logger.ErrorException("Exception", exception);
+					OnSyncComplete(Status.Error, "Unknown error: " + (exception == null ? null : exception.ToString()));
 				}
 			}
 		}

@@ -25,12 +25,12 @@ namespace DormeRa.SyncClient.Syncing
 		{
 			get
 			{
-				bool? nullable;
+				bool? isOpen;
 				lock (LockingObject)
 				{
-					nullable = _qbwIsOpen;
+					isOpen = _qbwIsOpen;
 				}
-				return nullable;
+				return isOpen;
 			}
 			private set
 			{
@@ -81,16 +81,16 @@ namespace DormeRa.SyncClient.Syncing
 
 		private static bool GetQuickbooksIsOpen()
 		{
-			Process[] processesByName = Process.GetProcessesByName("qbw32");
-			Process[] processArray = Process.GetProcessesByName("qbw");
-			Process[] array = processesByName.Concat(processArray).ToArray<Process>();
-			bool flag = false;
-			for (int i = 0; i < array.Length; i++)
+			Process[] qbw32Processes = Process.GetProcessesByName("qbw32");
+			Process[] qbwProcesses = Process.GetProcessesByName("qbw");
+			Process[] processes = qbw32Processes.Concat(qbwProcesses).ToArray<Process>();
+			bool isOpen = false;
+			for (int i = 0; i < processes.Length; i++)
 			{
-				Process process = array[i];
+				Process process = processes[i];
 				// After a match, the loop keeps going only so that every Process handle gets
 				// disposed.
-				if (!flag)
+				if (!isOpen)
 				{
 					if (!WinApi.IsCurrentUserProcess(process.Id))
 					{
@@ -98,13 +98,13 @@ namespace DormeRa.SyncClient.Syncing
 					}
 					else
 					{
-						flag = true;
+						isOpen = true;
 						Logger.Trace(string.Format("Quickbooks process {0} belongs to current user.", process.Id));
 					}
 				}
 				process.Dispose();
 			}
-			return flag;
+			return isOpen;
 		}
 	}
 }
