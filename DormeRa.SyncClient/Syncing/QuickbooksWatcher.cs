@@ -48,7 +48,7 @@ namespace DormeRa.SyncClient.Syncing
 			// A one-shot timer that re-arms itself in the callback's finally, so two checks never
 			// overlap and an exception cannot stop the polling.
 			Timer = new Timer(TimerCallback);
-			Timer.Change(10, -1);
+			Timer.Change(10, Timeout.Infinite);
 		}
 
 		private static void TimerCallback(object state)
@@ -75,7 +75,7 @@ namespace DormeRa.SyncClient.Syncing
 				// Polling continues while checks are disabled, so turning the settings back on
 				// takes effect on the next tick. The last known value stays in place while
 				// disabled.
-				Timer.Change((int)TimeSpan.FromSeconds(6).TotalMilliseconds, -1);
+				Timer.Change((int)TimeSpan.FromSeconds(6).TotalMilliseconds, Timeout.Infinite);
 			}
 		}
 
