@@ -17,13 +17,13 @@ namespace DormeRa.SyncClient.Grid
 
         private static IEnumerable<UltraGridRow> GetChildRowsRecursive(this UltraGridRow row)
         {
-            if (row is UltraGridGroupByRow band)
+            if (row is UltraGridGroupByRow groupByRow)
             {
                 // A group row with no child bands contributes nothing, not even itself.
-                if (band.ChildBands == null)
+                if (groupByRow.ChildBands == null)
                     yield break;
 
-                foreach (var childRow in band.ChildBands.OfType<UltraGridChildBand>().SelectMany(x => x.Rows).SelectMany(GetChildRowsRecursive))
+                foreach (var childRow in groupByRow.ChildBands.OfType<UltraGridChildBand>().SelectMany(x => x.Rows).SelectMany(GetChildRowsRecursive))
                     yield return childRow;
             }
             else

@@ -93,9 +93,9 @@ namespace DormeRa.SyncClient.Notification
         {
             // The property name is taken from an expression so a rename of EnableSyncing keeps
             // this check matching.
-            var loginProperty = ReflectionUtil.GetPropertyName<SyncClientSettings>(x => x.EnableSyncing);
+            var enableSyncingProperty = ReflectionUtil.GetPropertyName<SyncClientSettings>(x => x.EnableSyncing);
 
-            if (String.Equals(propertyChangedEventArgs.PropertyName, loginProperty))
+            if (String.Equals(propertyChangedEventArgs.PropertyName, enableSyncingProperty))
             {
                 // Turning syncing on during a running sync must not enable Sync Now early.
                 _syncNowMenuItem.Enabled = SyncClientSettings.Instance.EnableSyncing && !FileSyncer.InProgress;
