@@ -296,7 +296,7 @@ namespace DormeRa.SyncClient.Syncing
 					}
 					else
 					{
-						Logger.Error(string.Concat("QB exception message: ", qBErrorStringFromException));
+						Logger.Error("QB exception message: " + qBErrorStringFromException);
 						OnSyncComplete(Status.Error, qBErrorStringFromException);
 					}
 				}

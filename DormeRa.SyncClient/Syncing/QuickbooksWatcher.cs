@@ -63,7 +63,7 @@ namespace DormeRa.SyncClient.Syncing
 				}
 				else
 				{
-					QuickbooksIsOpen = new bool?(GetQuickbooksIsOpen());
+					QuickbooksIsOpen = GetQuickbooksIsOpen();
 				}
 			}
 			catch (Exception exception)
