@@ -93,9 +93,9 @@ namespace DormeRa.SyncClient.Notification
         {
             // The property name is taken from an expression so a rename of EnableSyncing keeps
             // this check matching.
-            var loginProperty = ReflectionUtil.GetPropertyName<SyncClientSettings>(x => x.EnableSyncing);
+            var enableSyncingProperty = ReflectionUtil.GetPropertyName<SyncClientSettings>(x => x.EnableSyncing);
 
-            if (String.Equals(propertyChangedEventArgs.PropertyName, loginProperty))
+            if (String.Equals(propertyChangedEventArgs.PropertyName, enableSyncingProperty))
             {
                 // Turning syncing on during a running sync must not enable Sync Now early.
                 _syncNowMenuItem.Enabled = SyncClientSettings.Instance.EnableSyncing && !FileSyncer.InProgress;
@@ -127,7 +127,7 @@ namespace DormeRa.SyncClient.Notification
         {
             // A second click during a sync is ignored instead of starting a parallel one.
             if( !FileSyncer.InProgress)
-                FileSyncer.Start(true, new QbIConnection((string)null));
+                FileSyncer.Start(true, new QbIConnection(null));
         }
 
         public static void DisplaySettings()

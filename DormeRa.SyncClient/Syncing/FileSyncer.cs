@@ -226,10 +226,7 @@ namespace DormeRa.SyncClient.Syncing
 				string qBErrorStringFromException = QbErrorHandler.GetQBErrorStringFromException(exception);
 				if (qBErrorStringFromException == null)
 				{
-					Status error = Status.Error;
-					string str = "Unknown error: ";
-					Exception exception1 = exception;
-					OnSyncComplete(error, string.Concat(str, (Exception)exception == null ? null : exception1.ToString()));
+					OnSyncComplete(Status.Error, "Unknown error: " + (exception == null ? null : exception.ToString()));
 				}
 				else
 				{
@@ -266,13 +263,13 @@ namespace DormeRa.SyncClient.Syncing
 							from x in _allFiles
 							where x != _fileId.Id
 							select x).ToList();
-						foreach (int num in _allFiles)
+						foreach (int otherFileId in _allFiles)
 						{
 							if (!InProgress)
 							{
 								break;
 							}
-							_fileId = new FileId(num, _fileId.Guid, _fileId.SyncKey);
+							_fileId = new FileId(otherFileId, _fileId.Guid, _fileId.SyncKey);
 							StartSyncInternal(null, false, forceSync, 0);
 						}
 						// A file above that ended in OnSyncComplete has already reported the run.
@@ -283,28 +280,24 @@ namespace DormeRa.SyncClient.Syncing
 					}
 				}
 			}
-			catch (Exception exception2)
+			catch (Exception exception)
 			{
-				Exception exception3 = exception2;
-				Logger.Error<Exception>("Exception", exception3);
-				if (ExceptionChecker.IsInvalidCredentailsException(exception3))
+				Logger.Error<Exception>("Exception", exception);
+				if (ExceptionChecker.IsInvalidCredentailsException(exception))
 				{
 					OnSyncComplete(Status.Warn, string.Format("{0} not linked to Weltebex.", _connection));
 				}
 				else
 				{
-					string qBErrorStringFromException1 = QbErrorHandler.GetQBErrorStringFromException(exception3);
-					if (qBErrorStringFromException1 == null)
+					string qBErrorStringFromException = QbErrorHandler.GetQBErrorStringFromException(exception);
+					if (qBErrorStringFromException == null)
 					{
-						Status status = Status.Error;
-						string str1 = "Unknown error: ";
-						Exception exception4 = exception3;
-						OnSyncComplete(status, string.Concat(str1, (Exception)exception3 == null ? null : exception4.ToString()));
+						OnSyncComplete(Status.Error, "Unknown error: " + (exception == null ? null : exception.ToString()));
 					}
 					else
 					{
-						Logger.Error(string.Concat("QB exception message: ", qBErrorStringFromException1));
-						OnSyncComplete(Status.Error, qBErrorStringFromException1);
+						Logger.Error("QB exception message: " + qBErrorStringFromException);
+						OnSyncComplete(Status.Error, qBErrorStringFromException);
 					}
 				}
 			}
@@ -321,10 +314,7 @@ namespace DormeRa.SyncClient.Syncing
 				return true;
 			}
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/IsFileDisconnected");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			FileStatusRequest fileStatusRequest = new FileStatusRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -416,16 +406,16 @@ namespace DormeRa.SyncClient.Syncing
 							query = Try.This<Query>(() => FileSyncer.GetNextQuery(query), 7, 2000);
 							SyncClientContext.Instance.AddSyncDetail(string.Format("........Send query #{0}, {1} to Weltebex Finished", _queryCompleteCount, queryName));
 						}
-						catch (Exception exception1)
+						catch (Exception exception)
 						{
-							Logger.ErrorException("Exception", exception1);
-							if (ExceptionChecker.IsInvalidCredentailsException(exception1))
+							Logger.ErrorException("Exception", exception);
+							if (ExceptionChecker.IsInvalidCredentailsException(exception))
 							{
 								OnSyncComplete(Status.Warn, "QuickBooks® file not linked to Weltebex.");
 							}
 							else
 							{
-								HandleException(exception1, query, true, forceSync, tries);
+								HandleException(exception, query, true, forceSync, tries);
 							}
 							return;
 						}
@@ -433,23 +423,18 @@ namespace DormeRa.SyncClient.Syncing
 					Logger.Trace("Sync complete");
 				}
 			}
-			catch (Exception exception2)
+			catch (Exception exception)
 			{
-				Exception exception3 = exception2;
 				// Rethrown so that the caller's handler reports the missing class list in place of
 				// a generic "Unknown error".
-				if (exception3 is MissingQuickBooksClassListException)
+				if (exception is MissingQuickBooksClassListException)
 				{
-					Exception exception4 = exception3;
-					throw exception4;
+					throw exception;
 				}
 				else
 				{
-					Logger.ErrorException("Exception", exception3);
-					Status error = Status.Error;
-					string str = "Unknown error: ";
-					Exception exception5 = exception3;
-					OnSyncComplete(error, string.Concat(str, (Exception)exception3 == null ? null : exception5.ToString()));
+					Logger.ErrorException("Exception", exception);
+					OnSyncComplete(Status.Error, "Unknown error: " + (exception == null ? null : exception.ToString()));
 				}
 			}
 		}
@@ -460,10 +445,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static bool SetFileData(FileId fileId)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/SetFileData");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			SetFileDataRequest setFileDataRequest = new SetFileDataRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -475,10 +457,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static DorraNexLimitations GetSyncLimitations(FileId fileId)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/GetSyncLimit");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			GetSyncLimitRequest getSyncLimitRequest = new GetSyncLimitRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -486,22 +465,18 @@ namespace DormeRa.SyncClient.Syncing
 			NetworkCredential networkCredential = new NetworkCredential("nouser", "nopass");
 			FileIdModel fileIdModel = WebRequestHelper.JsonPostProtobuf<FileIdModel>(uri, getSyncLimitRequest, networkCredential);
 			// Defaults of desktop, 3 years and no budget range apply when the reply is null.
-			DorraNexLimitations dorraNexLimitation = new DorraNexLimitations()
+			return new DorraNexLimitations()
 			{
 				IsQBDesktop = (fileIdModel != null ? fileIdModel.SyncReqIsQBD : true),
 				MaxSyncYearsAllowed = (fileIdModel != null ? fileIdModel.MaxSyncYearsAllowed : 3),
 				BudgetSyncLimitRange = (fileIdModel != null ? new DateRange(fileIdModel.BudgetSyncStart, fileIdModel.BudgetSyncEnd, new ReportType?(), new bool?()) : null)
 			};
-			return dorraNexLimitation;
 		}
 
 		private static IEnumerable<int> GetOtherFileIds(FileId fileId)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "RequestQueue/GetOtherFiles");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			GetOtherFileIdsRequest getOtherFileIdsRequest = new GetOtherFileIdsRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(fileId)
@@ -514,10 +489,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static Query GetInitialQuery(bool forceSync)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "/RequestQueue/SyncStartRequest");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			StartSyncRequest startSyncRequest = new StartSyncRequest()
 			{
 				FileId = Mapper.Map<FileId, FileIdModel>(_fileId),
@@ -532,10 +504,7 @@ namespace DormeRa.SyncClient.Syncing
 		private static Query GetNextQuery(Query currentQuery)
 		{
 			Uri uri = new Uri(new Uri(Settings.Default.ServerUrl), "/RequestQueue/Upload");
-			Logger logger = Logger;
-			string str = "Performing web request to: ";
-			Uri uri1 = uri;
-			logger.Trace(string.Concat(str, (object)uri == null ? null : uri1.ToString()));
+			Logger.Trace("Performing web request to: " + (uri == null ? null : uri.ToString()));
 			NetworkCredential networkCredential = new NetworkCredential("nouser", "nopass");
 			return WebRequestHelper.ProtobufPostToProtobuf<Query>(uri, currentQuery, true, networkCredential);
 		}

@@ -25,12 +25,12 @@ namespace DormeRa.SyncClient.Syncing
 		{
 			get
 			{
-				bool? nullable;
+				bool? isOpen;
 				lock (LockingObject)
 				{
-					nullable = _qbwIsOpen;
+					isOpen = _qbwIsOpen;
 				}
-				return nullable;
+				return isOpen;
 			}
 			private set
 			{
@@ -48,7 +48,7 @@ namespace DormeRa.SyncClient.Syncing
 			// A one-shot timer that re-arms itself in the callback's finally, so two checks never
 			// overlap and an exception cannot stop the polling.
 			Timer = new Timer(TimerCallback);
-			Timer.Change(10, -1);
+			Timer.Change(10, Timeout.Infinite);
 		}
 
 		private static void TimerCallback(object state)
@@ -63,7 +63,7 @@ namespace DormeRa.SyncClient.Syncing
 				}
 				else
 				{
-					QuickbooksIsOpen = new bool?(GetQuickbooksIsOpen());
+					QuickbooksIsOpen = GetQuickbooksIsOpen();
 				}
 			}
 			catch (Exception exception)
@@ -75,23 +75,22 @@ namespace DormeRa.SyncClient.Syncing
 				// Polling continues while checks are disabled, so turning the settings back on
 				// takes effect on the next tick. The last known value stays in place while
 				// disabled.
-				Timer.Change((int)TimeSpan.FromSeconds(6).TotalMilliseconds, -1);
+				Timer.Change((int)TimeSpan.FromSeconds(6).TotalMilliseconds, Timeout.Infinite);
 			}
 		}
 
 		private static bool GetQuickbooksIsOpen()
 		{
-			Process[] processesByName = Process.GetProcessesByName("qbw32");
-			Process[] processArray = Process.GetProcessesByName("qbw");
-			Process[] array = processesByName.Concat(processArray).ToArray<Process>();
-			bool flag = false;
-			Process[] processArray1 = array;
-			for (int i = 0; i < (int)processArray1.Length; i++)
+			Process[] qbw32Processes = Process.GetProcessesByName("qbw32");
+			Process[] qbwProcesses = Process.GetProcessesByName("qbw");
+			Process[] processes = qbw32Processes.Concat(qbwProcesses).ToArray<Process>();
+			bool isOpen = false;
+			for (int i = 0; i < processes.Length; i++)
 			{
-				Process process = processArray1[i];
+				Process process = processes[i];
 				// After a match, the loop keeps going only so that every Process handle gets
 				// disposed.
-				if (!flag)
+				if (!isOpen)
 				{
 					if (!WinApi.IsCurrentUserProcess(process.Id))
 					{
@@ -99,13 +98,13 @@ namespace DormeRa.SyncClient.Syncing
 					}
 					else
 					{
-						flag = true;
+						isOpen = true;
 						Logger.Trace(string.Format("Quickbooks process {0} belongs to current user.", process.Id));
 					}
 				}
 				process.Dispose();
 			}
-			return flag;
+			return isOpen;
 		}
 	}
 }
