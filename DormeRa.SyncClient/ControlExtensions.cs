@@ -14,7 +14,7 @@ namespace DormeRa.SyncClient
             // A null control or one already on its UI thread runs the action at once,
             // synchronously.
             if (control != null && control.InvokeRequired)
-                control.BeginInvoke((Delegate)action);
+                control.BeginInvoke(action);
             else
                 action();
         }
@@ -29,7 +29,7 @@ namespace DormeRa.SyncClient
             {
                 try
                 {
-                    control.Invoke((Delegate)action);
+                    control.Invoke(action);
                 }
                 catch (ObjectDisposedException)
                 {

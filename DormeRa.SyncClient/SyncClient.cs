@@ -292,7 +292,7 @@ namespace DormeRa.SyncClient
         {
             DisplayMainTab();
 
-            FileSyncer.Start(true, new QbIConnection((string)null));
+            FileSyncer.Start(true, new QbIConnection(null));
         }
 
         private void SyncStarted()

@@ -35,7 +35,7 @@ namespace DormeRa.SyncClient
 			// controls are only touched on the thread that owns them.
 			if ( this.InvokeRequired )
 			{
-				ControlExtensions.Invoke( this, (Action) this.UpdateView );
+				ControlExtensions.Invoke( this, this.UpdateView );
 
 				return;
 			}

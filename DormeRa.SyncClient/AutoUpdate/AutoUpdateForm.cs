@@ -73,7 +73,7 @@ namespace DormeRa.SyncClient.AutoUpdate
                         // 2,500,000 bytes/sec; the first report, with no time passed yet, gives 0.
                         var elapsed = (DateTime.Now - _startTime).TotalSeconds;
                         var updateSpeed = elapsed > 0 ? Convert.ToDouble(bytesReceived) / elapsed : 0;
-                        var text = $"Downloading: {NumberFormatter.HumanReadableBytes((double)bytesReceived)} / {NumberFormatter.HumanReadableBytes((double)totalBytesToReceive)}, {NumberFormatter.HumanReadableBytes(updateSpeed)}/sec";
+                        var text = $"Downloading: {NumberFormatter.HumanReadableBytes(bytesReceived)} / {NumberFormatter.HumanReadableBytes(totalBytesToReceive)}, {NumberFormatter.HumanReadableBytes(updateSpeed)}/sec";
                         SetText(text);
                         downloadProgress.Value = currentProgress;
                     }
