@@ -60,10 +60,9 @@ namespace DormeRa.SyncClient
             }
             finally
             {
-                const int infinity = Timeout.Infinite;
                 // Re-armed in finally so a failed pass still schedules the next one. 10 minutes
                 // gives 600000 ms, well inside Int32.
-                UpdateTimer.Change(Convert.ToInt32(InstanceUpdateInterval.TotalMilliseconds), infinity);
+                UpdateTimer.Change(Convert.ToInt32(InstanceUpdateInterval.TotalMilliseconds), Timeout.Infinite);
             }
         }
 
