@@ -123,7 +123,7 @@ namespace DormeRa.SyncClient
         {
             // Enter (13) submits, unless a sign-in still running keeps Accept disabled; marking it
             // handled stops the default key processing.
-            if (e.KeyChar == (char)13) {
+            if (e.KeyChar == (char)Keys.Enter) {
                 if (Accept.Enabled) {
                     Accept_Click(null, null);
                 }
