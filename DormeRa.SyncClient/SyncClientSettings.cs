@@ -459,8 +459,8 @@ namespace DormeRa.SyncClient
                 {
                     // Used for property types other than TimeSpan and bool. A value that cannot be
                     // converted throws here and is logged by the catch below.
-                    var newProperty = Convert.ChangeType(model.Value, property.PropertyType);
-                    property.SetValue(this, newProperty, null);
+                    var convertedValue = Convert.ChangeType(model.Value, property.PropertyType);
+                    property.SetValue(this, convertedValue, null);
                     set = true;
                 }
 

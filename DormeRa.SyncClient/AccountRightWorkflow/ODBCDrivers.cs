@@ -154,13 +154,13 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             {
                 using (MyobConnection connection = new MyobConnection(driver, _file, _username, _password))
                 {
-                    var assets = connection.Query<DataFileInformation>("select CompanyName from DataFileInformation").NullSafeToArray();
+                    var fileInformation = connection.Query<DataFileInformation>("select CompanyName from DataFileInformation").NullSafeToArray();
 
                     // A query that returns no rows leaves this driver's rows untouched and does
                     // not count as a success.
-                    if (assets.Any())
+                    if (fileInformation.Any())
                     {
-                        UpdateMyobGrid(MyobDriverList.GetAccountRightVersions(driver), true, "Company Name: " + assets.First().CompanyName);
+                        UpdateMyobGrid(MyobDriverList.GetAccountRightVersions(driver), true, "Company Name: " + fileInformation.First().CompanyName);
                     }
                 }
             }

@@ -566,14 +566,14 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         /// </summary>
         private void setUnchangedClassesToUpdate()
         {
-            foreach (var l in _locations)
+            foreach (var location in _locations)
             {
                 // Only locations already in this file that some class points to are flagged.
-                var ch = _classModels.FirstOrDefault(x => x.LocationId == l.Id && l.ContainerFileId == _currentFileId);
+                var linkedClass = _classModels.FirstOrDefault(x => x.LocationId == location.Id && location.ContainerFileId == _currentFileId);
 
-                if (ch != null)
+                if (linkedClass != null)
                 {
-                    l.ShouldUpdate = true;
+                    location.ShouldUpdate = true;
                 }
             }
         }

@@ -64,15 +64,15 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 
             // Deepest tier among the classes. The combo lists tiers 1-based, so a max depth of 2
             // gives items 1, 2, 3, and SelectedIndex always equals TierDepth.
-            var l = _classModels.Max(x => x.TierDepth());
+            var maxDepth = _classModels.Max(x => x.TierDepth());
 
-            for (var i = 0; i <= l; i++)
+            for (var i = 0; i <= maxDepth; i++)
             {
                 comboBox1.Items.Add(i + 1);
             }
 
             // With only one tier, select it and set OK so the caller can skip showing the dialog.
-            if(l == 0)
+            if(maxDepth == 0)
             {
                 comboBox1.SelectedIndex = 0;
                 ShouldShow = false;
@@ -100,17 +100,17 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 			}
 			else
 			{
-				string parentNode = null;
+				string parentKey = null;
 				foreach (var rootNode in ultraTree1.Nodes)
 				{
-					parentNode = FindParent(rootNode, classModel.ParentName());
-					if (parentNode != null)
+					parentKey = FindParent(rootNode, classModel.ParentName());
+					if (parentKey != null)
 						break;
 				}
 
-				if (parentNode != null)
+				if (parentKey != null)
 				{
-					var parent = ultraTree1.GetNodeByKey(parentNode);
+					var parent = ultraTree1.GetNodeByKey(parentKey);
 					parent.Nodes.Add(node);
 					parent.ExpandAll();
 				}
