@@ -26,10 +26,10 @@ namespace DormeRa.SyncClient
             // their events are hooked.
             HandleListeners(true);
 
-            ChangeApperancePerIcon();
+            ChangeAppearancePerIcon();
         }
 
-        private void ChangeApperancePerIcon()
+        private void ChangeAppearancePerIcon()
         {
             // Rebuilds the panel from the tray icon's current icon and balloon text, so a window
             // opened mid-run matches the state already shown in the tray. A syncing icon maps to

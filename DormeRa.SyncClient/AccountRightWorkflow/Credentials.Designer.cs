@@ -31,7 +31,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             Infragistics.Win.Appearance appearance10 = new Infragistics.Win.Appearance();
             Infragistics.Win.Appearance appearance11 = new Infragistics.Win.Appearance();
             Infragistics.Win.Appearance appearance12 = new Infragistics.Win.Appearance();
-            this.AcountRightSave = new Infragistics.Win.Misc.UltraButton();
+            this.AccountRightSave = new Infragistics.Win.Misc.UltraButton();
             this.AccountRightCancel = new Infragistics.Win.Misc.UltraButton();
             this.fixTableLayoutPanel1 = new DormeRa.SyncClient.FixTableLayoutPanel();
             this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
@@ -48,16 +48,16 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             ((System.ComponentModel.ISupportInitialize)(this.AccountRightPassword)).BeginInit();
             this.SuspendLayout();
             // 
-            // AcountRightSave
+            // AccountRightSave
             // 
-            this.AcountRightSave.Anchor = System.Windows.Forms.AnchorStyles.Right;
-            this.AcountRightSave.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.AcountRightSave.Location = new System.Drawing.Point(480, 290);
-            this.AcountRightSave.Name = "AcountRightSave";
-            this.AcountRightSave.Size = new System.Drawing.Size(100, 30);
-            this.AcountRightSave.TabIndex = 4;
-            this.AcountRightSave.Text = "Save";
-            this.AcountRightSave.Click += new System.EventHandler(this.AcountRightSave_Click);
+            this.AccountRightSave.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.AccountRightSave.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.AccountRightSave.Location = new System.Drawing.Point(480, 290);
+            this.AccountRightSave.Name = "AccountRightSave";
+            this.AccountRightSave.Size = new System.Drawing.Size(100, 30);
+            this.AccountRightSave.TabIndex = 4;
+            this.AccountRightSave.Text = "Save";
+            this.AccountRightSave.Click += new System.EventHandler(this.AccountRightSave_Click);
             // 
             // AccountRightCancel
             // 
@@ -88,7 +88,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             this.fixTableLayoutPanel1.Controls.Add(this.AccountRightPassword, 2, 3);
             this.fixTableLayoutPanel1.Controls.Add(this.AccountRightBrowse, 3, 4);
             this.fixTableLayoutPanel1.Controls.Add(this.AccountRightCancel, 3, 6);
-            this.fixTableLayoutPanel1.Controls.Add(this.AcountRightSave, 2, 6);
+            this.fixTableLayoutPanel1.Controls.Add(this.AccountRightSave, 2, 6);
             this.fixTableLayoutPanel1.Controls.Add(this.ultraLabel4, 1, 4);
             this.fixTableLayoutPanel1.Controls.Add(this.ultraLabel5, 1, 1);
             this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -209,7 +209,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             // 
             // Credentials
             // 
-            this.AcceptButton = this.AcountRightSave;
+            this.AcceptButton = this.AccountRightSave;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.SystemColors.ControlDark;
@@ -236,7 +236,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
         private Infragistics.Win.Misc.UltraLabel ultraLabel3;
         private Infragistics.Win.Misc.UltraLabel ultraLabel2;
         private Infragistics.Win.Misc.UltraLabel ultraLabel1;
-        private Infragistics.Win.Misc.UltraButton AcountRightSave;
+        private Infragistics.Win.Misc.UltraButton AccountRightSave;
         private Infragistics.Win.Misc.UltraButton AccountRightCancel;
         private Infragistics.Win.UltraWinEditors.UltraTextEditor AccountRightUsername;
         private Infragistics.Win.UltraWinEditors.UltraTextEditor AccountRightPassword;

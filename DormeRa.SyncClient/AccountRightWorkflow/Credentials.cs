@@ -22,7 +22,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
         {
             InitializeComponent();
 
-            AcountRightSave.Enabled = false;
+            AccountRightSave.Enabled = false;
             _hasUsername = false;
             _hasFile = false;
         }
@@ -101,7 +101,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             return false;
         }
 
-        private void AcountRightSave_Click(object sender, EventArgs e)
+        private void AccountRightSave_Click(object sender, EventArgs e)
         {
             try
             {
@@ -161,7 +161,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
         {
             _hasUsername = AccountRightUsername.Text.Length > 0;
             Username = AccountRightUsername.Text;
-            AcountRightSave.Enabled = _hasUsername && _hasFile;
+            AccountRightSave.Enabled = _hasUsername && _hasFile;
         }
 
         private void AccountRightFilePath_TextChanged(object sender, EventArgs e)
@@ -169,7 +169,7 @@ namespace DormeRa.SyncClient.AccountRightWorkflow
             // Save is enabled only when a username is entered and the path names an existing file.
             _hasFile = AccountRightFilePath.Text.Length > 0 && System.IO.File.Exists(AccountRightFilePath.Text);
             File = AccountRightFilePath.Text;
-            AcountRightSave.Enabled = _hasUsername && _hasFile;
+            AccountRightSave.Enabled = _hasUsername && _hasFile;
         }
     }
 }
