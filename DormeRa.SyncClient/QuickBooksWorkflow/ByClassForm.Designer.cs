@@ -355,7 +355,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Link Location By Class";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ByClassTab_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ByClassForm_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.Classes)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.Locations)).EndInit();
             this.fixTableLayoutPanel1.ResumeLayout(false);

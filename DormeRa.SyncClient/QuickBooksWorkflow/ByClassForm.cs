@@ -398,7 +398,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             }
         }
 
-        private void ByClassTab_FormClosing(object sender, FormClosingEventArgs e)
+        private void ByClassForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if(_unsavedChanges)
             {

@@ -88,7 +88,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.RemoveLinkText.TabStop = true;
             this.RemoveLinkText.Value = "Remove this connection because<br/><hr/>This file was copied from another file bu" +
     "t is a new company";
-            this.RemoveLinkText.LinkClicked += new Infragistics.Win.FormattedLinkLabel.LinkClickedEventHandler(this.ultraFormattedLinkLabel1_LinkClicked);
+            this.RemoveLinkText.LinkClicked += new Infragistics.Win.FormattedLinkLabel.LinkClickedEventHandler(this.RemoveLinkText_LinkClicked);
             // 
             // ultraFormattedLinkLabel1
             // 

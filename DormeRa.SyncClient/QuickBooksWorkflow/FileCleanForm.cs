@@ -28,7 +28,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 
         }
 
-        private void ultraFormattedLinkLabel1_LinkClicked(object sender, Infragistics.Win.FormattedLinkLabel.LinkClickedEventArgs e)
+        private void RemoveLinkText_LinkClicked(object sender, Infragistics.Win.FormattedLinkLabel.LinkClickedEventArgs e)
         {
 
         }
