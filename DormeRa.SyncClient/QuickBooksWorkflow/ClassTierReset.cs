@@ -31,8 +31,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
             Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
             this.fixTableLayoutPanel1 = new FixTableLayoutPanel();
-            this.MultiLocation = new Infragistics.Win.Misc.UltraButton();
-            this.SingleLocation = new Infragistics.Win.Misc.UltraButton();
+            this.KeepCurrentTier = new Infragistics.Win.Misc.UltraButton();
+            this.ResetClassTier = new Infragistics.Win.Misc.UltraButton();
             this.ultraFormattedLinkLabel1 = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
             this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
             this.fixTableLayoutPanel1.SuspendLayout();
@@ -45,8 +45,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 9.075342F));
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 79.62329F));
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 11.13014F));
-            this.fixTableLayoutPanel1.Controls.Add(this.MultiLocation, 1, 2);
-            this.fixTableLayoutPanel1.Controls.Add(this.SingleLocation, 1, 3);
+            this.fixTableLayoutPanel1.Controls.Add(this.KeepCurrentTier, 1, 2);
+            this.fixTableLayoutPanel1.Controls.Add(this.ResetClassTier, 1, 3);
             this.fixTableLayoutPanel1.Controls.Add(this.ultraFormattedLinkLabel1, 0, 0);
             this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
             this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -61,27 +61,27 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1.Size = new System.Drawing.Size(584, 462);
             this.fixTableLayoutPanel1.TabIndex = 2;
             // 
-            // MultiLocation
+            // KeepCurrentTier
             // 
-            this.MultiLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.MultiLocation.DialogResult = System.Windows.Forms.DialogResult.No;
-            this.MultiLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.MultiLocation.Location = new System.Drawing.Point(188, 271);
-            this.MultiLocation.Name = "MultiLocation";
-            this.MultiLocation.Size = new System.Drawing.Size(195, 50);
-            this.MultiLocation.TabIndex = 2;
-            this.MultiLocation.Text = "Keep Current Tier";
+            this.KeepCurrentTier.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.KeepCurrentTier.DialogResult = System.Windows.Forms.DialogResult.No;
+            this.KeepCurrentTier.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.KeepCurrentTier.Location = new System.Drawing.Point(188, 271);
+            this.KeepCurrentTier.Name = "KeepCurrentTier";
+            this.KeepCurrentTier.Size = new System.Drawing.Size(195, 50);
+            this.KeepCurrentTier.TabIndex = 2;
+            this.KeepCurrentTier.Text = "Keep Current Tier";
             // 
-            // SingleLocation
+            // ResetClassTier
             // 
-            this.SingleLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.SingleLocation.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.SingleLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.SingleLocation.Location = new System.Drawing.Point(188, 340);
-            this.SingleLocation.Name = "SingleLocation";
-            this.SingleLocation.Size = new System.Drawing.Size(195, 50);
-            this.SingleLocation.TabIndex = 3;
-            this.SingleLocation.Text = "Reset Class Tier";
+            this.ResetClassTier.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.ResetClassTier.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.ResetClassTier.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.ResetClassTier.Location = new System.Drawing.Point(188, 340);
+            this.ResetClassTier.Name = "ResetClassTier";
+            this.ResetClassTier.Size = new System.Drawing.Size(195, 50);
+            this.ResetClassTier.TabIndex = 3;
+            this.ResetClassTier.Text = "Reset Class Tier";
             // 
             // ultraFormattedLinkLabel1
             // 
@@ -132,8 +132,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         }
 
         private FixTableLayoutPanel fixTableLayoutPanel1;
-        private Infragistics.Win.Misc.UltraButton MultiLocation;
-        private Infragistics.Win.Misc.UltraButton SingleLocation;
+        private Infragistics.Win.Misc.UltraButton KeepCurrentTier;
+        private Infragistics.Win.Misc.UltraButton ResetClassTier;
         private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
         private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel ultraFormattedLinkLabel1;
     }

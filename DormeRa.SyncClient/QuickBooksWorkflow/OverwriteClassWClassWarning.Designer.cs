@@ -9,8 +9,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private FixTableLayoutPanel fixTableLayoutPanel1;
         private Infragistics.Win.Misc.UltraLabel ultraLabel1;
         private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
-        private Infragistics.Win.Misc.UltraButton MultiLocation;
-        private Infragistics.Win.Misc.UltraButton ultraButton1;
+        private Infragistics.Win.Misc.UltraButton Cancel;
+        private Infragistics.Win.Misc.UltraButton ResetLinks;
 
 
         /// <summary>
@@ -39,8 +39,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1 = new FixTableLayoutPanel();
             this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
             this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
-            this.MultiLocation = new Infragistics.Win.Misc.UltraButton();
-            this.ultraButton1 = new Infragistics.Win.Misc.UltraButton();
+            this.Cancel = new Infragistics.Win.Misc.UltraButton();
+            this.ResetLinks = new Infragistics.Win.Misc.UltraButton();
             this.fixTableLayoutPanel1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -54,8 +54,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 20F));
             this.fixTableLayoutPanel1.Controls.Add(this.ultraLabel1, 0, 0);
             this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
-            this.fixTableLayoutPanel1.Controls.Add(this.MultiLocation, 1, 2);
-            this.fixTableLayoutPanel1.Controls.Add(this.ultraButton1, 1, 3);
+            this.fixTableLayoutPanel1.Controls.Add(this.Cancel, 1, 2);
+            this.fixTableLayoutPanel1.Controls.Add(this.ResetLinks, 1, 3);
             this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.fixTableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
             this.fixTableLayoutPanel1.Name = "fixTableLayoutPanel1";
@@ -96,28 +96,28 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.WarningTextSingleVClasses.TabStop = true;
             this.WarningTextSingleVClasses.Value = resources.GetString("WarningTextSingleVClasses.Value");
             // 
-            // MultiLocation
+            // Cancel
             // 
-            this.MultiLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.MultiLocation.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.MultiLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.MultiLocation.Location = new System.Drawing.Point(189, 290);
-            this.MultiLocation.Margin = new System.Windows.Forms.Padding(3, 3, 3, 10);
-            this.MultiLocation.Name = "MultiLocation";
-            this.MultiLocation.Size = new System.Drawing.Size(195, 50);
-            this.MultiLocation.TabIndex = 2;
-            this.MultiLocation.Text = "Cancel";
+            this.Cancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.Cancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.Cancel.Location = new System.Drawing.Point(189, 290);
+            this.Cancel.Margin = new System.Windows.Forms.Padding(3, 3, 3, 10);
+            this.Cancel.Name = "Cancel";
+            this.Cancel.Size = new System.Drawing.Size(195, 50);
+            this.Cancel.TabIndex = 2;
+            this.Cancel.Text = "Cancel";
             // 
-            // ultraButton1
+            // ResetLinks
             // 
-            this.ultraButton1.Anchor = System.Windows.Forms.AnchorStyles.Top;
-            this.ultraButton1.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.ultraButton1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.ultraButton1.Location = new System.Drawing.Point(189, 353);
-            this.ultraButton1.Name = "ultraButton1";
-            this.ultraButton1.Size = new System.Drawing.Size(195, 50);
-            this.ultraButton1.TabIndex = 3;
-            this.ultraButton1.Text = "Yes, Reset Links";
+            this.ResetLinks.Anchor = System.Windows.Forms.AnchorStyles.Top;
+            this.ResetLinks.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.ResetLinks.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.ResetLinks.Location = new System.Drawing.Point(189, 353);
+            this.ResetLinks.Name = "ResetLinks";
+            this.ResetLinks.Size = new System.Drawing.Size(195, 50);
+            this.ResetLinks.TabIndex = 3;
+            this.ResetLinks.Text = "Yes, Reset Links";
             // 
             // OverwriteClassWClassWarning
             // 

@@ -8,9 +8,9 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private System.ComponentModel.IContainer components = null;
         private FixTableLayoutPanel fixTableLayoutPanel1;
         private Infragistics.Win.Misc.UltraLabel ultraLabel1;
-        private Infragistics.Win.Misc.UltraButton MultiLocation;
+        private Infragistics.Win.Misc.UltraButton Cancel;
         private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
-        private Infragistics.Win.Misc.UltraButton ultraButton1;
+        private Infragistics.Win.Misc.UltraButton LinkAnyway;
 
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1 = new FixTableLayoutPanel();
             this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
             this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
-            this.MultiLocation = new Infragistics.Win.Misc.UltraButton();
-            this.ultraButton1 = new Infragistics.Win.Misc.UltraButton();
+            this.Cancel = new Infragistics.Win.Misc.UltraButton();
+            this.LinkAnyway = new Infragistics.Win.Misc.UltraButton();
             this.fixTableLayoutPanel1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -53,8 +53,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 20F));
             this.fixTableLayoutPanel1.Controls.Add(this.ultraLabel1, 0, 0);
             this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
-            this.fixTableLayoutPanel1.Controls.Add(this.MultiLocation, 1, 2);
-            this.fixTableLayoutPanel1.Controls.Add(this.ultraButton1, 1, 3);
+            this.fixTableLayoutPanel1.Controls.Add(this.Cancel, 1, 2);
+            this.fixTableLayoutPanel1.Controls.Add(this.LinkAnyway, 1, 3);
             this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.fixTableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
             this.fixTableLayoutPanel1.Name = "fixTableLayoutPanel1";
@@ -97,30 +97,30 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
     "his file to the same Company, existing links to this file will be deleted";
             this.WarningTextSingleVClasses.LinkClicked += new Infragistics.Win.FormattedLinkLabel.LinkClickedEventHandler(this.WarningTextSingleVClasses_LinkClicked);
             // 
-            // MultiLocation
+            // Cancel
             // 
-            this.MultiLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.MultiLocation.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.MultiLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.MultiLocation.Location = new System.Drawing.Point(189, 290);
-            this.MultiLocation.Margin = new System.Windows.Forms.Padding(3, 3, 3, 10);
-            this.MultiLocation.Name = "MultiLocation";
-            this.MultiLocation.Size = new System.Drawing.Size(195, 50);
-            this.MultiLocation.TabIndex = 2;
-            this.MultiLocation.Text = "Cancel";
-            this.MultiLocation.Click += new System.EventHandler(this.MultiLocation_Click);
+            this.Cancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.Cancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.Cancel.Location = new System.Drawing.Point(189, 290);
+            this.Cancel.Margin = new System.Windows.Forms.Padding(3, 3, 3, 10);
+            this.Cancel.Name = "Cancel";
+            this.Cancel.Size = new System.Drawing.Size(195, 50);
+            this.Cancel.TabIndex = 2;
+            this.Cancel.Text = "Cancel";
+            this.Cancel.Click += new System.EventHandler(this.Cancel_Click);
             // 
-            // ultraButton1
+            // LinkAnyway
             // 
-            this.ultraButton1.Anchor = System.Windows.Forms.AnchorStyles.Top;
-            this.ultraButton1.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.ultraButton1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.ultraButton1.Location = new System.Drawing.Point(189, 353);
-            this.ultraButton1.Name = "ultraButton1";
-            this.ultraButton1.Size = new System.Drawing.Size(195, 50);
-            this.ultraButton1.TabIndex = 3;
-            this.ultraButton1.Text = "Yes, Link Anyway";
-            this.ultraButton1.Click += new System.EventHandler(this.ultraButton1_Click);
+            this.LinkAnyway.Anchor = System.Windows.Forms.AnchorStyles.Top;
+            this.LinkAnyway.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.LinkAnyway.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.LinkAnyway.Location = new System.Drawing.Point(189, 353);
+            this.LinkAnyway.Name = "LinkAnyway";
+            this.LinkAnyway.Size = new System.Drawing.Size(195, 50);
+            this.LinkAnyway.TabIndex = 3;
+            this.LinkAnyway.Text = "Yes, Link Anyway";
+            this.LinkAnyway.Click += new System.EventHandler(this.LinkAnyway_Click);
             // 
             // OverwriteClassWSingleWarning
             // 

@@ -9,14 +9,14 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         {
             InitializeComponent();
         }
-        private void MultiLocation_Click(object sender, EventArgs e)
+        private void Cancel_Click(object sender, EventArgs e)
         {
             // This repeats the Cancel result already set on the button. Either one alone closes
             // the dialog.
             DialogResult = DialogResult.Cancel;
         }
 
-        private void ultraButton1_Click(object sender, EventArgs e)
+        private void LinkAnyway_Click(object sender, EventArgs e)
         {
            // OK means link anyway, going past the warning about existing links.
            DialogResult = DialogResult.OK;

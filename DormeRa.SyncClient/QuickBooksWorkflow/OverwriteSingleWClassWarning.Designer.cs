@@ -31,8 +31,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
             this.fixTableLayoutPanel1 = new FixTableLayoutPanel();
             this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
-            this.MultiLocation = new Infragistics.Win.Misc.UltraButton();
-            this.SingleLocation = new Infragistics.Win.Misc.UltraButton();
+            this.Cancel = new Infragistics.Win.Misc.UltraButton();
+            this.LinkAnyway = new Infragistics.Win.Misc.UltraButton();
             this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
             this.fixTableLayoutPanel1.SuspendLayout();
             this.SuspendLayout();
@@ -45,8 +45,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 82.02055F));
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 9.075342F));
             this.fixTableLayoutPanel1.Controls.Add(this.ultraLabel1, 0, 0);
-            this.fixTableLayoutPanel1.Controls.Add(this.MultiLocation, 1, 2);
-            this.fixTableLayoutPanel1.Controls.Add(this.SingleLocation, 1, 3);
+            this.fixTableLayoutPanel1.Controls.Add(this.Cancel, 1, 2);
+            this.fixTableLayoutPanel1.Controls.Add(this.LinkAnyway, 1, 3);
             this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
             this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.fixTableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
@@ -71,28 +71,28 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.ultraLabel1.TabIndex = 0;
             this.ultraLabel1.Text = "Caution";
             // 
-            // MultiLocation
+            // Cancel
             // 
-            this.MultiLocation.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.MultiLocation.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.MultiLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.MultiLocation.Location = new System.Drawing.Point(193, 285);
-            this.MultiLocation.Name = "MultiLocation";
-            this.MultiLocation.Size = new System.Drawing.Size(195, 50);
-            this.MultiLocation.TabIndex = 2;
-            this.MultiLocation.Text = "Cancel";
+            this.Cancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
+            this.Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.Cancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.Cancel.Location = new System.Drawing.Point(193, 285);
+            this.Cancel.Name = "Cancel";
+            this.Cancel.Size = new System.Drawing.Size(195, 50);
+            this.Cancel.TabIndex = 2;
+            this.Cancel.Text = "Cancel";
             // 
-            // SingleLocation
+            // LinkAnyway
             // 
-            this.SingleLocation.Anchor = System.Windows.Forms.AnchorStyles.Top;
-            this.SingleLocation.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.SingleLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
-            this.SingleLocation.Location = new System.Drawing.Point(193, 348);
-            this.SingleLocation.Margin = new System.Windows.Forms.Padding(3, 10, 3, 3);
-            this.SingleLocation.Name = "SingleLocation";
-            this.SingleLocation.Size = new System.Drawing.Size(195, 50);
-            this.SingleLocation.TabIndex = 3;
-            this.SingleLocation.Text = "Yes, Link Anyway";
+            this.LinkAnyway.Anchor = System.Windows.Forms.AnchorStyles.Top;
+            this.LinkAnyway.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.LinkAnyway.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
+            this.LinkAnyway.Location = new System.Drawing.Point(193, 348);
+            this.LinkAnyway.Margin = new System.Windows.Forms.Padding(3, 10, 3, 3);
+            this.LinkAnyway.Name = "LinkAnyway";
+            this.LinkAnyway.Size = new System.Drawing.Size(195, 50);
+            this.LinkAnyway.TabIndex = 3;
+            this.LinkAnyway.Text = "Yes, Link Anyway";
             // 
             // WarningTextSingleVClasses
             // 
@@ -135,8 +135,8 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
 
         private FixTableLayoutPanel fixTableLayoutPanel1;
         private Infragistics.Win.Misc.UltraLabel ultraLabel1;
-        private Infragistics.Win.Misc.UltraButton MultiLocation;
-        private Infragistics.Win.Misc.UltraButton SingleLocation;
+        private Infragistics.Win.Misc.UltraButton Cancel;
+        private Infragistics.Win.Misc.UltraButton LinkAnyway;
         private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
     }
 }
