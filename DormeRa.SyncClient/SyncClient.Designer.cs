@@ -51,7 +51,7 @@ namespace DormeRa.SyncClient
         private LinkTab weltebexLinkTab1;
         private BulkSyncTab weltebexBulkTab1;
         private MainTabBulkSync _mainTabBulkSyncTab1;
-        private MainTabWarning _mainTab1;
+        private MainTabWarning _mainTabWarningTab1;
         private MainTabError _mainTabErrorTab1;
         private MainTabIdle _mainTabIdleTab1;
 
@@ -76,7 +76,7 @@ namespace DormeRa.SyncClient
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SyncClient));
             this.Syncing = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
             this._mainTabIdleTab1 = new DormeRa.SyncClient.Tab.MainTabIdle();
-            this._mainTab1 = new DormeRa.SyncClient.Tab.MainTabWarning();
+            this._mainTabWarningTab1 = new DormeRa.SyncClient.Tab.MainTabWarning();
             this._mainTabErrorTab1 = new DormeRa.SyncClient.Tab.MainTabError();
             this._mainTabBulkSyncTab1 = new DormeRa.SyncClient.Tab.MainTabBulkSync();
             this.weltebexMainTab1 = new DormeRa.SyncClient.Tab.MainTab();
@@ -107,7 +107,7 @@ namespace DormeRa.SyncClient
             // 
             this.Syncing.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.Syncing.Controls.Add(this._mainTabIdleTab1);
-            this.Syncing.Controls.Add(this._mainTab1);
+            this.Syncing.Controls.Add(this._mainTabWarningTab1);
             this.Syncing.Controls.Add(this._mainTabErrorTab1);
             this.Syncing.Controls.Add(this._mainTabBulkSyncTab1);
             this.Syncing.Controls.Add(this.weltebexMainTab1);
@@ -127,17 +127,17 @@ namespace DormeRa.SyncClient
             this._mainTabIdleTab1.TabIndex = 13;
             this._mainTabIdleTab1.Load += new System.EventHandler(this._mainTabIdleTab1_Load);
             // 
-            // _mainTab1
+            // _mainTabWarningTab1
             // 
-            this._mainTab1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(204)))), ((int)(((byte)(172)))));
-            this._mainTab1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this._mainTab1.Location = new System.Drawing.Point(0, 0);
-            this._mainTab1.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
-            this._mainTab1.MinimumSize = new System.Drawing.Size(510, 250);
-            this._mainTab1.Name = "_mainTab1";
-            this._mainTab1.Size = new System.Drawing.Size(818, 526);
-            this._mainTab1.TabIndex = 0;
-            this._mainTab1.Visible = false;
+            this._mainTabWarningTab1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(204)))), ((int)(((byte)(172)))));
+            this._mainTabWarningTab1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this._mainTabWarningTab1.Location = new System.Drawing.Point(0, 0);
+            this._mainTabWarningTab1.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
+            this._mainTabWarningTab1.MinimumSize = new System.Drawing.Size(510, 250);
+            this._mainTabWarningTab1.Name = "_mainTabWarningTab1";
+            this._mainTabWarningTab1.Size = new System.Drawing.Size(818, 526);
+            this._mainTabWarningTab1.TabIndex = 0;
+            this._mainTabWarningTab1.Visible = false;
             // 
             // _mainTabErrorTab1
             // 

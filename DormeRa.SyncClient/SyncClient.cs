@@ -73,8 +73,8 @@ namespace DormeRa.SyncClient
                 BulkFileSyncer.BulkSyncComplete += BulkSyncCompleted;
                 _mainTabErrorTab1.SubmitClicked += SubmitClicked;
                 _mainTabErrorTab1.ExitClicked += ExitClicked;
-                _mainTab1.LinkFileClicked += LinkFileClicked;
-                _mainTab1.CancelClicked += CancelClicked;
+                _mainTabWarningTab1.LinkFileClicked += LinkFileClicked;
+                _mainTabWarningTab1.CancelClicked += CancelClicked;
                 _mainTabIdleTab1.SyncStarted += MainTabIdleStartSync;
             }
             else
@@ -89,8 +89,8 @@ namespace DormeRa.SyncClient
                 BulkFileSyncer.BulkSyncComplete -= BulkSyncCompleted;
                 _mainTabErrorTab1.SubmitClicked -= SubmitClicked;
                 _mainTabErrorTab1.ExitClicked -= ExitClicked;
-                _mainTab1.LinkFileClicked -= LinkFileClicked;
-                _mainTab1.CancelClicked -= CancelClicked;
+                _mainTabWarningTab1.LinkFileClicked -= LinkFileClicked;
+                _mainTabWarningTab1.CancelClicked -= CancelClicked;
                 _mainTabIdleTab1.SyncStarted -= MainTabIdleStartSync;
             }
         }
@@ -142,7 +142,7 @@ namespace DormeRa.SyncClient
 
             _mainTabBulkSyncTab1.Visible = true;
             _mainTabErrorTab1.Visible = false;
-            _mainTab1.Visible = false;
+            _mainTabWarningTab1.Visible = false;
             _mainTabIdleTab1.Visible = false;
             weltebexMainTab1.Visible = false;
         }
@@ -156,7 +156,7 @@ namespace DormeRa.SyncClient
 
             _mainTabBulkSyncTab1.Visible = false;
             _mainTabErrorTab1.Visible = true;
-            _mainTab1.Visible = false;
+            _mainTabWarningTab1.Visible = false;
             _mainTabIdleTab1.Visible = false;
             weltebexMainTab1.Visible = false;
         }
@@ -169,7 +169,7 @@ namespace DormeRa.SyncClient
 
             _mainTabBulkSyncTab1.Visible = false;
             _mainTabErrorTab1.Visible = false;
-            _mainTab1.Visible = true;
+            _mainTabWarningTab1.Visible = true;
             _mainTabIdleTab1.Visible = false;
             weltebexMainTab1.Visible = false;
         }
@@ -183,7 +183,7 @@ namespace DormeRa.SyncClient
 
             _mainTabBulkSyncTab1.Visible = false;
             _mainTabErrorTab1.Visible = false;
-            _mainTab1.Visible = false;
+            _mainTabWarningTab1.Visible = false;
             _mainTabIdleTab1.Visible = true;
             weltebexMainTab1.Visible = false;
         }
@@ -197,7 +197,7 @@ namespace DormeRa.SyncClient
 
             _mainTabBulkSyncTab1.Visible = false;
             _mainTabErrorTab1.Visible = false;
-            _mainTab1.Visible = false;
+            _mainTabWarningTab1.Visible = false;
             _mainTabIdleTab1.Visible = false;
             weltebexMainTab1.Visible = true;
         }
@@ -311,7 +311,7 @@ namespace DormeRa.SyncClient
 
             weltebexMainTab1.ClearSyncDetails();
             _mainTabIdleTab1.ClearSyncDetails();
-            _mainTab1.ClearSyncDetails();
+            _mainTabWarningTab1.ClearSyncDetails();
             _mainTabErrorTab1.ClearSyncDetails();
 
             AddSyncDetail("Starting sync");
@@ -338,7 +338,7 @@ namespace DormeRa.SyncClient
             // full log.
             weltebexMainTab1.UpdateSyncDetails(line);
             _mainTabIdleTab1.UpdateSyncDetails(line);
-            _mainTab1.UpdateSyncDetails(line);
+            _mainTabWarningTab1.UpdateSyncDetails(line);
             _mainTabErrorTab1.UpdateSyncDetails(line);
             _mainTabBulkSyncTab1.UpdateSyncDetails(line);
         }
