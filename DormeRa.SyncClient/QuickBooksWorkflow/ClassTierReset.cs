@@ -34,7 +34,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.KeepCurrentTier = new Infragistics.Win.Misc.UltraButton();
             this.ResetClassTier = new Infragistics.Win.Misc.UltraButton();
             this.ultraFormattedLinkLabel1 = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
-            this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
+            this.WarningText = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
             this.fixTableLayoutPanel1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -48,7 +48,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1.Controls.Add(this.KeepCurrentTier, 1, 2);
             this.fixTableLayoutPanel1.Controls.Add(this.ResetClassTier, 1, 3);
             this.fixTableLayoutPanel1.Controls.Add(this.ultraFormattedLinkLabel1, 0, 0);
-            this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
+            this.fixTableLayoutPanel1.Controls.Add(this.WarningText, 1, 1);
             this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.fixTableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
             this.fixTableLayoutPanel1.Name = "fixTableLayoutPanel1";
@@ -98,7 +98,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.ultraFormattedLinkLabel1.TabStop = true;
             this.ultraFormattedLinkLabel1.Value = "You Have Already Selected Classes From This File&edsp;";
             // 
-            // WarningTextSingleVClasses
+            // WarningText
             // 
             appearance2.FontData.BoldAsString = "False";
             appearance2.FontData.ItalicAsString = "False";
@@ -106,14 +106,14 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             appearance2.FontData.SizeInPoints = 12F;
             appearance2.FontData.StrikeoutAsString = "False";
             appearance2.FontData.UnderlineAsString = "False";
-            this.WarningTextSingleVClasses.Appearance = appearance2;
-            this.WarningTextSingleVClasses.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.WarningTextSingleVClasses.Location = new System.Drawing.Point(56, 88);
-            this.WarningTextSingleVClasses.Name = "WarningTextSingleVClasses";
-            this.WarningTextSingleVClasses.Size = new System.Drawing.Size(459, 165);
-            this.WarningTextSingleVClasses.TabIndex = 1;
-            this.WarningTextSingleVClasses.TabStop = true;
-            this.WarningTextSingleVClasses.Value = "You previously assigned classes to locations based on their tier.<br/><br/>Would you like to keep using this tier or would like to select a new tier of classes to link with?<br/>";
+            this.WarningText.Appearance = appearance2;
+            this.WarningText.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.WarningText.Location = new System.Drawing.Point(56, 88);
+            this.WarningText.Name = "WarningText";
+            this.WarningText.Size = new System.Drawing.Size(459, 165);
+            this.WarningText.TabIndex = 1;
+            this.WarningText.TabStop = true;
+            this.WarningText.Value = "You previously assigned classes to locations based on their tier.<br/><br/>Would you like to keep using this tier or would like to select a new tier of classes to link with?<br/>";
             // 
             // ClassTierReset
             // 
@@ -134,7 +134,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private FixTableLayoutPanel fixTableLayoutPanel1;
         private Infragistics.Win.Misc.UltraButton KeepCurrentTier;
         private Infragistics.Win.Misc.UltraButton ResetClassTier;
-        private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
+        private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningText;
         private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel ultraFormattedLinkLabel1;
     }
 }

@@ -8,7 +8,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
         private System.ComponentModel.IContainer components = null;
         private FixTableLayoutPanel fixTableLayoutPanel1;
         private Infragistics.Win.Misc.UltraLabel ultraLabel1;
-        private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningTextSingleVClasses;
+        private Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel WarningText;
         private Infragistics.Win.Misc.UltraButton Cancel;
         private Infragistics.Win.Misc.UltraButton ResetLinks;
 
@@ -38,7 +38,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OverwriteClassWClassWarning));
             this.fixTableLayoutPanel1 = new FixTableLayoutPanel();
             this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
-            this.WarningTextSingleVClasses = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
+            this.WarningText = new Infragistics.Win.FormattedLinkLabel.UltraFormattedLinkLabel();
             this.Cancel = new Infragistics.Win.Misc.UltraButton();
             this.ResetLinks = new Infragistics.Win.Misc.UltraButton();
             this.fixTableLayoutPanel1.SuspendLayout();
@@ -53,7 +53,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 11.54499F));
             this.fixTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 20F));
             this.fixTableLayoutPanel1.Controls.Add(this.ultraLabel1, 0, 0);
-            this.fixTableLayoutPanel1.Controls.Add(this.WarningTextSingleVClasses, 1, 1);
+            this.fixTableLayoutPanel1.Controls.Add(this.WarningText, 1, 1);
             this.fixTableLayoutPanel1.Controls.Add(this.Cancel, 1, 2);
             this.fixTableLayoutPanel1.Controls.Add(this.ResetLinks, 1, 3);
             this.fixTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -79,7 +79,7 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             this.ultraLabel1.TabIndex = 0;
             this.ultraLabel1.Text = "You Are About to Overwrite Your Previous Links";
             // 
-            // WarningTextSingleVClasses
+            // WarningText
             // 
             appearance1.FontData.BoldAsString = "False";
             appearance1.FontData.ItalicAsString = "False";
@@ -87,14 +87,14 @@ namespace DormeRa.SyncClient.QuickBooksWorkflow
             appearance1.FontData.SizeInPoints = 12F;
             appearance1.FontData.StrikeoutAsString = "False";
             appearance1.FontData.UnderlineAsString = "False";
-            this.WarningTextSingleVClasses.Appearance = appearance1;
-            this.WarningTextSingleVClasses.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.WarningTextSingleVClasses.Location = new System.Drawing.Point(61, 88);
-            this.WarningTextSingleVClasses.Name = "WarningTextSingleVClasses";
-            this.WarningTextSingleVClasses.Size = new System.Drawing.Size(452, 176);
-            this.WarningTextSingleVClasses.TabIndex = 1;
-            this.WarningTextSingleVClasses.TabStop = true;
-            this.WarningTextSingleVClasses.Value = resources.GetString("WarningTextSingleVClasses.Value");
+            this.WarningText.Appearance = appearance1;
+            this.WarningText.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.WarningText.Location = new System.Drawing.Point(61, 88);
+            this.WarningText.Name = "WarningText";
+            this.WarningText.Size = new System.Drawing.Size(452, 176);
+            this.WarningText.TabIndex = 1;
+            this.WarningText.TabStop = true;
+            this.WarningText.Value = resources.GetString("WarningText.Value");
             // 
             // Cancel
             // 
