@@ -60,10 +60,9 @@ namespace DormeRa.SyncClient
             }
             finally
             {
-                const int infinity = Timeout.Infinite;
                 // Re-armed in finally so a failed pass still schedules the next one. 10 minutes
                 // gives 600000 ms, well inside Int32.
-                UpdateTimer.Change(Convert.ToInt32(InstanceUpdateInterval.TotalMilliseconds), infinity);
+                UpdateTimer.Change(Convert.ToInt32(InstanceUpdateInterval.TotalMilliseconds), Timeout.Infinite);
             }
         }
 
@@ -460,8 +459,8 @@ namespace DormeRa.SyncClient
                 {
                     // Used for property types other than TimeSpan and bool. A value that cannot be
                     // converted throws here and is logged by the catch below.
-                    var newProperty = Convert.ChangeType(model.Value, property.PropertyType);
-                    property.SetValue(this, newProperty, null);
+                    var convertedValue = Convert.ChangeType(model.Value, property.PropertyType);
+                    property.SetValue(this, convertedValue, null);
                     set = true;
                 }
 
