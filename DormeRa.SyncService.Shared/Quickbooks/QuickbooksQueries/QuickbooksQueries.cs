@@ -84,18 +84,18 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
             // the bottom.
             while ((qbxml = GetQbxmlForQuery()) != null)
             {
-                XDocument rerior = null;
+                XDocument response = null;
                 var exceptionWasAdded = false;
                 if (GetType() == typeof(RetainedEarningsQuery))
                 {
                     var partial = qbConnection.QbSession.ProcessRequest(qbxml);
-                    rerior = GetJournalEntries(partial, connection);
+                    response = GetJournalEntries(partial, connection);
                 }
                 else
                 {
                     try
                     {
-                        rerior = qbConnection.QbSession.ProcessRequest(qbxml);
+                        response = qbConnection.QbSession.ProcessRequest(qbxml);
                     }
                     catch (Exception e)
                     {
@@ -131,9 +131,9 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
                 // A response whose request raised a recorded missing-class exception is never
                 // stored.
-                if (!exceptionWasAdded && rerior != null)
+                if (!exceptionWasAdded && response != null)
                 {
-                    ProcessQuickbooksResponse(rerior);
+                    ProcessQuickbooksResponse(response);
                 }
                 
                 if(this is IPerformMultipleClientRequests == false)
