@@ -39,19 +39,17 @@ namespace DormeRa.SyncService.Shared.Contract
 
         public static FileLinks FromLinks(IList<Link> links)
         {
-            // The name "compressed" is misleading: this stream holds the raw protobuf bytes, and
-            // the name "decompressed" holds the compressed output.
-            using (MemoryStream compressed = new MemoryStream())
+            using (MemoryStream serialized = new MemoryStream())
             {
-                Serializer.Serialize(compressed, links);
+                Serializer.Serialize(serialized, links);
                 // Rewind the buffer so Compress reads from the start; without this it would read
                 // nothing.
-                compressed.Seek(0, SeekOrigin.Begin);
-                MemoryStream decompressed = SevenZipHelper.Compress(compressed);
+                serialized.Seek(0, SeekOrigin.Begin);
+                MemoryStream compressed = SevenZipHelper.Compress(serialized);
                 // The caller owns the returned stream. Only the temporary buffer is disposed here.
                 return new FileLinks
                 {
-                    DataStream = decompressed
+                    DataStream = compressed
                 };
             }
         }
