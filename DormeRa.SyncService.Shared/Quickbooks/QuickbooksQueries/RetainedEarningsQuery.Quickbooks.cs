@@ -102,8 +102,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
 			// Goes back SyncYears whole years and then to 1 January, e.g. with 3 years on
 			// 2024-06-10 the range starts 2021-01-01.
-			var fiveYearsAgo = DateTime.Now.AddYears(SyncYears * -1);
-			var fromDate = new DateTime(fiveYearsAgo.Year, 1, 1);
+			var syncYearsAgo = DateTime.Now.AddYears(SyncYears * -1);
+			var fromDate = new DateTime(syncYearsAgo.Year, 1, 1);
 			var accountFilter = new XElement("AccountFilter", new XElement("ListID", account.ListID));
 			var dateFilter = new XElement("TxnDateRangeFilter",
 				new XElement("FromTxnDate", fromDate.ToString(DateOnlyFormat)),
