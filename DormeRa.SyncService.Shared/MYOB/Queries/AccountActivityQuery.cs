@@ -269,22 +269,22 @@ namespace DormeRa.SyncService.Shared.MYOB.Queries {
 
     public override void Process(SyncClient.MYOB.Connection.MyobConnection myobConnection) {
       /* http://developer.myob.com/api/accountright/v2/api-reference/account-activity/ */
-      var financialYearInfo = myobConnection.Query<FinancialYearInfo>(
+      var earliestYearInfo = myobConnection.Query<FinancialYearInfo>(
           "SELECT MIN(FinancialYear) as EarliestFinancialYear FROM AccountActivities")
           .First();
 
-      var fii = new FinancialYearInfo {
-        EarliestFinancialYear = financialYearInfo.EarliestFinancialYear,
+      var financialYearInfo = new FinancialYearInfo {
+        EarliestFinancialYear = earliestYearInfo.EarliestFinancialYear,
         CurrentFinancialYear = DataFileInformationQuery.QueriedInformation.CurrentFinancialYear
       };
 
       var accountActivities = GetAccountActivity(myobConnection);
 
-      AddJournalRecords(accountActivities, myobConnection, fii);
+      AddJournalRecords(accountActivities, myobConnection, financialYearInfo);
 
       // Zero-amount items are dropped, so a month whose balance is zero is not sent. Items are
       // ordered by report type, then by date.
-      Items = MapItems(accountActivities, fii)
+      Items = MapItems(accountActivities, financialYearInfo)
           .Where(x => x.Amount != decimal.Zero)
           .OrderBy(x => x.ReportType)
           .ThenBy(x => x.Date)
