@@ -48,7 +48,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
         {
             // Text form of the file's id, passed to every report send; the int fileId member is a
             // separate value.
-            var fileId = qbIConnection.GetFileId().Guid.ToString();
+            var fileGuid = qbIConnection.GetFileId().Guid.ToString();
             var glParse = new QBDParseConnector();
             // The ledger parser decides whether a sync may start; when it refuses, nothing is
             // queried and the skip message is kept for GetDetailsAfterSync.
@@ -76,20 +76,20 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
             {
                 foreach (var glPackage in GetPackagesForYear(qbIConnection, year))
                 {
-                    glParse.SendGLReports(fileId, FileHistoryId, glPackage, this.fileId);
+                    glParse.SendGLReports(fileGuid, FileHistoryId, glPackage, this.fileId);
                 }
             }
 
             foreach (var glPackage in GetThisYearPackages(qbIConnection))
             {
-                glParse.SendGLReports(fileId, FileHistoryId, glPackage, this.fileId);
+                glParse.SendGLReports(fileGuid, FileHistoryId, glPackage, this.fileId);
             }
 
             // Balance sheet accounts are sent as one span from the first sync year to today rather
             // than per year.
             foreach (var glPackage in GetAllBalanceSheetPackages(qbIConnection, startYear))
             {
-                glParse.SendGLReports(fileId, FileHistoryId, glPackage, this.fileId);
+                glParse.SendGLReports(fileGuid, FileHistoryId, glPackage, this.fileId);
             }
             // FinishSync is only called for IsQBD; otherwise the sync started above is left open
             // here.
@@ -201,40 +201,40 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
         /// </summary>
         public Qbxml GetQbxml(string accountType, DateTime start, DateTime end)
         {
-            var  dataExtQueryRq =  new XElement("GeneralDetailReportQueryRq");
-            dataExtQueryRq.Add(new XElement("GeneralDetailReportType", "GeneralLedger"));
-            dataExtQueryRq.Add(new XElement("DisplayReport", "false"));
-            dataExtQueryRq.Add(new XElement("ReportPeriod",
+            var qbxmlRequest = new XElement("GeneralDetailReportQueryRq");
+            qbxmlRequest.Add(new XElement("GeneralDetailReportType", "GeneralLedger"));
+            qbxmlRequest.Add(new XElement("DisplayReport", "false"));
+            qbxmlRequest.Add(new XElement("ReportPeriod",
                 new XElement("FromReportDate", start.ToString(DateOnlyFormat)),
                 new XElement("ToReportDate", end.ToString(DateOnlyFormat))));
-            dataExtQueryRq.Add(new XElement("ReportAccountFilter",
+            qbxmlRequest.Add(new XElement("ReportAccountFilter",
                 new XElement("AccountTypeFilter", accountType)));
-            dataExtQueryRq.Add(new XElement("ReportDetailLevelFilter", "All"));
-            dataExtQueryRq.Add(new XElement("ReportPostingStatusFilter", "Posting"));
+            qbxmlRequest.Add(new XElement("ReportDetailLevelFilter", "All"));
+            qbxmlRequest.Add(new XElement("ReportPostingStatusFilter", "Posting"));
 
             // These attributes only exist for GeneralLedgerReport
 
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "TxnType"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Date"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "RefNumber"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Name"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Memo"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "SplitAccount"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Debit"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Credit"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "RunningBalance"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Item"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Class"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Quantity"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "NameAccountNumber"));
-            dataExtQueryRq.Add(new XElement("IncludeColumn", "Account"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "TxnType"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Date"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "RefNumber"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Name"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Memo"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "SplitAccount"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Debit"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Credit"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "RunningBalance"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Item"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Class"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Quantity"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "NameAccountNumber"));
+            qbxmlRequest.Add(new XElement("IncludeColumn", "Account"));
             // Elements are emitted in this order; the request schema may depend on element order,
             // so new elements belong in the matching position.
-            dataExtQueryRq.Add(new XElement("IncludeAccounts", "InUse"));
+            qbxmlRequest.Add(new XElement("IncludeAccounts", "InUse"));
 
             // QBXMLReportBasis goes in as is; a null value adds an empty ReportBasis element.
-            dataExtQueryRq.Add(new XElement("ReportBasis", QBXMLReportBasis));
-            return new Qbxml(dataExtQueryRq);
+            qbxmlRequest.Add(new XElement("ReportBasis", QBXMLReportBasis));
+            return new Qbxml(qbxmlRequest);
         }
 
         public override string GetDetailsAfterSync()
@@ -246,8 +246,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
         public string GetQuickbooksTimesInfo()
         {
-            var timeString = "";
-            return timeString;
+            return "";
         }
 
         /// <summary>
