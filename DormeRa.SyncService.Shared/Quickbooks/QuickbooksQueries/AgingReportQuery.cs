@@ -32,7 +32,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       // ends the request sequence.
       if (this._queue == null)
         this._queue = new Queue<Qbxml>(this.GetAllQbxmls());
-      return this._queue.Count == 0 ? (Qbxml) null : this._queue.Dequeue();
+      return this._queue.Count == 0 ? null : this._queue.Dequeue();
     }
 
     protected IEnumerable<Qbxml> GetAllQbxmls()
@@ -49,29 +49,29 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
         // With no classes, one unfiltered request is made per report type instead of one per
         // class.
         if (this.Classes.IsEmpty<ClassModel>())
-          qbxmlList.Add(AgingReportQuery.GetSingleQbxml(reportType, (string) null));
+          qbxmlList.Add(AgingReportQuery.GetSingleQbxml(reportType, null));
         else
-          qbxmlList.AddRange(this.Classes.Select<ClassModel, Qbxml>((Func<ClassModel, Qbxml>) (@class => AgingReportQuery.GetSingleQbxml(reportType, @class.ListId))));
+          qbxmlList.AddRange(this.Classes.Select(@class => AgingReportQuery.GetSingleQbxml(reportType, @class.ListId)));
       }
-      return (IEnumerable<Qbxml>) qbxmlList;
+      return qbxmlList;
     }
 
     private static Qbxml GetSingleQbxml(string reportType, string listId)
     {
-      XElement content = new XElement((XName) "AgingReportQueryRq");
+      XElement content = new XElement("AgingReportQueryRq");
       // The class ListID doubles as the requestID, so a response can be matched to the class it
       // was filtered by.
       if (listId != null)
-        content.Add((object) new XAttribute((XName) "requestID", (object) listId));
-      content.Add((object) new XElement((XName) "AgingReportType", (object) reportType));
-      content.Add((object) new XElement((XName) "DisplayReport", (object) "false"));
-      content.Add((object) new XElement((XName) "ReportDateMacro", (object) "All"));
+        content.Add(new XAttribute("requestID", listId));
+      content.Add(new XElement("AgingReportType", reportType));
+      content.Add(new XElement("DisplayReport", "false"));
+      content.Add(new XElement("ReportDateMacro", "All"));
       // Children of the class are included in the filter, so a parent class total covers its
       // subclasses.
       if (listId != null)
-        content.Add((object) new XElement((XName) "ReportClassFilter", (object) new XElement((XName) "ListIDWithChildren", (object) listId)));
-      content.Add((object) new XElement((XName) "ReportDetailLevelFilter", (object) "All"));
-      content.Add((object) new XElement((XName) "ReportPostingStatusFilter", (object) "Posting"));
+        content.Add(new XElement("ReportClassFilter", new XElement("ListIDWithChildren", listId)));
+      content.Add(new XElement("ReportDetailLevelFilter", "All"));
+      content.Add(new XElement("ReportPostingStatusFilter", "Posting"));
       return new Qbxml(content);
     }
 

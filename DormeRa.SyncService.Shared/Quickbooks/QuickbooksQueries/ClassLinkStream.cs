@@ -38,7 +38,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       {
         // A null stream gives an empty list rather than null. The stream is read once and then
         // disposed, so a second call will not see the same data.
-        return this.DataStream != null ? Serializer.Deserialize<IList<ClassModel>>(this.DataStream) : (IList<ClassModel>) new ClassModel[0];
+        return this.DataStream != null ? Serializer.Deserialize<IList<ClassModel>>(this.DataStream) : new ClassModel[0];
       }
       finally
       {
@@ -55,11 +55,11 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       // The stream is rewound after writing, or the receiver would read from the end and get
       // nothing.
       MemoryStream memoryStream = new MemoryStream();
-      Serializer.Serialize<IList<ClassModel>>((Stream) memoryStream, classModels);
+      Serializer.Serialize<IList<ClassModel>>(memoryStream, classModels);
       memoryStream.Seek(0L, SeekOrigin.Begin);
       return new ClassLinkStream()
       {
-        DataStream = (Stream) memoryStream,
+        DataStream = memoryStream,
         FileId = containerFileId.Id,
         FileGuid = containerFileId.Guid,
         SyncKey = containerFileId.SyncKey,

@@ -19,11 +19,11 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     {
       // One ListID element is added per known class. Only ListID and FullName are asked for in the
       // reply.
-      XElement content = new XElement((XName) "ClassQueryRq");
+      XElement content = new XElement("ClassQueryRq");
       foreach (ClassModel classModel in this.Classes)
-        content.Add((object) new XElement((XName) "ListID", (object) classModel.ListId));
-      content.Add((object) new XElement((XName) "IncludeRetElement", (object) "ListID"));
-      content.Add((object) new XElement((XName) "IncludeRetElement", (object) "FullName"));
+        content.Add(new XElement("ListID", classModel.ListId));
+      content.Add(new XElement("IncludeRetElement", "ListID"));
+      content.Add(new XElement("IncludeRetElement", "FullName"));
       return new Qbxml(content);
     }
 
@@ -32,14 +32,14 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       // Each returned class updates the FullName of the matching known class by ListID. Returned
       // classes that are not already in the list are ignored, and unmatched known classes keep
       // their old name.
-      foreach (ClassModel classModel in xdoc.XPathSelectElements("//QBXML/QBXMLMsgsRs/ClassQueryRs/ClassRet").Select<XElement, ClassModel>((Func<XElement, ClassModel>) (x => new ClassModel()
+      foreach (ClassModel classModel in xdoc.XPathSelectElements("//QBXML/QBXMLMsgsRs/ClassQueryRs/ClassRet").Select(x => new ClassModel()
       {
         FullName = x.ElementValue("FullName"),
         ListId = x.ElementValue("ListID")
-      })).ToArray<ClassModel>())
+      }).ToArray())
       {
-        ClassModel classFromList = this.Classes.FirstOrDefault<ClassModel>((Func<ClassModel, bool>) (x => x.ListId == classModel.ListId));
-        if (classFromList != (ClassModel) null)
+        ClassModel classFromList = this.Classes.FirstOrDefault(x => x.ListId == classModel.ListId);
+        if (classFromList != null)
           classFromList.FullName = classModel.FullName;
       }
     }
@@ -49,6 +49,6 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     /// </summary>
     public override bool ServerOnly => this.Classes.IsEmpty<ClassModel>();
 
-    public override string GetDetailsAfterSync() => this.Classes == null ? "No classes found" : string.Format("Classes obtained ({0}): {1}", (object) this.Classes.Count, (object) string.Join(", ", this.Classes.Select<ClassModel, string>((Func<ClassModel, string>) (x => x.FullName))));
+    public override string GetDetailsAfterSync() => this.Classes == null ? "No classes found" : string.Format("Classes obtained ({0}): {1}", this.Classes.Count, string.Join(", ", this.Classes.Select(x => x.FullName)));
   }
 }

@@ -17,7 +17,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
     protected override Qbxml GetQbxml() => new Qbxml(new XElement[1]
     {
-      new XElement((XName) "PreferencesQueryRq", (object) new XElement((XName) "IncludeRetElement", (object) "AccountingPreferences"))
+      new XElement("PreferencesQueryRq", new XElement("IncludeRetElement", "AccountingPreferences"))
     });
 
     protected override void ProcessQbxmlResponse(XDocument xdoc)
@@ -30,11 +30,11 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       DateTime result;
       // A date that does not parse exactly in DateOnlyFormat is dropped silently instead of
       // throwing.
-      if (!DateTime.TryParseExact(xelement.Value, DateOnlyFormat, (IFormatProvider) CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out result))
+      if (!DateTime.TryParseExact(xelement.Value, DateOnlyFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out result))
         return;
       this.ClosingDate = new DateTime?(result);
     }
 
-    public override string GetDetailsAfterSync() => this.ClosingDate.HasValue ? string.Format("Closing Date: {0}", (object) this.ClosingDate.Value.ToString(DateOnlyFormat)) : "No closing date found in file.";
+    public override string GetDetailsAfterSync() => this.ClosingDate.HasValue ? string.Format("Closing Date: {0}", this.ClosingDate.Value.ToString(DateOnlyFormat)) : "No closing date found in file.";
   }
 }

@@ -15,11 +15,11 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     /// </summary>
     protected override Qbxml GetQbxml() => new Qbxml(new XElement[1]
     {
-      new XElement((XName) "EntityQueryRq", (object) new XElement((XName) "ActiveStatus", (object) "All"), (object) new XElement((XName) "IncludeRetElement", (object) "ParentRef"), (object) new XElement((XName) "IncludeRetElement", (object) "Name"), (object) new XElement((XName) "IncludeRetElement", (object) "IsActive"), (object) new XElement((XName) "IncludeRetElement", (object) "ListID"), (object) new XElement((XName) "IncludeRetElement", (object) "TimeCreated"), (object) new XElement((XName) "IncludeRetElement", (object) "TimeModified"))
+      new XElement("EntityQueryRq", new XElement("ActiveStatus", "All"), new XElement("IncludeRetElement", "ParentRef"), new XElement("IncludeRetElement", "Name"), new XElement("IncludeRetElement", "IsActive"), new XElement("IncludeRetElement", "ListID"), new XElement("IncludeRetElement", "TimeCreated"), new XElement("IncludeRetElement", "TimeModified"))
     });
 
     public override string GetDetailsBeforeSync() => "Performing a full entity query";
 
-    public override string GetDetailsAfterSync() => string.Format("{0}.  Finished.", (object) this.GetDetailsBeforeSync());
+    public override string GetDetailsAfterSync() => string.Format("{0}.  Finished.", this.GetDetailsBeforeSync());
   }
 }

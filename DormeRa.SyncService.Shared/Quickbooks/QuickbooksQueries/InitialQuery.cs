@@ -63,12 +63,12 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       // The first request batches four queries into one message, so a single response feeds all
       // three parsers below.
       if (!this._processedFirstQuery)
-        return new Qbxml(new XElement((XName) "HostQueryRq"), new XElement((XName) "CompanyQueryRq", (object) new XElement((XName) "IncludeRetElement", (object) "FirstMonthFiscalYear")), new XElement((XName) "PreferencesQueryRq", (object) new XElement((XName) "IncludeRetElement", (object) "MultiCurrencyPreferences")), new XElement((XName) "CompanyActivityQueryRq"));
+        return new Qbxml(new XElement("HostQueryRq"), new XElement("CompanyQueryRq", new XElement("IncludeRetElement", "FirstMonthFiscalYear")), new XElement("PreferencesQueryRq", new XElement("IncludeRetElement", "MultiCurrencyPreferences")), new XElement("CompanyActivityQueryRq"));
       // Null signals that no further requests are needed.
       return !this._processedCurrencyQuery ? new Qbxml(new XElement[1]
       {
-        new XElement((XName) "CurrencyQueryRq", (object) new XElement((XName) "ListID", (object) this.HomeCurrencyListId), (object) new XElement((XName) "IncludeRetElement", (object) "CurrencyCode"))
-      }) : (Qbxml) null;
+        new XElement("CurrencyQueryRq", new XElement("ListID", this.HomeCurrencyListId), new XElement("IncludeRetElement", "CurrencyCode"))
+      }) : null;
     }
 
     protected override void ProcessQbxmlResponse(XDocument xdoc)
@@ -98,7 +98,7 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       // Only an exact "CA" country code counts as Canadian.
       this.IsCanadianQuickbooks = string.Equals(InitialQuery.GetElementValue(xdoc, "//HostRet/Country", true), "CA", StringComparison.Ordinal);
       this.FileMode = InitialQuery.GetElementValue(xdoc, "//HostRet/QBFileMode");
-      this.QuickbooksVersion = string.Format("{0} ({1}.{2})", (object) InitialQuery.GetElementValue(xdoc, "//HostRet/ProductName"), (object) InitialQuery.GetElementValue(xdoc, "//HostRet/MajorVersion"), (object) InitialQuery.GetElementValue(xdoc, "//HostRet/MinorVersion"));
+      this.QuickbooksVersion = string.Format("{0} ({1}.{2})", InitialQuery.GetElementValue(xdoc, "//HostRet/ProductName"), InitialQuery.GetElementValue(xdoc, "//HostRet/MajorVersion"), InitialQuery.GetElementValue(xdoc, "//HostRet/MinorVersion"));
       string elementValue = InitialQuery.GetElementValue(xdoc, "//HostRet/IsAutomaticLogin", false);
       bool result;
       // An absent or unparsable value leaves IsAutomaticLogin null, and it is shown as "N/A".
@@ -110,9 +110,9 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     private void ProcessCompanyQuery(XDocument xdoc)
     {
       string month = InitialQuery.GetElementValue(xdoc, "//FirstMonthFiscalYear", true);
-      Month enumeration = Enumeration.GuessFrom<Month>((object) month, false);
+      Month enumeration = Enumeration.GuessFrom<Month>(month, false);
       // An unrecognized month name throws instead of storing a default fiscal month.
-      if ((Enumeration) enumeration == (Enumeration) null)
+      if (enumeration == null)
         throw new Exception("Unable to find month value for string: " + month);
       this.FiscalMonth = (byte) enumeration;
     }
@@ -140,6 +140,6 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
       this.CurrencyCode = elementValue;
     }
 
-    public override string GetDetailsAfterSync() => string.Format("File Mode: {0}, IsCanadian: {1}, QbVer: {2}, AutoLogin: {3}, FiscalMonth: {4}, HomeCurrencyListId: {5}, CurrencyCode: {6}", (object) this.FileMode, (object) this.IsCanadianQuickbooks, (object) this.QuickbooksVersion, (object) (!this.IsAutomaticLogin.HasValue ? "N/A" : this.IsAutomaticLogin.Value.ToString()), (object) this.FiscalMonth, (object) this.HomeCurrencyListId, (object) this.CurrencyCode);
+    public override string GetDetailsAfterSync() => string.Format("File Mode: {0}, IsCanadian: {1}, QbVer: {2}, AutoLogin: {3}, FiscalMonth: {4}, HomeCurrencyListId: {5}, CurrencyCode: {6}", this.FileMode, this.IsCanadianQuickbooks, this.QuickbooksVersion, !this.IsAutomaticLogin.HasValue ? "N/A" : this.IsAutomaticLogin.Value.ToString(), this.FiscalMonth, this.HomeCurrencyListId, this.CurrencyCode);
   }
 }
