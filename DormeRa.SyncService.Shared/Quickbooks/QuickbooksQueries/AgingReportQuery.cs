@@ -58,21 +58,21 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
     private static Qbxml GetSingleQbxml(string reportType, string listId)
     {
-      XElement content = new XElement("AgingReportQueryRq");
+      XElement request = new XElement("AgingReportQueryRq");
       // The class ListID doubles as the requestID, so a response can be matched to the class it
       // was filtered by.
       if (listId != null)
-        content.Add(new XAttribute("requestID", listId));
-      content.Add(new XElement("AgingReportType", reportType));
-      content.Add(new XElement("DisplayReport", "false"));
-      content.Add(new XElement("ReportDateMacro", "All"));
+        request.Add(new XAttribute("requestID", listId));
+      request.Add(new XElement("AgingReportType", reportType));
+      request.Add(new XElement("DisplayReport", "false"));
+      request.Add(new XElement("ReportDateMacro", "All"));
       // Children of the class are included in the filter, so a parent class total covers its
       // subclasses.
       if (listId != null)
-        content.Add(new XElement("ReportClassFilter", new XElement("ListIDWithChildren", listId)));
-      content.Add(new XElement("ReportDetailLevelFilter", "All"));
-      content.Add(new XElement("ReportPostingStatusFilter", "Posting"));
-      return new Qbxml(content);
+        request.Add(new XElement("ReportClassFilter", new XElement("ListIDWithChildren", listId)));
+      request.Add(new XElement("ReportDetailLevelFilter", "All"));
+      request.Add(new XElement("ReportPostingStatusFilter", "Posting"));
+      return new Qbxml(request);
     }
 
     public override string GetDetailsAfterSync() => "Finished";

@@ -19,12 +19,12 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     {
       // One ListID element is added per known class. Only ListID and FullName are asked for in the
       // reply.
-      XElement content = new XElement("ClassQueryRq");
+      XElement request = new XElement("ClassQueryRq");
       foreach (ClassModel classModel in this.Classes)
-        content.Add(new XElement("ListID", classModel.ListId));
-      content.Add(new XElement("IncludeRetElement", "ListID"));
-      content.Add(new XElement("IncludeRetElement", "FullName"));
-      return new Qbxml(content);
+        request.Add(new XElement("ListID", classModel.ListId));
+      request.Add(new XElement("IncludeRetElement", "ListID"));
+      request.Add(new XElement("IncludeRetElement", "FullName"));
+      return new Qbxml(request);
     }
 
     protected override void ProcessQbxmlResponse(XDocument xdoc)

@@ -24,13 +24,13 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     {
       // A missing or empty closing date leaves ClosingDate as it was, which is null unless set
       // beforehand.
-      XElement xelement = xdoc.XPathSelectElement("//PreferencesQueryRs/PreferencesRet/AccountingPreferences/ClosingDate");
-      if (xelement == null || string.IsNullOrEmpty(xelement.Value))
+      XElement closingDateElement = xdoc.XPathSelectElement("//PreferencesQueryRs/PreferencesRet/AccountingPreferences/ClosingDate");
+      if (closingDateElement == null || string.IsNullOrEmpty(closingDateElement.Value))
         return;
       DateTime result;
       // A date that does not parse exactly in DateOnlyFormat is dropped silently instead of
       // throwing.
-      if (!DateTime.TryParseExact(xelement.Value, DateOnlyFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out result))
+      if (!DateTime.TryParseExact(closingDateElement.Value, DateOnlyFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out result))
         return;
       this.ClosingDate = new DateTime?(result);
     }

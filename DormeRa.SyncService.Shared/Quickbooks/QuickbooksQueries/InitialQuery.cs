@@ -110,11 +110,11 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
     private void ProcessCompanyQuery(XDocument xdoc)
     {
       string month = InitialQuery.GetElementValue(xdoc, "//FirstMonthFiscalYear", true);
-      Month enumeration = Enumeration.GuessFrom<Month>(month, false);
+      Month fiscalMonth = Enumeration.GuessFrom<Month>(month, false);
       // An unrecognized month name throws instead of storing a default fiscal month.
-      if (enumeration == null)
+      if (fiscalMonth == null)
         throw new Exception("Unable to find month value for string: " + month);
-      this.FiscalMonth = (byte) enumeration;
+      this.FiscalMonth = (byte) fiscalMonth;
     }
 
     private void ProcessPreferencesQuery(XDocument xdoc)
