@@ -63,8 +63,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.CustomExceptions
         private string GetErrorString()
         {
             // Repeated request ids are listed once, so "A, A, B" becomes "A, B".
-            var MissingClassExceptionsAsStr = MissingClassExceptions.Select(x => x.ClassRequestId).Distinct().ToList();
-            var commaDelimitedMissingClasses = string.Join(", ", MissingClassExceptionsAsStr);
+            var missingClassRequestIds = MissingClassExceptions.Select(x => x.ClassRequestId).Distinct().ToList();
+            var commaDelimitedMissingClasses = string.Join(", ", missingClassRequestIds);
             var errorSummary = $"The following classes/reports could not be found in QuickBooks and their data was not synced: {commaDelimitedMissingClasses}";
 
             return errorSummary;

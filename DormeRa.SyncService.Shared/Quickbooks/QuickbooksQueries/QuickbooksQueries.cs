@@ -164,8 +164,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
                 foreach (RetainedEarningsQuery.Account account in ((RetainedEarningsQuery)this).GetListOfRetEarningsAccounts(partial))
                 {
                     //1 - make journal entries query for each retained earnings account
-                    var xq = ((RetainedEarningsQuery)this).GetJournalQuery(account);
-                    var journalEntriesResponse = qbIConnection.QbSession.ProcessRequest(xq)
+                    var journalQuery = ((RetainedEarningsQuery)this).GetJournalQuery(account);
+                    var journalEntriesResponse = qbIConnection.QbSession.ProcessRequest(journalQuery)
                         .XPathSelectElements("//JournalEntryQueryRs").ToArray();
 
                     // An empty response for any account aborts the whole report and yields null,
