@@ -4,7 +4,7 @@ using DormeRa.SyncClient.ExternalConnections;
 namespace DormeRa.SyncService.Shared.QBO.Queries
 {
     /// <summary>
-    /// Class name differs from the file name; it only turns off scheduler processing.
+    /// Only turns off scheduler processing.
     /// </summary>
     [DataContract]
     public class QBOGeneralLedgerQuery: QBOQuery
