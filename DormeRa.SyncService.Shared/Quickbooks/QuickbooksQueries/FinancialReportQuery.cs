@@ -9,8 +9,6 @@ using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncService.Shared.Quickbooks.CustomExceptions;
 using DormeRa.SyncService.Shared.Quickbooks.Models;
 using DormeRa.SyncService.Shared.Quickbooks.Utility;
-using System;
-using System.Collections.Generic;
 using MelreNex.CyleBex.Shared.Enumeration;
 using DormeRa.SyncService.Shared.Utility;
 

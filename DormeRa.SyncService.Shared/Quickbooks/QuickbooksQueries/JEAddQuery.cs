@@ -21,8 +21,6 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 	[DataContract]
 	public class JEAddQuery : QuickbooksQuery
 	{
-		protected const string DateOnlyFormat = "yyyy-MM-dd";
-
 		[DataContract]
 		public class JEAddQueryModel
 		{
