@@ -334,8 +334,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
                 qbxmlRequest.Add(new XElement("GeneralSummaryReportType", GetGeneralSummaryReportType()));
                 qbxmlRequest.Add(new XElement("DisplayReport", "false"));
                 qbxmlRequest.Add(new XElement("ReportPeriod",
-                    new XElement("FromReportDate", Month.ToString("yyyy-MM-dd")),
-                    new XElement("ToReportDate", endOfMonth.ToString("yyyy-MM-dd"))));
+                    new XElement("FromReportDate", Month.ToString(DateOnlyFormat)),
+                    new XElement("ToReportDate", endOfMonth.ToString(DateOnlyFormat))));
                 if (ClassListId != null)
                 {
                     qbxmlRequest.Add(new XElement("ReportClassFilter",
@@ -418,8 +418,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
                     qbxmlRequest.Add(new XElement("BudgetCriterion", "Accounts"));
                 }
                 qbxmlRequest.Add(new XElement("ReportPeriod",
-                    new XElement("FromReportDate", Month.ToString("yyyy-MM-dd")),
-                    new XElement("ToReportDate", endOfMonth.ToString("yyyy-MM-dd"))));
+                    new XElement("FromReportDate", Month.ToString(DateOnlyFormat)),
+                    new XElement("ToReportDate", endOfMonth.ToString(DateOnlyFormat))));
                 // The class filter and the per-date budget columns are added only for class-scoped
                 // budgets.
                 if (ClassListId != null)
