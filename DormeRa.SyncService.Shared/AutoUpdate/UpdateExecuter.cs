@@ -20,14 +20,14 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
             get
             {
                 // The folder is created on first access. Each read checks the disk again.
-                string working = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                                              "Weltebex");
-                if (!Directory.Exists(working))
+                string basePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+                                               "Weltebex");
+                if (!Directory.Exists(basePath))
                 {
-                    Directory.CreateDirectory(working);
+                    Directory.CreateDirectory(basePath);
                 }
 
-                return working;
+                return basePath;
             }
         }
 
@@ -78,17 +78,17 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
         protected virtual string GetArgumentLineFrom(IList<string> args)
         {
             var filtered = FilterArguments(args);
-            string working = string.Join(" ", filtered.Select(QuoteArgument));
+            string argumentLine = string.Join(" ", filtered.Select(QuoteArgument));
 
             // An empty argument line is turned into null before it goes to
             // ProcessStartInfo.Arguments.
-            if (string.IsNullOrWhiteSpace(working))
+            if (string.IsNullOrWhiteSpace(argumentLine))
             {
-                working = null;
+                argumentLine = null;
             }
 
-            Logger.Trace($"GetArgumentLineFrom(): argument={working}");
-            return working;
+            Logger.Trace($"GetArgumentLineFrom(): argument={argumentLine}");
+            return argumentLine;
         }
 
         protected virtual string QuoteArgument(string arg)
@@ -101,8 +101,8 @@ namespace DormeRa.SyncService.Shared.AutoUpdate
                 return arg;
             }
 
-            string working = "\"" + Regex.Replace(Regex.Replace(arg, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"";
-            return working;
+            string quoted = "\"" + Regex.Replace(Regex.Replace(arg, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"";
+            return quoted;
         }
 
         public virtual void Execute([NotNull] Version version, params string[] args)
