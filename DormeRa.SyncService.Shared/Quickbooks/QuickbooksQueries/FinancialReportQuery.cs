@@ -9,8 +9,6 @@ using DormeRa.SyncClient.ExternalConnections;
 using DormeRa.SyncService.Shared.Quickbooks.CustomExceptions;
 using DormeRa.SyncService.Shared.Quickbooks.Models;
 using DormeRa.SyncService.Shared.Quickbooks.Utility;
-using System;
-using System.Collections.Generic;
 using MelreNex.CyleBex.Shared.Enumeration;
 using DormeRa.SyncService.Shared.Utility;
 
@@ -336,8 +334,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
                 qbxmlRequest.Add(new XElement("GeneralSummaryReportType", GetGeneralSummaryReportType()));
                 qbxmlRequest.Add(new XElement("DisplayReport", "false"));
                 qbxmlRequest.Add(new XElement("ReportPeriod",
-                    new XElement("FromReportDate", Month.ToString("yyyy-MM-dd")),
-                    new XElement("ToReportDate", endOfMonth.ToString("yyyy-MM-dd"))));
+                    new XElement("FromReportDate", Month.ToString(DateOnlyFormat)),
+                    new XElement("ToReportDate", endOfMonth.ToString(DateOnlyFormat))));
                 if (ClassListId != null)
                 {
                     qbxmlRequest.Add(new XElement("ReportClassFilter",
@@ -420,8 +418,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
                     qbxmlRequest.Add(new XElement("BudgetCriterion", "Accounts"));
                 }
                 qbxmlRequest.Add(new XElement("ReportPeriod",
-                    new XElement("FromReportDate", Month.ToString("yyyy-MM-dd")),
-                    new XElement("ToReportDate", endOfMonth.ToString("yyyy-MM-dd"))));
+                    new XElement("FromReportDate", Month.ToString(DateOnlyFormat)),
+                    new XElement("ToReportDate", endOfMonth.ToString(DateOnlyFormat))));
                 // The class filter and the per-date budget columns are added only for class-scoped
                 // budgets.
                 if (ClassListId != null)

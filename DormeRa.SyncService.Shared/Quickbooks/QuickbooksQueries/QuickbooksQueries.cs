@@ -84,18 +84,18 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
             // the bottom.
             while ((qbxml = GetQbxmlForQuery()) != null)
             {
-                XDocument rerior = null;
+                XDocument response = null;
                 var exceptionWasAdded = false;
                 if (GetType() == typeof(RetainedEarningsQuery))
                 {
                     var partial = qbConnection.QbSession.ProcessRequest(qbxml);
-                    rerior = GetJournalEntries(partial, connection);
+                    response = GetJournalEntries(partial, connection);
                 }
                 else
                 {
                     try
                     {
-                        rerior = qbConnection.QbSession.ProcessRequest(qbxml);
+                        response = qbConnection.QbSession.ProcessRequest(qbxml);
                     }
                     catch (Exception e)
                     {
@@ -131,9 +131,9 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
 
                 // A response whose request raised a recorded missing-class exception is never
                 // stored.
-                if (!exceptionWasAdded && rerior != null)
+                if (!exceptionWasAdded && response != null)
                 {
-                    ProcessQuickbooksResponse(rerior);
+                    ProcessQuickbooksResponse(response);
                 }
                 
                 if(this is IPerformMultipleClientRequests == false)
@@ -164,8 +164,8 @@ namespace DormeRa.SyncService.Shared.Quickbooks.QuickbooksQueries
                 foreach (RetainedEarningsQuery.Account account in ((RetainedEarningsQuery)this).GetListOfRetEarningsAccounts(partial))
                 {
                     //1 - make journal entries query for each retained earnings account
-                    var xq = ((RetainedEarningsQuery)this).GetJournalQuery(account);
-                    var journalEntriesResponse = qbIConnection.QbSession.ProcessRequest(xq)
+                    var journalQuery = ((RetainedEarningsQuery)this).GetJournalQuery(account);
+                    var journalEntriesResponse = qbIConnection.QbSession.ProcessRequest(journalQuery)
                         .XPathSelectElements("//JournalEntryQueryRs").ToArray();
 
                     // An empty response for any account aborts the whole report and yields null,
